@@ -230,6 +230,29 @@ public class InGameController : MonoBehaviour {
 
     #region PreGame Settings
 
+	////Awake, so MyIndex is set before the modes' Start (ModeDeathMatch, ModeTeamDeathMatch) use it.
+	private void Awake()
+	{
+		int[] Codes = { 0, 1, 2, 3, 4, 5, 6, 7, 8, 12, 13, 14, 15, 17, 18, 19, 20, 25, 26, 27 };//the header's table: each Send... writes its code first.
+		Action<byte[]>[] Receivers = { InitiatePlayer, UpdateTran, GetBulletParticle, GettingGunFlash, GetNewDamage, GetSyncronizeHealth, GetPutPlayerToDie, GetPlayerRestore, GetMessageFromLog, GetWeaponSyncronize, GetNewScore, GettingJPEmit, GetObjectCreated, GetChooseTeam, GetSyncornizeTeamScore, GetObjectDestroy, GetTime, GetRemoteCharAnimation, GetUpdateTeamStatus, GetNewTeamScore };
+		for (int i = 0; i < Codes.Length; i++)
+			dico[Codes[i]] = Receivers[i];
+		scale = new Vector2(Screen.width / baseW, Screen.height / baseH);
+		if (OfflineManager.IsOffline)//Offline: OfflineManager turns this object off (Networking_Method may still hold the last match's value).
+			return;
+		if (Networking_Method == 0)
+		{
+			MultiplayerController_PhotonEngine.multiplayerController_Photon.UpdateIDHashTables();//My own "GD" may not have come back through OnPhotonPlayerPropertiesChanged yet.
+			PhotonEngineMethodSetup();
+		}
+		else if (Networking_Method == 1)
+			uNETMethodSetup();
+		else
+			return;
+		GenerateParticleCach();
+		InvokeRepeating("SendMyTransform", UpdateStatusRate, UpdateStatusRate);
+	}
+
     ////Photon Network Setup
 	private void PhotonEngineMethodSetup()//Get The reference and set up of the photon network.
 	{
@@ -1109,7 +1132,7 @@ public class InGameController : MonoBehaviour {
         if (managedIndex != -1)//when it got create
         {
             ObjectManageList[managedIndex] = Instantiate(ObjForCreate[ObjectIndexOfObject], Pos, rot) as GameObject;
-            ObjectManageList[managedIndex].SendMessage("SignManageIndex", managedIndex);
+            ObjectManageList[managedIndex].SendMessage("SignManageIndex", managedIndex, SendMessageOptions.DontRequireReceiver);//the index is kept in ObjectManageList.
             ObjectManageList[managedIndex].SendMessage("SignOwner", OwnerindexOfObject);
             ObjectManageList[managedIndex].SendMessage("ValueToAssign", ValueOfObject, SendMessageOptions.DontRequireReceiver);
         }
@@ -1175,7 +1198,7 @@ public class InGameController : MonoBehaviour {
         if (ObjectManageList[DestroyIndex] != null)
         {
             AddMessageToLog(msg, false);
-            ObjectManageList[DestroyIndex].SendMessage("DestroyMe");
+            Destroy(ObjectManageList[DestroyIndex]);//nothing receives a "DestroyMe".
             ObjectManageList[DestroyIndex] = null;
         }
     }

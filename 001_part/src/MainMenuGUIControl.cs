@@ -23,7 +23,7 @@ public class MainMenuGUIControl : MonoBehaviour {
 	
 	void Awake()
 	{
-		if(PlayFabManager.loginState == PlayFabManager.PlayFabClientState.NotLoggedIn)
+		if(PlayFabManager.loginState == PlayFabManager.LoginState.BeforeLogin)
 		{
 			LoginWIndow.SetActive(true);
 			MainMenuWindow.SetActive(false);
@@ -164,7 +164,7 @@ public class MainMenuGUIControl : MonoBehaviour {
 		LogInStatusText.GetComponent<Text>().text=MultiLan.AllStr[101];
 		LogInButton.GetComponent<Button>().enabled = false;
 		Window.GetComponent<Animation>().Play("CloseWIndowAnimation");
-		LogInButton.SendMessage("FadeOut",1.0);
+		LogInButton.SendMessage("FadeOut",1.0f);
 		Fader.SetActive(true);
 		
 		yield return new WaitForSeconds(0.5f);

@@ -188,8 +188,8 @@ public class ModeTeamDeathMatch : MonoBehaviour
     /// <summary>
     /// AttackData holds [attacker, victim, damage, reason]. Short or out-of-range packets are
     /// dropped before any array is touched. Hits on a dead victim, hits while attacks are locked,
-    /// and same-team hits are all ignored. This also ignores self damage, because attacker and
-    /// victim share a team.
+    /// and same-team hits are all ignored, except self damage (the kill zone, DeadTrigger), which
+    /// kills as a suicide.
     /// </summary>
     void OnSomeOneAttacked(int[] AttackData)
     {
@@ -209,7 +209,7 @@ public class ModeTeamDeathMatch : MonoBehaviour
         {
             if (IsAttackAllowed)
             {
-                if (ControllerInGame.PlayerTeam[Victim] != ControllerInGame.PlayerTeam[Attacker])
+                if (ControllerInGame.PlayerTeam[Victim] != ControllerInGame.PlayerTeam[Attacker] || Attacker == Victim)
                 {
                     int currentHealth = InGameController.PlayersHealth[Victim];
                     currentHealth -= Damage;
@@ -227,9 +227,7 @@ public class ModeTeamDeathMatch : MonoBehaviour
                                 int TotalAttackerScore;
                                 int GetScoreTeam = -1;
 
-                                // This check on attacker against victim is only reached if damage
-                                // is applied when attacker equals victim. The same-team test above
-                                // already filters that case out.
+                                // Attacker equal to victim is self damage (the kill zone): no score.
                                 if (Attacker != Victim)
                                 {
                                     // Reason 8 is scored as a headshot: 150 points, shown with

@@ -1,0 +1,31 @@
+// Part of the stand-in of the Unity engine: UnityEngine.Events (UnityAction, UnityEvent, UnityEvent<T0>).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	[Serializable]
+	public class UnityEvent
+	{
+		readonly List<UnityAction> calls = new List<UnityAction>();
+		public void AddListener(UnityAction call) { calls.Add(call); }
+		public void RemoveListener(UnityAction call) { calls.Remove(call); }
+		public void RemoveAllListeners() { calls.Clear(); }
+		public int GetListenerCount() { return calls.Count; }
+		public void Invoke() { foreach (UnityAction c in calls.ToArray()) c(); }
+	}
+
+	[Serializable]
+	public class UnityEvent<T0>
+	{
+		readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+		public void AddListener(UnityAction<T0> call) { calls.Add(call); }
+		public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
+		public void RemoveAllListeners() { calls.Clear(); }
+		public int GetListenerCount() { return calls.Count; }
+		public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in calls.ToArray()) c(arg0); }
+	}
+}
