@@ -21,6 +21,7 @@ public class GrenadeExplosion : MonoBehaviour
 	public float explosionTimeout = 0.2f;
 	public float DelayTime =5f;
 	bool IsUsingNetwork=true;
+	InGameController NetController;
 	
 	void Start(){
 		StartCoroutine(StartExplode());
@@ -31,6 +32,7 @@ public class GrenadeExplosion : MonoBehaviour
 		}
 		else{
 			IsUsingNetwork=true;
+			NetController=NetworkManager.GetComponent<InGameController>();
 		}
 
 	}
@@ -58,18 +60,25 @@ public class GrenadeExplosion : MonoBehaviour
 				// Only the client whose index matches the thrower's ID applies damage, so a hit is
 				// not counted once per client.
 				if (InGameController.MyIndexStatic == ID) {
+					// Online the damage goes through InGameController (a remote body's PlayerID, or the
+					// thrower himself: the local player is tagged "Player"); offline to the bot or to him.
 					if (hit.tag == "BotDetected" ) {
-						// The receiver gets damage and thrower id together as one int array, since
-						// SendMessage passes a single argument.
-						int[] DataPack=new int[2];
-						DataPack[0]=hitPoints;
-						DataPack[1]=ID;
-						print("Sedddd");
-						hit.SendMessage ("GetDirectDamage", DataPack);
+						if(IsUsingNetwork){
+							NetController.HaveNewDamageSend(ID, hit.GetComponentInParent<CharacterPrefabInterface>().PlayerID, hitPoints, 0);
+						}
+						else{
+							hit.GetComponentInParent<BOTINterface>().Damaged(hitPoints);
+						}
                         print("One Guy Hitted by grenadea at " + distance + " meter");
 					}
 					
-					if (hit.tag == "Active") {
+					if (hit.tag == "Player") {
+						if(IsUsingNetwork){
+							NetController.HaveNewDamageSend(ID, ID, hitPoints, 0);
+						}
+						else{
+							hit.GetComponentInParent<Health>().MinusHealth(hitPoints, explosionPosition);
+						}
 					}
 				}
 			}

@@ -54,6 +54,7 @@ public class GrenadeOut : MonoBehaviour
 			// Offline, the launch velocity is set directly; online the same vector is passed to
 			// SendObjectCreated.
 			OutedGrenade.GetComponent<Rigidbody>().velocity = transform.forward * power;
+			OutedGrenade.SendMessage("SetID", InGameController.MyIndexStatic);
 		} 
 	}
 }

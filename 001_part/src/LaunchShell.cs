@@ -14,6 +14,7 @@ public class LaunchShell : MonoBehaviour
 
 	public void Launchashell ()
 	{
+		StartCoroutine (LaunchShellDelay ());
 	}
 
 	public IEnumerator LaunchShellDelay ()

@@ -32,7 +32,7 @@ public class PracticeMode : MonoBehaviour {
 		}
 		else
 		{
-			Player.gameObject.SendMessage("RefreshDamage",blood);
+			Player.RefreshDamage(blood,transform.position);
 			LastDamagedTime = Time.time;
 			StartCoroutine(RestoreHealth());
 

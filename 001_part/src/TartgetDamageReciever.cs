@@ -9,6 +9,6 @@ public class TartgetDamageReciever : MonoBehaviour {
 	public float Mutiple = 1.0f;
 
 	public void Damages(int damage){
-		Root.SendMessage("DamageGetter", damage * Mutiple);
+		Root.SendMessage("DamageGetter", (int)(damage * Mutiple));
 	}
 }

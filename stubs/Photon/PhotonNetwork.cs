@@ -20,7 +20,7 @@ public static class PhotonNetwork
 	internal static List<Room> rooms;
 
 	static PhotonNetwork() { Clear(); EngineHost.Resetting += Clear; }
-	static void Clear() { state = ConnectionState.Disconnected; lobby = false; current = null; local = new PhotonPlayer(true, ""); rooms = new List<Room>(); }
+	static void Clear() { OnEventCall = null; state = ConnectionState.Disconnected; lobby = false; current = null; local = new PhotonPlayer(true, ""); rooms = new List<Room>(); }
 
 	public static ConnectionState connectionState { get { return state; } }
 	public static bool connected { get { return state == ConnectionState.Connected; } }

@@ -3,7 +3,6 @@ using System;
 
 namespace UnityEngine
 {
-
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;

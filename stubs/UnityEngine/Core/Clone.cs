@@ -79,6 +79,12 @@ namespace UnityEngine
 				foreach (object item in (IList)value) list.Add(Remap(item, map));
 				return list;
 			}
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Dictionary<,>))
+			{
+				var dict = (IDictionary)Activator.CreateInstance(type);
+				foreach (DictionaryEntry e in (IDictionary)value) dict[Remap(e.Key, map)] = Remap(e.Value, map);
+				return dict;
+			}
 			// A [Serializable] class or struct of the game or a stand-in is copied by value, as Unity's serializer does.
 			if (type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly && !(value is Delegate))
 			{

@@ -18,7 +18,7 @@ namespace UnityEngine
 			var list = new List<MethodInfo>();
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Object); t = t.BaseType)
 				foreach (MethodInfo m in t.GetMethods(Flags))
-					if (m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length <= 1
+					if (m.Name == name && !m.IsGenericMethodDefinition
 						&& !list.Exists(o => o.GetBaseDefinition() == m.GetBaseDefinition() && SameParams(o, m)))
 						list.Add(m);
 			return cache[(type, name)] = list.ToArray();
@@ -67,9 +67,11 @@ namespace UnityEngine
 						?? Array.Find(methods, x => x.GetParameters().Length == 0);
 					if (m == null)
 					{
-						Debug.LogError("Failed to call function " + name + " of class " + c.GetType().Name + "\n" + (value == null
-							? "Calling function " + name + " with no parameters but the function requires 1."
-							: "Calling function " + name + " with an argument of type " + value.GetType().Name + " that does not fit the parameter."));
+						ParameterInfo[] ps = methods[0].GetParameters();
+						Debug.LogError("Failed to call function " + name + " of class " + c.GetType().Name + "\nCalling function " + name + " with " + (value == null
+							? "no parameters but the function requires " + ps.Length : ps.Length == 1
+							? "an argument of type " + value.GetType().Name + " but the function requires " + ps[0].ParameterType.Name
+							: "1 parameter but the function requires " + ps.Length) + ".");
 						continue;
 					}
 					Call(c, m, m.GetParameters().Length == 1 ? new[] { value } : null);

@@ -80,5 +80,4 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 	}
-
 }

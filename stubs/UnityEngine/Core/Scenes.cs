@@ -61,6 +61,6 @@ namespace UnityEngine.SceneManagement
 			sceneLoaded?.Invoke(new Scene(name), mode);
 		}
 
-		internal static void Reset() { active = new Scene(""); pending = null; }
+		internal static void Reset() { active = new Scene(""); pending = null; sceneLoaded = null; }
 	}
 }

@@ -121,6 +121,7 @@ namespace UnityEngine
 
 		static HashSet<(Collider, Collider)> triggerPairs = new HashSet<(Collider, Collider)>();
 		static HashSet<(Rigidbody, Collider)> contacts = new HashSet<(Rigidbody, Collider)>();
+		static Physics() { EngineHost.Resetting += () => { triggerPairs.Clear(); contacts.Clear(); }; }
 
 		/// <summary>One physics step (the core calls it once a frame): bodies move, then trigger enters and exits are sent.</summary>
 		public static void Simulate(float step)
@@ -139,13 +140,14 @@ namespace UnityEngine
 
 			List<Collider> all = Live();
 			Bounds[] boxes = all.ConvertAll(c => c.bounds).ToArray();
+			Rigidbody[] bodies = all.ConvertAll(c => c.attachedRigidbody).ToArray();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
-					if (!a.isTrigger && !b.isTrigger || a.gameObject == b.gameObject || !HasBody(a) && !HasBody(b)) continue;
-					if (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody || !boxes[i].Intersects(boxes[j])) continue;
+					if (!a.isTrigger && !b.isTrigger || a.gameObject == b.gameObject || bodies[i] != null && bodies[i] == bodies[j]) continue;
+					if (bodies[i] == null && bodies[j] == null && !(a is CharacterController) && !(b is CharacterController) || !boxes[i].Intersects(boxes[j])) continue;
 					now.Add((a, b));
 					if (!triggerPairs.Contains((a, b)) && !triggerPairs.Contains((b, a))) Pair("OnTriggerEnter", a, b);
 				}
@@ -153,7 +155,6 @@ namespace UnityEngine
 				if (!now.Contains(p) && !now.Contains((p.Item2, p.Item1)) && p.Item1.Live && p.Item2.Live) Pair("OnTriggerExit", p.Item1, p.Item2);
 			triggerPairs = now;
 		}
-		static bool HasBody(Collider c) { return c is CharacterController || c.attachedRigidbody != null; }
 		static void Pair(string message, Collider a, Collider b)
 		{
 			if (a.Live && b.Live) Send(a.gameObject, message, b);

@@ -101,6 +101,7 @@ namespace UnityEngine
 	public static class QualitySettings
 	{
 		static int level = 3;
+		static QualitySettings() { EngineHost.Resetting += () => level = 3; }
 		public static string[] names { get; } = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
 		public static int GetQualityLevel() => level;
 		public static void SetQualityLevel(int index) => SetQualityLevel(index, true);

@@ -1,0 +1,507 @@
+// The host: the objects of the map scenes (one builder for every map; the mode's components follow the scene name)
+// and of the training lab. Touch controls are GUITextures at fixed pixels of the 1280 x 720 screen (origin bottom left):
+// move area 20,20 360x300 (touch 200 170, drag from there), run 150,360 100x80, fire 1000,40 140x140 (1070 110),
+// jump 1150,190 (1205 245), aim 1150,330 (1205 385), crouch 1150,470 (1205 525), grenade 1010,330 (1065 385),
+// reload 860,40 (915 95), weapon image 540,600 200x100 (tap 640 650: reload; press there, lift elsewhere: switch),
+// middle fire 580,300 120x120 (640 360, while aiming); any other pixel is a look finger.
+using System;
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.UI;
+using static SceneKit;
+
+public static partial class Scenes
+{
+	/// The guns, in the order of their index everywhere (loadouts, inventory, WeaponManager.gear).
+	public static readonly (string Name, int Damage, float Acc, float AimAcc, float Range, float Rate, int Ammo, int Unlock)[] Guns = {
+		("AssaultRifle", 25, 3f, 1f, 300f, 0.1f, 30, 0), ("SMG", 18, 4f, 2f, 150f, 0.06f, 35, 0), ("Shotgun", 70, 8f, 6f, 40f, 0.8f, 8, 3),
+		("SniperRifle", 120, 10f, 0.2f, 800f, 1.2f, 5, 5), ("LMG", 28, 5f, 2f, 300f, 0.09f, 100, 8), ("BattleRifle", 40, 2.5f, 0.8f, 400f, 0.25f, 20, 10),
+		("Carbine", 22, 3f, 1.2f, 250f, 0.08f, 30, 2) };
+
+	/// The pieces of the player's rig that the scenes wire to.
+	public class Rig { public GameObject Player, Gear, Touch, Fire, Aim, Crouch, DeadBody; public Transform Pivot; public TouchScreenInput Input; public Health Health; public GUITexture[] Pads; }
+
+	static void Match(string scene)
+	{
+		bool practice = scene.StartsWith("Practice"), team = scene.StartsWith("TeamDeathMatch");
+		Transform[] spawns = Level();
+		GameObject[] hits = HitEffects();
+		var grenade = GrenadePrefab();
+
+		var net = Obj("NetWorkManager", null, "NetWorkManager");
+		var game = net.AddComponent<InGameController>();
+		var pause = Obj("PauseMenu", null, "InGamePauseMenu", true, typeof(AudioSource));
+		var particles = Add<OfflineCreateParticle>("OfflineParticleGenerater", null, "OfflineParticleGenerater", false);
+		particles.Pre = hits;
+		Rig rig = PlayerRig(spawns[0].position, net, grenade);
+		game.LocalPLayer = rig.Player;
+		game.CameraPivot = rig.Pivot;
+		game.PlayersPrefab = new[] { Asset(Body("PlayerBodyA")), Asset(Body("PlayerBodyB")) };
+		game.SpawnPlaces = spawns;
+		game.HowManySpawnPoint = spawns.Length;
+		game.Pre = hits;
+		game.ObjForCreate = new[] { grenade };
+		game.AddScoreMessage = new[] { "Kill", "Headshot" };
+		if (team)
+		{
+			var mode = net.AddComponent<ModeTeamDeathMatch>();
+			mode.AddScoreMessage = game.AddScoreMessage;
+			mode.InputController = rig.Input;
+			mode.TouchScreenButtons = rig.Touch;
+			mode.PickedTeamUI = Obj("TeamPickPanel", null, null, false);
+			Button("TeamAButton", mode.PickedTeamUI, () => mode.PickupCharacter(0));
+			Button("TeamBButton", mode.PickedTeamUI, () => mode.PickupCharacter(1));
+			mode.TeamARespawnPoints = SpawnGroup("TeamASpawns", -14f);
+			mode.TeamBRespawnPoints = SpawnGroup("TeamBSpawns", 14f);
+			mode.ResultWindow = Obj("ResultWindow", net, null, false);
+			mode.TeamAPlayersName = Texts("TeamAName", mode.ResultWindow); mode.TeamAPlayersScore = Texts("TeamAScore", mode.ResultWindow);
+			mode.TeamBPlayerName = Texts("TeamBName", mode.ResultWindow); mode.TeamBPlayersSocre = Texts("TeamBScore", mode.ResultWindow);
+		}
+		else if (!practice)
+			net.AddComponent<ModeDeathMatch>().AddScoreMessage = game.AddScoreMessage;
+
+		var menu = pause.AddComponent<InGamePausedMenu>();
+		menu.TouchScreenButtom = rig.Touch;
+		menu.ControllerScript = rig.Player;
+		menu.ExitComfirmPanel = Obj("ExitConfirmPanel", pause, null, false);
+		Button("ExitButton", menu.ExitComfirmPanel, () => menu.ExitGame(1));
+		Button("ExitCancelButton", menu.ExitComfirmPanel, () => menu.ExitGame(0));
+		Text("ExitWarningText", menu.ExitComfirmPanel, "Leaving now loses this match's score").gameObject.AddComponent<ExitWarnningText_Detect>();
+		var custom = Add<MobileInputCustomize>("ControlCustomize", null, null, false);
+		custom.Buttoms = rig.Pads;
+		custom.MenuObj = pause;
+		custom.TouchButtom = rig.Touch;
+		menu.ControlCustomize = custom.gameObject;
+
+		var offline = Add<OfflineManager>("OfflineManager");
+		offline.OfflinePartGenera = particles.gameObject;
+		offline.AddScoreText = Text("AddScoreText", offline.gameObject);
+		offline.AddScoreText.gameObject.AddComponent<Animation>();
+		offline.BOTPrefab = Asset(Bot("BOT", false));
+		var kill = Box("DeadZone", null, new Vector3(0, -30, 0), new Vector3(400, 4, 400), null, true).gameObject.AddComponent<DeadTrigger>();
+		kill.Multiplayer_IngameController = game;
+		kill.Offline_OfflineManager = offline;
+		if (!practice)
+			return;
+		var manager = Add<PracticeMode>("PracticeManager", null, "PracticeManager");
+		manager.Player = rig.Health;
+		manager.RebornPoint = spawns;
+		manager.ScoreAnimation = Obj("AddScoreAnim", manager.gameObject, null, false, typeof(Animation));
+		var extra = Add<PracticeMode_GenerateBOT>("BotGenerator");
+		extra.Places = spawns;
+		extra.BOT = new GameObject[6];
+		for (int i = 0; i < 6; i++) extra.BOT[i] = Bot("SceneBOT" + i, true, false);
+		Add<RandomPlaceAtStart>("RandomPlace").LocalPLayerObject = rig.Player;
+	}
+
+	static void TrainingLab()
+	{
+		Level();
+		Add<OfflineCreateParticle>("OfflineParticleGenerater", null, "OfflineParticleGenerater").Pre = HitEffects();
+		Rig rig = PlayerRig(new Vector3(0, 1, 0), null, GrenadePrefab());
+		rig.Input.Fire = rig.Input.Scoping = rig.Input.AutoAiming = false;
+		rig.Fire.SetActive(false);
+		rig.Aim.SetActive(false);
+		var hide = Add<IsHideCrouchButtom>("CrouchHider");
+		hide.InputController = rig.Input;
+		hide.CrouchButton = rig.Crouch;
+		var ui = Obj("TrainingUI");
+		var fader = Fader("PortalFader", ui);
+		var walk = Obj("WalkTutorial");
+		var hint = Text("WalkHint", walk, "Walk through the portal ahead");
+		var tutor = Obj("WeaponTutorial", null, null, false);
+		var lesson = tutor.AddComponent<WeaponSystem>();
+		var portal = Box("Portal", null, new Vector3(0, 1, 5), new Vector3(3, 3, 1), null, true).gameObject.AddComponent<PortalTrigger_ToAttack>();
+		portal.FadeScreen = fader;
+		portal.TargetLoc = Obj("RangeStart").transform;
+		portal.TargetLoc.position = new Vector3(0, 1, -20);
+		portal.OldTutorial = walk;
+		portal.OldHint = hint.gameObject;
+		portal.NextTutor = tutor;
+		lesson.Controller = rig.Input;
+		lesson.WeaponManager = rig.Gear;
+		lesson.AimButton = rig.Aim;
+		lesson.FirButton = rig.Fire;
+		lesson.AutoMaticFireWindow = Window("AutoFireWindow", ui, "AutoFireOKButton", lesson.OnAutomaticComfirm);
+		lesson.AimFIreWindow = Window("AimFireWindow", ui, "AimFireOKButton", lesson.OnAimTargetPressed);
+		lesson.ChangeWeaponWindow = Window("ChangeWeaponWindow", ui, "ChangeWeaponOKButton", lesson.OnChangeWeaponPressed);
+		lesson.AutoAimHint = Text("AutoAimHint", ui, "Touch the target to fire at it").gameObject;
+		lesson.AimHint = Text("AimHint", ui, "Aim and shoot the far targets").gameObject;
+		lesson.EndingHint = Text("EndingHint", ui, "Training complete", false).gameObject;
+		lesson.EndingFader = Fader("EndingFader", ui);
+		lesson.CloseTarget = Target("CloseTarget", new Vector3(0, 1, -12), 0, tutor);
+		lesson.FarTarget0 = Target("FarTarget0", new Vector3(-5, 1, 0), 1, tutor);
+		lesson.FarTarget1 = Target("FarTarget1", new Vector3(5, 1, 0), 1, tutor);
+		var drill = Add<PracticeTarget>("PracticeTarget");
+		drill.transform.position = new Vector3(10, 1, -20);
+		drill.Anim = drill.gameObject;
+		drill.WaitTIme = 2;
+		drill.gameObject.AddComponent<Animation>();
+		Box("Board", drill.gameObject, new Vector3(0, 0.5f, 0), new Vector3(1, 2, 0.2f), "Enemy").gameObject.AddComponent<TartgetDamageReciever>().Root = drill.gameObject;
+	}
+
+	/// The player: tagged "Player", moved by LWCharacterController (keyboard) or TouchScreenInput (touch), its camera in a pivot
+	/// that pitches, its guns under the camera, its touch buttons in "TouchControls" and its loadout panel shown while dead.
+	public static Rig PlayerRig(Vector3 at, GameObject net, GameObject grenade)
+	{
+		var r = new Rig();
+		r.Player = Obj("Player", null, "Player", true, typeof(CharacterController), typeof(AudioSource));
+		r.Player.transform.position = at;
+		r.Player.AddComponent<Rigidbody>().isKinematic = true;
+		var head = Obj("PlayerHead", r.Player);
+		head.transform.localPosition = new Vector3(0, 0.5f, 0);
+		r.Pivot = Obj("CameraPivot", head).transform;
+		r.Pivot.gameObject.AddComponent<MouseLook>().axes = MouseLook.RotationAxes.MouseY;
+		r.Player.AddComponent<MouseLook>().axes = MouseLook.RotationAxes.MouseX;
+		var cam = Add<Camera>("MainCamera", r.Pivot.gameObject, "MainCamera");
+		cam.gameObject.AddComponent<f>();
+		var moving = Obj("WeaponAnim", cam.gameObject, null, true, typeof(Animation), typeof(WeaponMoveMent));
+
+		r.Gear = Obj("GearManager", moving, "GearManager", true, typeof(AudioSource));
+		var gears = r.Gear.AddComponent<WeaponManager>();
+		gears.RayStart = r.Gear.transform;
+		gears.RayCastlayerMask = -5;
+		gears.gear = new GameObject[Guns.Length];
+		for (int i = 0; i < Guns.Length; i++) gears.gear[i] = Gun(i, r.Gear, cam);
+		gears.SecondWeaponIndex = 1;
+		gears.crosshairController = Add<CrosshairController>("Crosshair", r.Gear);
+		gears.AimCross = gears.crosshairController.gameObject;
+		var shell = Obj("Shell", null, null, true, typeof(Rigidbody), typeof(RotateBullet), typeof(bulletdestroyd));
+		Box("Case", shell, Vector3.zero, Vector3.one * 0.05f);
+		gears.BulletShellAssigned = Asset(shell);
+		var thrower = Obj("GrenadeLauncher", moving, null, true, typeof(AudioSource));
+		thrower.transform.localPosition = new Vector3(0, 0, 0.8f);
+		var toss = thrower.AddComponent<GrenadeOut>();
+		toss.AnimObj = moving;
+		toss.GrenadePrefab = grenade;
+		toss.power = 15;
+		thrower.AddComponent<throws>().AnimObj = moving;
+		gears.GrenadeLauncher = thrower;
+		var special = Obj("SpecialWeaponManager", r.Gear, "SpecialWeaponManager");
+		special.AddComponent<SpecialWeaponManager>().Weapons = new[] { r.Gear, r.Gear };
+		special.AddComponent<ScecialWeapon>().Weapons = new[] { r.Gear, r.Gear };
+
+		r.Touch = Obj("TouchControls");
+		var t = r.Input = r.Player.AddComponent<TouchScreenInput>();
+		t.cameraPivot = r.Pivot;
+		t.Masking = -5;
+		t.moveOutline = Pad("MoveArea", r.Touch, 20, 20, 360, 300);
+		t.movePad = Add<GUITexture>("MovePad", r.Touch);
+		t.RunButton = Pad("RunButton", r.Touch, 150, 360, 100, 80);
+		t.FireButtom = Pad("FireButton", r.Touch, 1000, 40, 140, 140);
+		t.jumpButton = Pad("JumpButton", r.Touch, 1150, 190, 110, 110);
+		t.AimingButtom = Pad("AimButton", r.Touch, 1150, 330, 110, 110);
+		t.CrouchButtom = Pad("CrouchButton", r.Touch, 1150, 470, 110, 110);
+		t.SpecialWeaponButtom = Pad("GrenadeButton", r.Touch, 1010, 330, 110, 110);
+		t.Reload = Pad("ReloadButton", r.Touch, 860, 40, 110, 110);
+		t.WeaponImage = Pad("WeaponImage", r.Touch, 540, 600, 200, 100);
+		t.MiddleFireButton = Pad("MiddleFireButton", r.Touch, 580, 300, 120, 120);
+		t.WeaponImage.gameObject.AddComponent<WeaponImageChangeColor>();
+		var icon = t.SpecialWeaponButtom.gameObject.AddComponent<AutoChangeIcon>();
+		icon.Icon = Assets<Texture2D>("GrenadeIcon", 2);
+		r.Pads = new[] { t.moveOutline, t.RunButton, t.FireButtom, t.jumpButton, t.AimingButtom, t.CrouchButtom, t.SpecialWeaponButtom, t.Reload, t.WeaponImage, t.MiddleFireButton };
+		r.Fire = t.FireButtom.gameObject; r.Aim = t.AimingButtom.gameObject; r.Crouch = t.CrouchButtom.gameObject;
+
+		var move = r.Player.AddComponent<LWCharacterController>();
+		move.MouseX = r.Player;
+		move.MouseY = r.Pivot.gameObject;
+		move.PlayerHead = head;
+		move.playerWeapons = move.RuningAnim = move.WeaponFallAnim = moving;
+		move.NetWorkManager = net;
+		move.walkspeed = 4; move.runspeed = 7;
+		move.drop = move.concrete = move.wood = move.dirt = move.metal = move.snow = Assets<AudioClip>("Step", 2);
+		r.Player.AddComponent<IsGroundedDetect>().Lay = -5;
+		r.Player.AddComponent<GroundedDetecter>().Lay = -5;
+		var platform = r.Player.AddComponent<PlatformSetted>();
+		platform.DetectPlatform = true;
+		platform.MouseScript1 = r.Player;
+		platform.MouseScript2 = r.Pivot.gameObject;
+		platform.MobileControl = r.Player;
+		platform.TouchScreenButton = r.Touch;
+
+		var arrow = r.Player.AddComponent<DamageIndicator>();
+		arrow.PlayerTransform = r.Player.transform;
+		arrow.Indicator = Obj("HitArrow", cam.gameObject).transform;
+		arrow.IndicatorRendererF = Add<MeshRenderer>("ArrowFront", arrow.Indicator.gameObject);
+		arrow.IndicatorRendererS = Add<MeshRenderer>("ArrowSide", arrow.Indicator.gameObject);
+		r.Health = r.Player.AddComponent<Health>();
+		r.Health.damageIndicator = arrow;
+		r.Health.GearManagerObj = r.Gear;
+		r.Health.AnimObjFall = r.Health.AnimObjRun = moving;
+		r.Health.CameraObj = cam;
+		r.Health.TouchScreenButtom = r.Touch;
+		r.DeadBody = r.Health.DeadBody = Obj("PlayerDeadBody", null, null, false, typeof(Rigidbody));
+		Box("Corpse", r.DeadBody, Vector3.zero, new Vector3(0.6f, 0.4f, 1.8f));
+		r.Health.EquipWhenDead = true;
+		var loadout = Obj("LoadoutPanel", null, null, false);
+		r.Health.EquipmentObject = loadout;
+		var pick = loadout.AddComponent<SetLoadOutInGame>();
+		pick.WpManager = gears;
+		pick.MainWeaponImages = Assets<Texture2D>("GunImage", Guns.Length);
+		for (int i = 1; i <= 3; i++) { string name = "Loadout#" + i; Button("Loadout" + i + "Button", loadout, () => pick.SelectLoadOut(name)); }
+		var equip = loadout.AddComponent<EquipmentSetupInGame>();
+		equip.WeaponManagerObj = r.Gear;
+		equip.WeaponTex = Assets<Texture2D>("GunImage", Guns.Length - 1);
+		equip.SG = Assets<Texture2D>("GrenadeIcon", 2);
+		r.Player.AddComponent<Reset>().ResetPoint = resetPoint;
+		return r;
+	}
+
+	/// A gun of the table, as a gear object of WeaponManager: its stats, attachments (saved under its name), flash and shell port.
+	public static GameObject Gun(int i, GameObject parent, Camera cam)
+	{
+		var g = Guns[i];
+		var go = Obj(g.Name, parent, "Rifile", true, typeof(AudioSource));
+		var r = go.AddComponent<WeaponRifle>();
+		r.GunDamage = g.Damage; r.accuracy = g.Acc; r.AimAcc = g.AimAcc; r.range = g.Range; r.fireRate = g.Rate; r.fullAmmo = r.AmmoLeft = g.Ammo; r.UnlockLevel = g.Unlock;
+		r.Cam = cam;
+		r.Anim = go.AddComponent<Animation>();
+		var aim = go.AddComponent<WeaponRifleAim>();
+		aim.Cam = cam;
+		aim.AimPosition = new Vector3(0, -0.05f, 0.1f);
+		(r.SigMan = go.AddComponent<SightsManager>()).WeaponName = g.Name;
+		r.SigMan.Sights = Parts(go, typeof(SightsParameter), "IronSight 0 0 0 0 0 0", "RedDot 2 0 -0.3 -0.2 0 0", "Scope 6 0 0.5 -0.6 50 0");
+		r.SigMan.Sights[2].GetComponent<SightsParameter>().AimMagnificationValue = 25;
+		(r.MuzMan = go.AddComponent<MuzzleManager>()).WeaponName = g.Name;
+		r.MuzMan.Muzzles = Parts(go, typeof(MuzzleParameter), "NoMuzzle 0 0 0 0 0 0", "Silencer 4 -3 0 0 -20 0", "Compensator 3 0 -0.5 -0.2 0 0");
+		(r.MagMan = go.AddComponent<MagManager>()).WeaponName = g.Name;
+		r.MagMan.Mags = Parts(go, typeof(MagParameter), "StandardMag 0 0 0 0 0 0", "ExtendedMag 5 0 0.2 0 0 10");
+		(r.ExtraAttachment = go.AddComponent<ExtraAttachmentManager>()).WeaponName = g.Name;
+		r.ExtraAttachment.ExtraAttachments = Parts(go, typeof(ExtraAttachmentsParameter), "NoExtra 0 0 0 0 0 0", "Grip 2 0 -0.5 0 0 0", "Laser 7 0 -1 0 0 0");
+		r.GunFlash = Flash(go, i == Guns.Length - 1).gameObject;
+		r.Shell = Add<LaunchShell>("ShellPort", go);
+		go.AddComponent<Event>().ShellLauncher = r.Shell.gameObject;
+		return go;
+	}
+
+	// Attachments of one kind: "Name UnlockLevel Damage CloseAccuracy FarAccuracy Range ClipSize" each.
+	static GameObject[] Parts(GameObject gun, Type kind, params string[] specs)
+	{
+		string[] fields = { "UnlockLevel", "Damage", "CloseAccuracy", "FarAccuracy", "Range", "ClipSize" };
+		var parts = new GameObject[specs.Length];
+		for (int i = 0; i < specs.Length; i++)
+		{
+			string[] s = specs[i].Split(' ');
+			parts[i] = Obj(s[0], gun, null, true, kind);
+			for (int k = 0; k < fields.Length; k++)
+			{
+				var f = kind.GetField(fields[k]);
+				f.SetValue(parts[i].GetComponent(kind), Convert.ChangeType(float.Parse(s[k + 1], CultureInfo.InvariantCulture), f.FieldType));
+			}
+		}
+		return parts;
+	}
+
+	static Component Flash(GameObject parent, bool silenced = false)
+	{
+		var go = Obj("GunFlash", parent, null, true, typeof(MeshRenderer), typeof(Light));
+		if (silenced) return go.AddComponent<Gun_Flash_Silence>();
+		var flash = go.AddComponent<Gun_Flash>();
+		flash.Flasher = Assets<Texture2D>("Flare", 2);
+		return flash;
+	}
+
+	/// The body of another player or of a bot: tagged "BotDetected" with its hit box on the root (the guns read the root's tag)
+	/// and a head box on a child named "Head" above it (WeaponRifle counts a hit there as a headshot).
+	static GameObject Body(string name, bool active = true)
+	{
+		var go = Obj(name, null, "BotDetected", active);
+		var box = go.AddComponent<BoxCollider>();
+		box.center = new Vector3(0, -0.2f, 0);
+		box.size = new Vector3(0.8f, 1.6f, 0.8f);
+		var c = go.AddComponent<CharacterPrefabInterface>();
+		c.LivingBody = Obj("Model", go, null, true, typeof(Animation));
+		c.BodyAnim = c.LivingBody.GetComponent<Animation>();
+		Box("Head", c.LivingBody, new Vector3(0, 0.8f, 0), Vector3.one * 0.4f);
+		c.UpperBody = Obj("UpperBody", c.LivingBody, null, true, typeof(Animation)).transform;
+		c.UpperBody.localPosition = new Vector3(0, 0.4f, 0);
+		c.ArmsAnim = c.UpperBody.GetComponent<Animation>();
+		c.Weapons = new GameObject[Guns.Length];
+		for (int i = 0; i < Guns.Length; i++) c.Weapons[i] = Obj(Guns[i].Name, c.UpperBody.gameObject, null, i == 0);
+		c.GunFlash = (Gun_Flash)Flash(c.UpperBody.gameObject);
+		c.DeadBody = Obj("DeadBody", go, null, false);
+		return go;
+	}
+
+	/// A practice bot: a body with BOTINterface, a brain (SimpleAICodes, or New_SAIcode) and its gun (WeaponScript_AI, or New_weapon).
+	static GameObject Bot(string name, bool newBrain, bool active = true)
+	{
+		var go = Body(name, active);
+		var rb = go.AddComponent<Rigidbody>();
+		rb.freezeRotation = true;
+		var c = go.GetComponent<CharacterPrefabInterface>();
+		var gun = Obj("Gun", c.UpperBody.gameObject);
+		var muzzle = Obj("RayStart", gun);
+		muzzle.transform.localPosition = new Vector3(0, 0, 0.6f);
+		var eye = Obj("Eye", go);
+		eye.transform.localPosition = new Vector3(0, 0.5f, 0.5f);
+		var bot = go.AddComponent<BOTINterface>();
+		bot.GUN = gun;
+		bot.Charac = c;
+		int[] damage = { 4, 6, 8, 11, 15 };
+		float[] spread = { 6, 4, 3, 2, 1 }, search = { 4, 3, 2, 1.5f, 1 }, turn = { 2, 3, 4, 6, 8 };
+		if (newBrain)
+		{
+			var ai = go.AddComponent<New_SAIcode>();
+			ai.DetectedObject = eye; ai.Gun = gun; ai.CharacterInterface = c; ai.RotateSpeed = 90;
+			ai.Mask = ai.NoneDetectLayer = ai.GrounderMask = -5; ai.SearchTime = search; ai.AttackDampTime = turn;
+			var w = gun.AddComponent<New_weapon>();
+			w.RayStart = muzzle; w.AIMotor = ai; w.layerMask = -5; w.Damage = damage; w.Accurate = spread; w.fireRate = 0.5f;
+		}
+		else
+		{
+			var ai = go.AddComponent<SimpleAICodes>();
+			ai.DetectedObject = eye; ai.Gun = gun; ai.CharacterInterface = c; ai.RotateSpeed = 90;
+			ai.Mask = ai.NoneDetectLayer = ai.GrounderMask = -5; ai.SearchTime = search; ai.AttackDampTime = turn;
+			var w = gun.AddComponent<WeaponScript_AI>();
+			w.RayStart = muzzle; w.AIMotor = ai; w.layerMask = -5; w.Damage = damage; w.Accurate = spread; w.fireRate = 0.5f;
+		}
+		return go;
+	}
+
+	/// The map every match scene shares: ground, cover of each surface tag, spawn points ("RebornPoint"), "ResetPoint",
+	/// and the level props (jump pad, spinners, hologram, music, random poster, scene-change portal with its preload picture).
+	static Transform resetPoint;
+
+	static Transform[] Level()
+	{
+		Box("Ground", null, new Vector3(0, -0.5f, 0), new Vector3(60, 1, 60), "Concrete");
+		Box("Crate", null, new Vector3(6, 0.75f, 14), new Vector3(1.5f, 1.5f, 1.5f), "Wood");
+		Box("MetalWall", null, new Vector3(-10, 1.5f, 0), new Vector3(0.5f, 3, 8), "Metal");
+		Box("DirtMound", null, new Vector3(10, 0.25f, -10), new Vector3(4, 0.5f, 4), "Dirt");
+		var spawns = new Transform[6];
+		for (int i = 0; i < spawns.Length; i++)
+		{
+			spawns[i] = Obj("RebornPoint" + i, null, "RebornPoint").transform;
+			spawns[i].position = new Vector3(i % 2 == 0 ? -8 : 8, 1, (i / 2 - 1) * 8);
+		}
+		(resetPoint = Obj("ResetPoint", null, "ResetPoint").transform).position = new Vector3(0, 2, 0);
+		var pad = Box("JumpPad", null, new Vector3(0, 0.1f, 10), new Vector3(2, 0.2f, 2), null, true).gameObject;
+		pad.AddComponent<AudioSource>();
+		pad.AddComponent<BumpRigid>();
+		var fan = Obj("Fan", null, null, true, typeof(Rotater), typeof(MeshRenderer));
+		fan.transform.position = new Vector3(-10, 4, 0);
+		fan.GetComponent<Rotater>().RotateVector = Vector3.up;
+		var holo = Add<AndromedaModelSystem>("Hologram");
+		holo.transform.position = new Vector3(0, 3, 20);
+		holo.hologramModel = Obj("HologramModel", holo.gameObject, null, true, typeof(MeshRenderer));
+		Obj("Music", null, null, true, typeof(AudioSource), typeof(random)).GetComponent<random>().Songs = Assets<AudioClip>("Song", 2);
+		Obj("Poster", null, null, true, typeof(MeshRenderer), typeof(RandomMat)).GetComponent<RandomMat>().LWPTex = Assets<Texture2D>("PosterTex", 2);
+		Add<ShowTexture>("MapTitle");
+		Obj("Preload", null, "Preload", true, typeof(PreloadScript));
+		Box("ExitPortal", null, new Vector3(25, 1, 25), new Vector3(2, 3, 2), null, true).gameObject.AddComponent<TriggedChangeScence>().Scence = "MainMenu";
+		var siren = Obj("Siren", null, null, true, typeof(AudioSource));
+		Box("AlarmTrigger", null, new Vector3(-25, 1, -25), new Vector3(2, 3, 2), null, true).gameObject.AddComponent<Trigger>().XSD = siren;
+		var demo = Obj("DemoCamera", null, null, true, typeof(Camera), typeof(ExplosionAtPoint));
+		demo.transform.position = new Vector3(0, 20, -20);
+		demo.transform.LookAt(Vector3.zero);
+		demo.GetComponent<Camera>().enabled = false;
+		demo.GetComponent<ExplosionAtPoint>().explosionPrefab = ExplosionPrefab().transform;
+		return spawns;
+	}
+
+	static GameObject ExplosionPrefab()
+	{
+		var go = Obj("Explosion", null, null, true, typeof(ParticleEmitter), typeof(AudioSource), typeof(ParticleScript), typeof(DestroyRubble));
+		go.GetComponent<DestroyRubble>().particleEmitters = go.GetComponent<ParticleScript>().AllPar = new[] { go.GetComponent<ParticleEmitter>() };
+		go.GetComponent<DestroyRubble>().time = 0.5f;
+		Add<TimedObjectDestructor>("Smoke", go).timeOut = 1;
+		return Asset(go);
+	}
+
+	static GameObject GrenadePrefab()
+	{
+		var go = Obj("Grenade", null, null, true, typeof(Rigidbody), typeof(MeshRenderer), typeof(AudioSource), typeof(RotateGrenade));
+		go.AddComponent<SphereCollider>().radius = 0.1f;
+		var boom = go.AddComponent<GrenadeExplosion>();
+		boom.Mask = -5;
+		boom.DelayTime = 3;
+		boom.Explosion = ExplosionPrefab();
+		return Asset(go);
+	}
+
+	// Hit effects by particle type: 0 untagged, 1 concrete, 2 wood, 3 metal, 4 dirt, 5 (unused), 6 blood.
+	static GameObject[] HitEffects()
+	{
+		string[] kinds = { "Untagged", "Concrete", "Wood", "Metal", "Dirt", "Unused", "Blood" };
+		var pre = new GameObject[kinds.Length];
+		for (int i = 0; i < pre.Length; i++)
+		{
+			var go = Obj("Hit" + kinds[i], null, null, true, typeof(AudioSource), typeof(ParticleEmitter));
+			go.AddComponent<GeneratePar>().AllPar = new[] { go.GetComponent<ParticleEmitter>() };
+			pre[i] = Asset(go);
+		}
+		return pre;
+	}
+
+	static Transform SpawnGroup(string name, float x)
+	{
+		var group = Obj(name).transform;
+		for (int i = 0; i < 3; i++) Obj(name + i, group.gameObject, "RebornPoint").transform.position = new Vector3(x, 1, (i - 1) * 6);
+		return group;
+	}
+
+	static GameObject Target(string name, Vector3 at, int index, GameObject report)
+	{
+		var t = Add<TrainingTarget>(name, null, null, false);
+		t.transform.position = at;
+		t.gameObject.AddComponent<Animation>();
+		t.Anim = t.gameObject;
+		t.ReportObj = report;
+		t.TargetIndex = index;
+		t.WaitTIme = 2;
+		Box("Board", t.gameObject, new Vector3(0, 0.5f, 0), new Vector3(1, 2, 0.2f), "Enemy").gameObject.AddComponent<TartgetDamageReciever>().Root = t.gameObject;
+		return t.gameObject;
+	}
+
+	static GameObject Window(string name, GameObject parent, string button, Action ok)
+	{
+		var w = Obj(name, parent, null, false, typeof(Animation));
+		Button(button, w, ok);
+		return w;
+	}
+
+	static GameObject Fader(string name, GameObject parent)
+	{
+		var go = Obj(name, parent, null, false, typeof(Image));
+		go.AddComponent<ScreenFade>().AutoFadeIn = false;
+		return go;
+	}
+
+	static Text[] Texts(string name, GameObject parent)
+	{
+		var t = new Text[4];
+		for (int i = 0; i < t.Length; i++) t[i] = Text(name + i, parent);
+		return t;
+	}
+
+	static BoxCollider Box(string name, GameObject parent, Vector3 at, Vector3 size, string tag = null, bool trigger = false)
+	{
+		var b = Add<BoxCollider>(name, parent, tag);
+		b.transform.localPosition = at;
+		b.size = size;
+		b.isTrigger = trigger;
+		return b;
+	}
+
+	// A touch button: a GUITexture at these pixels, which ButtomsSetup keeps (and MobileInputCustomize moves and resizes).
+	static GUITexture Pad(string name, GameObject parent, float x, float y, float w, float h)
+	{
+		var g = Add<GUITexture>(name, parent);
+		g.pixelInset = new Rect(x, y, w, h);
+		var setup = g.gameObject.AddComponent<ButtomsSetup>();
+		setup.ValuaName = name;
+		setup.DefaultValue = g.pixelInset;
+		return g;
+	}
+
+	static T[] Assets<T>(string name, int n) where T : UnityEngine.Object
+	{
+		var a = new T[n];
+		for (int i = 0; i < n; i++) { a[i] = (T)Activator.CreateInstance(typeof(T), true); a[i].name = name + i; }
+		return a;
+	}
+
+	// A prefab asset, marked so before it is switched on: a template never wakes (no Awake, no timers on it).
+	static GameObject Asset(GameObject root) { EngineHost.Prefab(root); return Prefab(root); }
+}
