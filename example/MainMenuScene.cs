@@ -30,7 +30,8 @@ public static partial class Scenes
 		{
 			lan = Add<LAN_MultiplayerInGameController_uNET>("LANManager", null, "uNET_LANManager");
 			lan.DataTransferer = lan.gameObject.AddComponent<NetworkTransporting_uNET>();
-			lan.InGameControl = lan.DataTransferer.ControllerInGame = None<InGameController>(lan.gameObject);
+			lan.InGameControl = lan.DataTransferer.ControllerInGame = Nothing<InGameController>();
+			typeof(NetworkTransporting_uNET).GetField("NetMan", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(lan.DataTransferer, lan);   // [SerializeField]
 		}
 
 		// The menu camera, its places by SmoothCameraTransform.status (0 menu, 1 multiplayer, 2 training, 3 lobby character).
@@ -292,15 +293,6 @@ public static partial class Scenes
 	static GameObject Fader(string name, GameObject parent, bool active)
 	{
 		return Obj(name, parent, null, active, typeof(Image), typeof(ScreenFade));
-	}
-
-	// A reference the scene leaves empty ("None"): this stand-in is destroyed at the end of the frame, so it reads as
-	// null from then on, and SceneKit's blank fill (which would run a live placeholder) leaves the field alone.
-	static T None<T>(GameObject parent) where T : Component
-	{
-		T c = Add<T>("None", parent, null, false);
-		UnityEngine.Object.Destroy(c.gameObject);
-		return c;
 	}
 
 	static WeaponsGroupManager Group(string name, GameObject parent)

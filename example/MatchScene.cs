@@ -5,18 +5,14 @@
 // reload 860,40 (915 95), weapon image 540,600 200x100 (tap 640 650: reload; press there, lift elsewhere: switch),
 // middle fire 580,300 120x120 (640 360, while aiming); any other pixel is a look finger.
 using System;
-using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using static SceneKit;
 
 public static partial class Scenes
 {
-	/// The guns, in the order of their index everywhere (loadouts, inventory, WeaponManager.gear).
-	public static readonly (string Name, int Damage, float Acc, float AimAcc, float Range, float Rate, int Ammo, int Unlock)[] Guns = {
-		("AssaultRifle", 25, 3f, 1f, 300f, 0.1f, 30, 0), ("SMG", 18, 4f, 2f, 150f, 0.06f, 35, 0), ("Shotgun", 70, 8f, 6f, 40f, 0.8f, 8, 3),
-		("SniperRifle", 120, 10f, 0.2f, 800f, 1.2f, 5, 5), ("LMG", 28, 5f, 2f, 300f, 0.09f, 100, 8), ("BattleRifle", 40, 2.5f, 0.8f, 400f, 0.25f, 20, 10),
-		("Carbine", 22, 3f, 1.2f, 250f, 0.08f, 30, 2) };
+	// What the match adds to the menu's weapons (Weapon(i), WeaponNames: same names, stats and attachments): spread, range, fire rate.
+	static readonly float[] Spread = { 3, 4, 8, 10, 5, 2.5f, 3 }, AimSpread = { 1, 2, 6, 0.2f, 2, 0.8f, 1.2f }, Ranges = { 300, 150, 40, 800, 300, 400, 250 }, Rates = { 0.1f, 0.06f, 0.8f, 1.2f, 0.09f, 0.25f, 0.08f };
 
 	/// The pieces of the player's rig that the scenes wire to.
 	public class Rig { public GameObject Player, Gear, Touch, Fire, Aim, Crouch, DeadBody; public Transform Pivot; public TouchScreenInput Input; public Health Health; public GUITexture[] Pads; }
@@ -30,6 +26,8 @@ public static partial class Scenes
 
 		var net = Obj("NetWorkManager", null, "NetWorkManager");
 		var game = net.AddComponent<InGameController>();
+		game.photonNetworking = Nothing<MultiplayerController_PhotonEngine>();
+		game.LAN_uNETManager = Nothing<LAN_MultiplayerInGameController_uNET>();
 		var pause = Obj("PauseMenu", null, "InGamePauseMenu", true, typeof(AudioSource));
 		var particles = Add<OfflineCreateParticle>("OfflineParticleGenerater", null, "OfflineParticleGenerater", false);
 		particles.Pre = hits;
@@ -45,6 +43,8 @@ public static partial class Scenes
 		if (team)
 		{
 			var mode = net.AddComponent<ModeTeamDeathMatch>();
+			mode.ControllerInGame = game;
+			mode.LocalPlayer = rig.Player;
 			mode.AddScoreMessage = game.AddScoreMessage;
 			mode.InputController = rig.Input;
 			mode.TouchScreenButtons = rig.Touch;
@@ -58,7 +58,12 @@ public static partial class Scenes
 			mode.TeamBPlayerName = Texts("TeamBName", mode.ResultWindow); mode.TeamBPlayersSocre = Texts("TeamBScore", mode.ResultWindow);
 		}
 		else if (!practice)
-			net.AddComponent<ModeDeathMatch>().AddScoreMessage = game.AddScoreMessage;
+		{
+			var mode = net.AddComponent<ModeDeathMatch>();
+			mode.ControllerInGame = game;
+			mode.LocalPlayer = rig.Player;
+			mode.AddScoreMessage = game.AddScoreMessage;
+		}
 
 		var menu = pause.AddComponent<InGamePausedMenu>();
 		menu.TouchScreenButtom = rig.Touch;
@@ -106,7 +111,7 @@ public static partial class Scenes
 		hide.InputController = rig.Input;
 		hide.CrouchButton = rig.Crouch;
 		var ui = Obj("TrainingUI");
-		var fader = Fader("PortalFader", ui);
+		var fader = Fader("PortalFader", ui, false);
 		var walk = Obj("WalkTutorial");
 		var hint = Text("WalkHint", walk, "Walk through the portal ahead");
 		var tutor = Obj("WeaponTutorial", null, null, false);
@@ -125,10 +130,10 @@ public static partial class Scenes
 		lesson.AutoMaticFireWindow = Window("AutoFireWindow", ui, "AutoFireOKButton", lesson.OnAutomaticComfirm);
 		lesson.AimFIreWindow = Window("AimFireWindow", ui, "AimFireOKButton", lesson.OnAimTargetPressed);
 		lesson.ChangeWeaponWindow = Window("ChangeWeaponWindow", ui, "ChangeWeaponOKButton", lesson.OnChangeWeaponPressed);
-		lesson.AutoAimHint = Text("AutoAimHint", ui, "Touch the target to fire at it").gameObject;
-		lesson.AimHint = Text("AimHint", ui, "Aim and shoot the far targets").gameObject;
+		lesson.AutoAimHint = Text("AutoAimHint", ui, "Touch the target to fire at it", false).gameObject;
+		lesson.AimHint = Text("AimHint", ui, "Aim and shoot the far targets", false).gameObject;
 		lesson.EndingHint = Text("EndingHint", ui, "Training complete", false).gameObject;
-		lesson.EndingFader = Fader("EndingFader", ui);
+		lesson.EndingFader = Fader("EndingFader", ui, false);
 		lesson.CloseTarget = Target("CloseTarget", new Vector3(0, 1, -12), 0, tutor);
 		lesson.FarTarget0 = Target("FarTarget0", new Vector3(-5, 1, 0), 1, tutor);
 		lesson.FarTarget1 = Target("FarTarget1", new Vector3(5, 1, 0), 1, tutor);
@@ -142,10 +147,10 @@ public static partial class Scenes
 
 	/// The player: tagged "Player", moved by LWCharacterController (keyboard) or TouchScreenInput (touch), its camera in a pivot
 	/// that pitches, its guns under the camera, its touch buttons in "TouchControls" and its loadout panel shown while dead.
-	public static Rig PlayerRig(Vector3 at, GameObject net, GameObject grenade)
+	public static Rig PlayerRig(Vector3 at, GameObject net, GameObject grenade, GameObject parent = null)
 	{
 		var r = new Rig();
-		r.Player = Obj("Player", null, "Player", true, typeof(CharacterController), typeof(AudioSource));
+		r.Player = Obj("Player", parent, "Player", true, typeof(CharacterController), typeof(AudioSource));
 		r.Player.transform.position = at;
 		r.Player.AddComponent<Rigidbody>().isKinematic = true;
 		var head = Obj("PlayerHead", r.Player);
@@ -161,8 +166,8 @@ public static partial class Scenes
 		var gears = r.Gear.AddComponent<WeaponManager>();
 		gears.RayStart = r.Gear.transform;
 		gears.RayCastlayerMask = -5;
-		gears.gear = new GameObject[Guns.Length];
-		for (int i = 0; i < Guns.Length; i++) gears.gear[i] = Gun(i, r.Gear, cam);
+		gears.gear = new GameObject[WeaponNames.Length];
+		for (int i = 0; i < WeaponNames.Length; i++) gears.gear[i] = Gun(i, r.Gear, cam);
 		gears.SecondWeaponIndex = 1;
 		gears.crosshairController = Add<CrosshairController>("Crosshair", r.Gear);
 		gears.AimCross = gears.crosshairController.gameObject;
@@ -174,16 +179,18 @@ public static partial class Scenes
 		var toss = thrower.AddComponent<GrenadeOut>();
 		toss.AnimObj = moving;
 		toss.GrenadePrefab = grenade;
-		toss.power = 15;
+		toss.power = 8;
 		thrower.AddComponent<throws>().AnimObj = moving;
 		gears.GrenadeLauncher = thrower;
 		var special = Obj("SpecialWeaponManager", r.Gear, "SpecialWeaponManager");
 		special.AddComponent<SpecialWeaponManager>().Weapons = new[] { r.Gear, r.Gear };
 		special.AddComponent<ScecialWeapon>().Weapons = new[] { r.Gear, r.Gear };
 
-		r.Touch = Obj("TouchControls");
+		r.Touch = Obj("TouchControls", parent);
 		var t = r.Input = r.Player.AddComponent<TouchScreenInput>();
 		t.cameraPivot = r.Pivot;
+		t.MainCamera = cam;
+		t.SpecialWeaponManage = special;
 		t.Masking = -5;
 		t.moveOutline = Pad("MoveArea", r.Touch, 20, 20, 360, 300);
 		t.movePad = Add<GUITexture>("MovePad", r.Touch);
@@ -208,6 +215,7 @@ public static partial class Scenes
 		move.PlayerHead = head;
 		move.playerWeapons = move.RuningAnim = move.WeaponFallAnim = moving;
 		move.NetWorkManager = net;
+		move.controller = r.Player.GetComponent<CharacterController>();
 		move.walkspeed = 4; move.runspeed = 7;
 		move.drop = move.concrete = move.wood = move.dirt = move.metal = move.snow = Assets<AudioClip>("Step", 2);
 		r.Player.AddComponent<IsGroundedDetect>().Lay = -5;
@@ -230,66 +238,41 @@ public static partial class Scenes
 		r.Health.AnimObjFall = r.Health.AnimObjRun = moving;
 		r.Health.CameraObj = cam;
 		r.Health.TouchScreenButtom = r.Touch;
-		r.DeadBody = r.Health.DeadBody = Obj("PlayerDeadBody", null, null, false, typeof(Rigidbody));
+		r.DeadBody = r.Health.DeadBody = Obj("PlayerDeadBody", parent, null, false, typeof(Rigidbody));
 		Box("Corpse", r.DeadBody, Vector3.zero, new Vector3(0.6f, 0.4f, 1.8f));
 		r.Health.EquipWhenDead = true;
-		var loadout = Obj("LoadoutPanel", null, null, false);
+		var loadout = Obj("LoadoutPanel", parent, null, false);
 		r.Health.EquipmentObject = loadout;
 		var pick = loadout.AddComponent<SetLoadOutInGame>();
 		pick.WpManager = gears;
-		pick.MainWeaponImages = Assets<Texture2D>("GunImage", Guns.Length);
+		pick.MainWeaponImages = Assets<Texture2D>("GunImage", WeaponNames.Length);
 		for (int i = 1; i <= 3; i++) { string name = "Loadout#" + i; Button("Loadout" + i + "Button", loadout, () => pick.SelectLoadOut(name)); }
 		var equip = loadout.AddComponent<EquipmentSetupInGame>();
 		equip.WeaponManagerObj = r.Gear;
-		equip.WeaponTex = Assets<Texture2D>("GunImage", Guns.Length - 1);
+		equip.WeaponTex = Assets<Texture2D>("GunImage", WeaponNames.Length - 1);
 		equip.SG = Assets<Texture2D>("GrenadeIcon", 2);
 		r.Player.AddComponent<Reset>().ResetPoint = resetPoint;
 		return r;
 	}
 
-	/// A gun of the table, as a gear object of WeaponManager: its stats, attachments (saved under its name), flash and shell port.
-	public static GameObject Gun(int i, GameObject parent, Camera cam)
+	/// The menu tutorial's character: the same rig, in the tutorial's scene object.
+	static GameObject TutorialPlayer(GameObject parent) { return PlayerRig(new Vector3(0, 1.5f, 0), null, GrenadePrefab(), parent).Player; }
+
+	/// A gun of the menu's table as a gear object of WeaponManager: its camera, aim, flash and shell port.
+	static GameObject Gun(int i, GameObject parent, Camera cam)
 	{
-		var g = Guns[i];
-		var go = Obj(g.Name, parent, "Rifile", true, typeof(AudioSource));
-		var r = go.AddComponent<WeaponRifle>();
-		r.GunDamage = g.Damage; r.accuracy = g.Acc; r.AimAcc = g.AimAcc; r.range = g.Range; r.fireRate = g.Rate; r.fullAmmo = r.AmmoLeft = g.Ammo; r.UnlockLevel = g.Unlock;
+		WeaponRifle r = Weapon(i, parent);
+		var go = r.gameObject;
+		go.tag = "Rifile";
+		go.AddComponent<AudioSource>();
+		r.accuracy = Spread[i]; r.AimAcc = AimSpread[i]; r.range = Ranges[i]; r.fireRate = Rates[i];
 		r.Cam = cam;
 		r.Anim = go.AddComponent<Animation>();
-		var aim = go.AddComponent<WeaponRifleAim>();
-		aim.Cam = cam;
-		aim.AimPosition = new Vector3(0, -0.05f, 0.1f);
-		(r.SigMan = go.AddComponent<SightsManager>()).WeaponName = g.Name;
-		r.SigMan.Sights = Parts(go, typeof(SightsParameter), "IronSight 0 0 0 0 0 0", "RedDot 2 0 -0.3 -0.2 0 0", "Scope 6 0 0.5 -0.6 50 0");
-		r.SigMan.Sights[2].GetComponent<SightsParameter>().AimMagnificationValue = 25;
-		(r.MuzMan = go.AddComponent<MuzzleManager>()).WeaponName = g.Name;
-		r.MuzMan.Muzzles = Parts(go, typeof(MuzzleParameter), "NoMuzzle 0 0 0 0 0 0", "Silencer 4 -3 0 0 -20 0", "Compensator 3 0 -0.5 -0.2 0 0");
-		(r.MagMan = go.AddComponent<MagManager>()).WeaponName = g.Name;
-		r.MagMan.Mags = Parts(go, typeof(MagParameter), "StandardMag 0 0 0 0 0 0", "ExtendedMag 5 0 0.2 0 0 10");
-		(r.ExtraAttachment = go.AddComponent<ExtraAttachmentManager>()).WeaponName = g.Name;
-		r.ExtraAttachment.ExtraAttachments = Parts(go, typeof(ExtraAttachmentsParameter), "NoExtra 0 0 0 0 0 0", "Grip 2 0 -0.5 0 0 0", "Laser 7 0 -1 0 0 0");
-		r.GunFlash = Flash(go, i == Guns.Length - 1).gameObject;
+		go.AddComponent<WeaponRifleAim>().AimPosition = new Vector3(0, -0.05f, 0.1f);
+		r.GunFlash = Flash(go, i == WeaponNames.Length - 1).gameObject;
 		r.Shell = Add<LaunchShell>("ShellPort", go);
 		go.AddComponent<Event>().ShellLauncher = r.Shell.gameObject;
 		return go;
-	}
-
-	// Attachments of one kind: "Name UnlockLevel Damage CloseAccuracy FarAccuracy Range ClipSize" each.
-	static GameObject[] Parts(GameObject gun, Type kind, params string[] specs)
-	{
-		string[] fields = { "UnlockLevel", "Damage", "CloseAccuracy", "FarAccuracy", "Range", "ClipSize" };
-		var parts = new GameObject[specs.Length];
-		for (int i = 0; i < specs.Length; i++)
-		{
-			string[] s = specs[i].Split(' ');
-			parts[i] = Obj(s[0], gun, null, true, kind);
-			for (int k = 0; k < fields.Length; k++)
-			{
-				var f = kind.GetField(fields[k]);
-				f.SetValue(parts[i].GetComponent(kind), Convert.ChangeType(float.Parse(s[k + 1], CultureInfo.InvariantCulture), f.FieldType));
-			}
-		}
-		return parts;
 	}
 
 	static Component Flash(GameObject parent, bool silenced = false)
@@ -316,8 +299,8 @@ public static partial class Scenes
 		c.UpperBody = Obj("UpperBody", c.LivingBody, null, true, typeof(Animation)).transform;
 		c.UpperBody.localPosition = new Vector3(0, 0.4f, 0);
 		c.ArmsAnim = c.UpperBody.GetComponent<Animation>();
-		c.Weapons = new GameObject[Guns.Length];
-		for (int i = 0; i < Guns.Length; i++) c.Weapons[i] = Obj(Guns[i].Name, c.UpperBody.gameObject, null, i == 0);
+		c.Weapons = new GameObject[WeaponNames.Length];
+		for (int i = 0; i < WeaponNames.Length; i++) c.Weapons[i] = Obj(WeaponNames[i], c.UpperBody.gameObject, null, i == 0);
 		c.GunFlash = (Gun_Flash)Flash(c.UpperBody.gameObject);
 		c.DeadBody = Obj("DeadBody", go, null, false);
 		return go;
@@ -327,8 +310,7 @@ public static partial class Scenes
 	static GameObject Bot(string name, bool newBrain, bool active = true)
 	{
 		var go = Body(name, active);
-		var rb = go.AddComponent<Rigidbody>();
-		rb.freezeRotation = true;
+		go.AddComponent<Rigidbody>().isKinematic = true;
 		var c = go.GetComponent<CharacterPrefabInterface>();
 		var gun = Obj("Gun", c.UpperBody.gameObject);
 		var muzzle = Obj("RayStart", gun);
@@ -338,6 +320,7 @@ public static partial class Scenes
 		var bot = go.AddComponent<BOTINterface>();
 		bot.GUN = gun;
 		bot.Charac = c;
+		bot.Manager = Nothing<PracticeMode>();
 		int[] damage = { 4, 6, 8, 11, 15 };
 		float[] spread = { 6, 4, 3, 2, 1 }, search = { 4, 3, 2, 1.5f, 1 }, turn = { 2, 3, 4, 6, 8 };
 		if (newBrain)
@@ -411,7 +394,8 @@ public static partial class Scenes
 
 	static GameObject GrenadePrefab()
 	{
-		var go = Obj("Grenade", null, null, true, typeof(Rigidbody), typeof(MeshRenderer), typeof(AudioSource), typeof(RotateGrenade));
+		var go = Obj("Grenade", null, null, true, typeof(Rigidbody), typeof(MeshRenderer), typeof(AudioSource));
+		Obj("Spin", go, null, true, typeof(RotateGrenade));
 		go.AddComponent<SphereCollider>().radius = 0.1f;
 		var boom = go.AddComponent<GrenadeExplosion>();
 		boom.Mask = -5;
@@ -461,13 +445,6 @@ public static partial class Scenes
 		return w;
 	}
 
-	static GameObject Fader(string name, GameObject parent)
-	{
-		var go = Obj(name, parent, null, false, typeof(Image));
-		go.AddComponent<ScreenFade>().AutoFadeIn = false;
-		return go;
-	}
-
 	static Text[] Texts(string name, GameObject parent)
 	{
 		var t = new Text[4];
@@ -492,7 +469,20 @@ public static partial class Scenes
 		var setup = g.gameObject.AddComponent<ButtomsSetup>();
 		setup.ValuaName = name;
 		setup.DefaultValue = g.pixelInset;
+		setup.DirectObject = NoObject();
 		return g;
+	}
+
+	// A reference the scene leaves empty: a sleeping stand-in outside the scene (so the blank fill neither replaces nor
+	// fills it), destroyed at the end of the frame, so the field reads null from then on.
+	static T Nothing<T>() where T : Component { return NoObject().AddComponent<T>(); }
+
+	static GameObject NoObject()
+	{
+		var go = new GameObject("None");
+		go.SetActive(false);
+		UnityEngine.Object.Destroy(go);
+		return go;
 	}
 
 	static T[] Assets<T>(string name, int n) where T : UnityEngine.Object

@@ -1,0 +1,183 @@
+// The main menu's jobs (J3-J6, J23-J25), each played from the MainMenu scene's buttons, then the rules they rest on:
+// the login errors and XP to level.
+using System.IO;
+using System.Linq;
+using GooglePlayGames;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class MenuJobsTests : Play
+{
+	const string Lobby = "frames 120";	// the login window closes, the fade and the move to the lobby
+
+	void Register(string name, string mail) => Do("type EmailInput " + mail, "type UserNameInput " + name, "type PasswordInput secret1", "click RegisterButton", "frames 3");
+	void LogIn(string nameOrMail, string password = "secret1") => Do("type LoginNameInput " + nameOrMail, "type LoginPasswordInput " + password, "click LoginButton", "frames 3");
+	static bool Shown(string name) => GameObject.Find(name) != null;
+	static string Error => Object.FindObjectOfType<PlayFabManager>().ErrorMessageBox.text;
+
+	[Fact]
+	public void J3_RegisterLoadsTheProfile_LoginByEmailIsKeptForAutoLogin()
+	{
+		Register("alice", "alice@mail.com");
+		Do(Lobby);
+		Assert.Equal((PlayFabManager.LoginState.LoggedIn, "alice", 0, 0), (PlayFabManager.loginState, PlayFabManager.UserName, PlayFabManager.Exp, PlayFabManager.GoldBars));
+		Assert.True(Shown("MainMenuWindow") && !Shown("LoginWindow"));
+		Restart();
+		LogIn("alice@mail.com");
+		Do(Lobby);
+		Assert.Equal("alice", PlayFabManager.UserName);
+		Restart();
+		Do(Lobby);
+		Assert.Equal((PlayFabManager.LoginState.LoggedIn, "alice", 0), (PlayFabManager.loginState, PlayFabManager.UserName, PlayFabManager.Exp));
+	}
+
+	[Fact]
+	public void J3_GuestKeepsTheDeviceAccount_SkipPlaysWithoutOne()
+	{
+		Do("click GuestButton", Lobby);
+		string guest = PlayFabManager.UserName;
+		Assert.Equal((PlayFabManager.LoginState.PlayAsGuest, 0), (PlayFabManager.loginState, PlayFabManager.Exp));
+		Assert.StartsWith("Guest", guest);
+		Restart();
+		Do("click GuestButton", Lobby);
+		Assert.Equal(guest, PlayFabManager.UserName);
+		Restart();
+		Do("click SkipButton", "frames 40");
+		Assert.Equal((PlayFabManager.LoginState.SkipLogIn, -1), (PlayFabManager.loginState, PlayFabManager.Exp));
+		Assert.True(Shown("MainMenuWindow") && !Shown("LoginWindow"));
+	}
+
+	[Fact]
+	public void J4_GooglePlayProgressIsImportedIntoTheAccountOnce()
+	{
+		Register("alice", "alice@mail.com");
+		Do(Lobby);
+		File.WriteAllText(PlayGamesPlatform.SavedGamePath("PlayerProgress"), "2500,40");
+		Do("click ImportButton", "frames 60");
+		Assert.Contains("Gold: 40, Level: 3", Texts);
+		Do("click ImportYesButton", "frames 60");
+		Assert.Equal((2500, 40), (PlayFabManager.Exp, PlayFabManager.GoldBars));
+		Restart();
+		LogIn("alice");
+		Do(Lobby);
+		Assert.Equal((2500, 40), (PlayFabManager.Exp, PlayFabManager.GoldBars));
+		Assert.False(EngineHost.ClickButton("ImportButton"));
+	}
+
+	[Fact]
+	public void J5_MenuByLoginState_MultiplayerPanelAndBack_QuitAfterTheRatePrompt()
+	{
+		Assert.True(Shown("LoginWindow") && !Shown("MainMenuWindow"));
+		Do("click SkipButton", "frames 40");
+		SceneManager.LoadScene("MainMenu");
+		Frames(1);
+		Assert.True(Shown("MainMenuWindow") && !Shown("LoginWindow"));
+		Do("click MultiplayerButton");
+		Assert.True(Shown("MultiplayerPanel") && Shown("ToolBar") && !Shown("QuitButton"));
+		Do("click BackButton");
+		Assert.True(!Shown("MultiplayerPanel") && !Shown("ToolBar") && Shown("QuitButton"));
+		Do("click QuitButton");
+		Assert.True(Shown("RatePrompt") && !EngineHost.QuitRequested);
+		Do("click NoThanksButton");
+		Assert.True(EngineHost.QuitRequested);
+	}
+
+	[Fact]
+	public void J6_InvitationBadgeShowsWhileAnInvitationWaits()
+	{
+		Do("click SkipButton", "frames 90");
+		Image badge = GameObject.Find("InvitationBadge").GetComponent<Image>();
+		Assert.False(badge.enabled);
+		PlayGamesPlatform.AddInvitationForHost("Bob");
+		Frames(45);
+		Assert.True(badge.enabled);
+	}
+
+	[Fact]
+	public void J23_RewardedAdWatchedToItsEndAddsFiveCoinsToTheAccount()
+	{
+		Register("alice", "alice@mail.com");
+		Do(Lobby);
+		Restart();
+		LogIn("alice");
+		// Menu loads 3 to 8 (auto-login); the 8th always offers the rewarded ad, 15 s after the load.
+		for (int load = 3; load <= 8; load++) { Restart(); Frames(2); }
+		Do("ad watched", "frames 600");
+		Assert.Equal(5, PlayFabManager.GoldBars);
+		Restart();
+		Do(Lobby);
+		Assert.Equal(5, PlayFabManager.GoldBars);
+	}
+
+	[Fact]
+	public void J24_MatchXpIsAddedToTheAccountAndTheLevelFollows()
+	{
+		Register("alice", "alice@mail.com");
+		Do(Lobby);
+		Xpmanager.IsCaculateAndSaveXp = true;	// as a match's end sets them before the menu loads
+		Xpmanager.XpToAdded = 2500;
+		SceneManager.LoadScene("MainMenu");
+		Frames(5);
+		Restart();
+		LogIn("alice");
+		Do(Lobby);
+		Assert.Equal((2500, 3), (PlayFabManager.Exp, Xpmanager.Level));
+	}
+
+	[Fact]
+	public void J25_MenuStringsAndFontComeFromTheLanguageTable()
+	{
+		Do("click SkipButton", "frames 40", "click MultiplayerButton", "click QuickMatchButton", "frames 1");
+		Assert.Contains(Texts, t => t != null && t.StartsWith("Deathmatch: every player"));
+		Do("click TeamDeathMatchButton");
+		Text intro = GameObject.Find("ModeIntroduction").GetComponent<Text>();
+		Assert.StartsWith("Team Deathmatch: two teams", intro.text);
+		Assert.Same(MultiLan.CustomFont1[MultiLan.Lan], intro.font);
+	}
+
+	// No scene of the host holds ChangeShader or ChangeCharacterShader yet: the test places them as a scene would.
+	[Fact]
+	public void J25_ShadersFollowTheQualityLevel()
+	{
+		foreach (var (level, shader) in new[] { (1, "Mobile/Bumped Diffuse"), (5, "Marmoset/Mobile/Bumped Specular IBL Fast") })
+		{
+			QualitySettings.SetQualityLevel(level);
+			var wall = new GameObject("Wall", typeof(MeshRenderer));
+			wall.GetComponent<Renderer>().sharedMaterial = new Material(Shader.Find("Standard"));
+			wall.AddComponent<ChangeShader>();
+			var body = new GameObject("Body", typeof(MeshRenderer));
+			body.GetComponent<Renderer>().sharedMaterial = new Material(Shader.Find("Standard"));
+			body.AddComponent<ChangeCharacterShader>();
+			Frames(1);
+			Assert.Equal(shader, wall.GetComponent<Renderer>().sharedMaterial.shader.name);
+			Assert.Equal(shader, body.GetComponent<Renderer>().sharedMaterial.shader.name);
+		}
+	}
+
+	[Fact]
+	public void LoginErrorsShowTheirMessage()
+	{
+		Register("alice", "alice@mail.com");
+		Restart();
+		LogIn("bob");
+		Assert.Equal("Account not found", Error);
+		LogIn("alice", "wrong12");
+		Assert.Equal("Invalid username or password", Error);
+		LogIn("alice@mail.com", "wrong12");
+		Assert.Equal("Invalid email or password", Error);
+		Register("carol", "carol-at-mail");
+		Assert.Equal("Invalid email address", Error);
+		Register("carol", "alice@mail.com");
+		Assert.Equal("Email address not available", Error);
+		Assert.Equal(PlayFabManager.LoginState.BeforeLogin, PlayFabManager.loginState);
+	}
+
+	[Fact]
+	public void XpToLevel_LevelOneFromNoExp_OneMoreEachThousand()
+	{
+		var xp = Find<Xpmanager>();
+		Assert.Equal(new[] { 1, 1, 1, 2, 2, 3, 11 }, new[] { -1, 0, 999, 1000, 1999, 2000, 10000 }.Select(xp.LevelCaculator));
+	}
+}
