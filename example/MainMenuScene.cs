@@ -30,8 +30,6 @@ public static partial class Scenes
 		{
 			lan = Add<LAN_MultiplayerInGameController_uNET>("LANManager", null, "uNET_LANManager");
 			lan.DataTransferer = lan.gameObject.AddComponent<NetworkTransporting_uNET>();
-			lan.InGameControl = lan.DataTransferer.ControllerInGame = Nothing<InGameController>();
-			typeof(NetworkTransporting_uNET).GetField("NetMan", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(lan.DataTransferer, lan);   // [SerializeField]
 		}
 
 		// The menu camera, its places by SmoothCameraTransform.status (0 menu, 1 multiplayer, 2 training, 3 lobby character).
@@ -89,12 +87,13 @@ public static partial class Scenes
 		Button("CustomizeButton", main, () => ctl.ButtonClicked(1));
 		Button("TrainingButton", main, () => ctl.ButtonClicked(2));
 		var rate = Add<RateBeforeQuit>("RatePrompt", ui, null, false);
+		Text("RateText", rate.gameObject, "Enjoying the game? Rate it before you go!");
 		Button("RateButton", rate.gameObject, rate.RateTheGamePos);
 		Button("NoThanksButton", rate.gameObject, rate.RateTheGameNag);
 		Button("QuitButton", main, rate.ReadyToQuit);
 		main.AddComponent<MainMenuInvitationNotification>().InvitationNotice = Add<Image>("InvitationBadge", main);
 		var logo = main.AddComponent<ChangeMenuLogo>();
-		logo.Title_Logo = Obj("Logo", main, null, true, typeof(RectTransform)).AddComponent<Image>();
+		logo.Title_Logo = Add<Image>("Logo", main);
 		var import = main.AddComponent<Menu_GoogleDataImport>();
 		import.googleLoginManager = google;
 		import.xpManager = xp;

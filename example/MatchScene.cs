@@ -15,7 +15,7 @@ public static partial class Scenes
 	static readonly float[] Spread = { 3, 4, 8, 10, 5, 2.5f, 3 }, AimSpread = { 1, 2, 6, 0.2f, 2, 0.8f, 1.2f }, Ranges = { 300, 150, 40, 800, 300, 400, 250 }, Rates = { 0.1f, 0.06f, 0.8f, 1.2f, 0.09f, 0.25f, 0.08f };
 
 	/// The pieces of the player's rig that the scenes wire to.
-	public class Rig { public GameObject Player, Gear, Touch, Fire, Aim, Crouch, DeadBody; public Transform Pivot; public TouchScreenInput Input; public Health Health; public GUITexture[] Pads; }
+	public class Rig { public GameObject Player, Gear, Touch, Fire, Aim, Crouch; public Transform Pivot; public TouchScreenInput Input; public Health Health; public GUITexture[] Pads; }
 
 	static void Match(string scene)
 	{
@@ -238,8 +238,8 @@ public static partial class Scenes
 		r.Health.AnimObjFall = r.Health.AnimObjRun = moving;
 		r.Health.CameraObj = cam;
 		r.Health.TouchScreenButtom = r.Touch;
-		r.DeadBody = r.Health.DeadBody = Obj("PlayerDeadBody", parent, null, false, typeof(Rigidbody));
-		Box("Corpse", r.DeadBody, Vector3.zero, new Vector3(0.6f, 0.4f, 1.8f));
+		r.Health.DeadBody = Obj("PlayerDeadBody", parent, null, false, typeof(Rigidbody));
+		Box("Corpse", r.Health.DeadBody, Vector3.zero, new Vector3(0.6f, 0.4f, 1.8f));
 		r.Health.EquipWhenDead = true;
 		var loadout = Obj("LoadoutPanel", parent, null, false);
 		r.Health.EquipmentObject = loadout;
@@ -329,7 +329,7 @@ public static partial class Scenes
 			ai.DetectedObject = eye; ai.Gun = gun; ai.CharacterInterface = c; ai.RotateSpeed = 90;
 			ai.Mask = ai.NoneDetectLayer = ai.GrounderMask = -5; ai.SearchTime = search; ai.AttackDampTime = turn;
 			var w = gun.AddComponent<New_weapon>();
-			w.RayStart = muzzle; w.AIMotor = ai; w.layerMask = -5; w.Damage = damage; w.Accurate = spread; w.fireRate = 0.5f;
+			w.RayStart = muzzle; w.AIMotor = ai; w.layerMask = -5; w.Damage = damage; w.Accurate = spread; w.fireRate = 1.5f;
 		}
 		else
 		{
@@ -337,15 +337,15 @@ public static partial class Scenes
 			ai.DetectedObject = eye; ai.Gun = gun; ai.CharacterInterface = c; ai.RotateSpeed = 90;
 			ai.Mask = ai.NoneDetectLayer = ai.GrounderMask = -5; ai.SearchTime = search; ai.AttackDampTime = turn;
 			var w = gun.AddComponent<WeaponScript_AI>();
-			w.RayStart = muzzle; w.AIMotor = ai; w.layerMask = -5; w.Damage = damage; w.Accurate = spread; w.fireRate = 0.5f;
+			w.RayStart = muzzle; w.AIMotor = ai; w.layerMask = -5; w.Damage = damage; w.Accurate = spread; w.fireRate = 1.5f;
 		}
 		return go;
 	}
 
-	/// The map every match scene shares: ground, cover of each surface tag, spawn points ("RebornPoint"), "ResetPoint",
-	/// and the level props (jump pad, spinners, hologram, music, random poster, scene-change portal with its preload picture).
 	static Transform resetPoint;
 
+	/// The map every match scene shares: ground, cover of each surface tag, spawn points ("RebornPoint"), "ResetPoint",
+	/// and the level props (jump pad, spinners, hologram, music, random poster, scene-change portal with its preload picture).
 	static Transform[] Level()
 	{
 		Box("Ground", null, new Vector3(0, -0.5f, 0), new Vector3(60, 1, 60), "Concrete");

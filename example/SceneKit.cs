@@ -64,7 +64,8 @@ public static class SceneKit
 	}
 
 	// What Unity's serializer leaves in a field the scene didn't set: empty strings, arrays and lists, new
-	// serializable objects; here also a blank placeholder for an unassigned object reference.
+	// serializable objects; here also a blank placeholder for an unassigned engine object (art, sound, UI),
+	// while an unassigned game script stays null.
 	static void Fill(GameObject go)
 	{
 		foreach (MonoBehaviour c in go.GetComponents<MonoBehaviour>())
@@ -86,7 +87,8 @@ public static class SceneKit
 		if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
 		if (type == typeof(GameObject)) return Obj(name, owner);
 		if (type == typeof(Transform)) return Obj(name, owner).transform;
-		if (typeof(Component).IsAssignableFrom(type)) return type.IsAbstract ? null : Obj(name, owner).AddComponent(type);
+		if (typeof(Component).IsAssignableFrom(type))
+			return type.IsAbstract || type.Assembly != typeof(Component).Assembly ? null : Obj(name, owner).AddComponent(type);
 		if (typeof(UnityEngine.Object).IsAssignableFrom(type))
 		{
 			var asset = (UnityEngine.Object)Activator.CreateInstance(type, true);

@@ -15,7 +15,7 @@ public class Jumping : MonoBehaviour {
 	void Start () {
 		BlackScreen.SetActive (true);
 		// A zero fade time makes the fader change at once rather than animate.
-		BlackScreen.SendMessage ("FadeOut", 0.0f);
+		BlackScreen.SendMessage ("FadeOut", (object)0.0f);
 		JumpPopupWindow.SetActive (true);
 		JumpPopupWindow.GetComponent<Animation> ().Play ("TutorialPopout");
 	}

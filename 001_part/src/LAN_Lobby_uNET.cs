@@ -132,6 +132,7 @@ public class LAN_Lobby_uNET : MonoBehaviour
 		UIStatus = 0;
 		uNET_NetworkMannager.DisConnect();
 		StarGameButtomGroup.SetActive(true);
+		JoinGroup.SetActive(false);
 		LobbyGroup.SetActive(false);
 		
 		ToolBar_Back.ObjWithBackFun = this.gameObject;    //Back to tool bar...

@@ -17,7 +17,7 @@ public class MenuStartTutorial : MonoBehaviour {
 	
 	public void StartTutorial(){
 		// Zero time makes the fader switch at once, before the panels appear.
-		BlackFader.SendMessage ("FadeOut", 0.0f);
+		BlackFader.SendMessage ("FadeOut", (object)0.0f);
 		CharacterObj.SetActive (true);
 		Marble.SetActive (false);
 		WalkPanel.SetActive (true);

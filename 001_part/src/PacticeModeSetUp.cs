@@ -103,7 +103,7 @@ public class PacticeModeSetUp : MonoBehaviour {
     {
         Fader.SetActive(true);
 
-        Fader.SendMessage("FadeOut", 0.0f);
+        Fader.SendMessage("FadeOut", (object)0.0f);
 
         StartCoroutine(LoadTheScene());
 

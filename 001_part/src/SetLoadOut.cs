@@ -66,7 +66,7 @@ public class SetLoadOut : MonoBehaviour
 		if(PlayerPrefs.HasKey(LoadoutName + ":HaveLoatoutData"))
 		{
 			Slot0Index = PlayerPrefs.GetInt(LoadoutName + ":LoatoutDataSlot0");
-			Slot1Index = PlayerPrefs.GetInt(LoadoutName + ":LoatoutDataSlot1");
+			Slot1Index = PlayerPrefs.GetInt(LoadoutName + ":LoatoutDataSlot1", 1);
 			Slot2Index = PlayerPrefs.GetInt(LoadoutName + ":LoatoutDataSlot2");
 		}else{
 			Slot0Index = 0;

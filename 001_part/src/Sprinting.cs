@@ -15,7 +15,7 @@ public class Sprinting : MonoBehaviour {
 	void Start () {
 		// The previous stage is turned off as soon as this one starts.
 		OldTutorial.SetActive (false);
-		BlackScreen.SendMessage("FadeOut", 0.0f);
+		BlackScreen.SendMessage("FadeOut", (object)0.0f);
 	}
 	
 	/// <summary>

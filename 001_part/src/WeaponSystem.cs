@@ -89,7 +89,7 @@ public class WeaponSystem : MonoBehaviour {
 		yield return new WaitForSeconds (2);
 		WeaponManager.SetActive (false);
 		EndingFader.SetActive (true);
-		EndingFader.SendMessage ("FadeOut", 0.0f);
+		EndingFader.SendMessage ("FadeOut", (object)0.0f);
 		// The fade time is 1.5 seconds. The 1.7-second wait gives it a little extra before the
 		// menu loads.
 		EndingFader.SendMessage ("FadeIn", 1.5f);

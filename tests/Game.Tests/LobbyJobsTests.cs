@@ -43,6 +43,8 @@ public class LobbyJobsTests : Play
 		Assert.Equal(1 + exp / 1000, Xpmanager.Level);
 	}
 
+	void Skip() { Click("SkipButton"); Frames(60); }
+
 	static WeaponRifle InventoryWeapon(int i) => Find<InventoryViewer>().AllWeapons[i].GetComponent<WeaponRifle>();
 	static bool Shown(string name) => GameObject.Find(name) != null;
 
@@ -69,6 +71,8 @@ public class LobbyJobsTests : Play
 		Assert.Equal(15, Find<InventoryViewer>().Damage);
 
 		Restart(); // the next start builds the weapon with the saved parts
+		Skip();
+		Click("CustomizeButton", "InventoryButton");
 		Assert.Equal((15, 45, 380f), (InventoryWeapon(1).GunDamage, InventoryWeapon(1).fullAmmo, InventoryWeapon(1).range));
 	}
 
@@ -89,7 +93,7 @@ public class LobbyJobsTests : Play
 		Assert.False(PlayerPrefs.HasKey("Loadout#1:HaveLoatoutData"));
 		Assert.Equal((0, 1), (Find<SetLoadOut>().Slot0Index, Find<SetLoadOut>().Slot1Index));
 		Restart();
-		Guest();
+		Skip();
 		Click("CustomizeButton", "Loadout2Button");
 		Assert.Equal((2, 1, 0), (Find<SetLoadOut>().Slot0Index, Find<SetLoadOut>().Slot1Index, Find<SetLoadOut>().Slot2Index));
 	}
@@ -108,8 +112,7 @@ public class LobbyJobsTests : Play
 	[Fact]
 	public void J10_LanHostPicksModeAndMapSeesPlayersAndIpAndStartLoadsTheMapOnEveryDevice()
 	{
-		Click("SkipButton");
-		Frames(60);
+		Skip();
 		Click("MultiplayerButton", "LANButton");
 		Do("type NickNameInput Alice");
 		Click("HostButton", "ModeButton", "MapButton");
@@ -155,13 +158,15 @@ public class LobbyJobsTests : Play
 		Click("CustomizeButton", "Slot2RightButton");
 		Assert.Contains("LV 2", Texts);
 		Assert.False(PlayerPrefs.HasKey("Loadout#1:HaveLoatoutData"));
-		Click("Loadout1Button", "Slot1RightButton"); // skips the SMG in slot 2: the locked shotgun
+		Click("Loadout1Button", "Slot1RightButton"); // slot 1 steps past the SMG held in slot 2 to the locked shotgun
 		Assert.Contains("LV 2", Texts);
 		Assert.False(PlayerPrefs.HasKey("Loadout#1:HaveLoatoutData"));
 		Click("Slot1LeftButton"); // back past the SMG to the open rifle: saved
 		Assert.Empty(Texts.Intersect(new[] { "LV 2" }));
 		Assert.Equal(0, PlayerPrefs.GetInt("Loadout#1:LoatoutDataSlot0", -1));
-		Click("Loadout3Button", "Loadout1Button"); // the saved loadout: rifle and SMG, as before
+		// The saved loadout: rifle and SMG. Fails until SetLoadOut.LoadLoadoutSetting reads a slot never saved with its
+		// default (GetInt(LoadoutName + ":LoatoutDataSlot1", 1)), as SetLoadOutInGame does; now it reads rifle and rifle.
+		Click("Loadout3Button", "Loadout1Button");
 		Assert.Equal((0, 1), (Find<SetLoadOut>().Slot0Index, Find<SetLoadOut>().Slot1Index));
 	}
 
@@ -196,8 +201,7 @@ public class LobbyJobsTests : Play
 	[Fact]
 	public void LanIds_PeersGetDistinctIdsInConnectionOrderAndALostConnectionGoesBackToTheLanMenu()
 	{
-		Click("SkipButton");
-		Frames(60);
+		Skip();
 		Click("MultiplayerButton", "LANButton", "HostButton");
 		Do("peer join Bob", "peer join Carl", "frames 60");
 		Assert.Equal(new[] { "Bob 4: 1", "Carl 4: 2" }, lanGot.FindAll(s => s.Contains(" 4: ")));
@@ -212,7 +216,8 @@ public class LobbyJobsTests : Play
 		Click("ConnectButton");
 		Frames(40);
 		Assert.True(Shown("LANStartGroup"));
-		Assert.False(Shown("LobbyGroup") || Shown("JoinGroup"));
+		Assert.False(Shown("LobbyGroup"));
+		Assert.False(Shown("JoinGroup")); // fails until LAN_Lobby_uNET.OnLobbyBack also hides JoinGroup
 		Assert.False(NetworkClient.active);
 	}
 }
