@@ -26,15 +26,13 @@ public static partial class Scenes
 
 		var net = Obj("NetWorkManager", null, "NetWorkManager");
 		var game = net.AddComponent<InGameController>();
-		game.photonNetworking = Nothing<MultiplayerController_PhotonEngine>();
-		game.LAN_uNETManager = Nothing<LAN_MultiplayerInGameController_uNET>();
 		var pause = Obj("PauseMenu", null, "InGamePauseMenu", true, typeof(AudioSource));
 		var particles = Add<OfflineCreateParticle>("OfflineParticleGenerater", null, "OfflineParticleGenerater", false);
 		particles.Pre = hits;
 		Rig rig = PlayerRig(spawns[0].position, net, grenade);
 		game.LocalPLayer = rig.Player;
 		game.CameraPivot = rig.Pivot;
-		game.PlayersPrefab = new[] { Asset(Body("PlayerBodyA")), Asset(Body("PlayerBodyB")) };
+		game.PlayersPrefab = new[] { Prefab(Body("PlayerBodyA")), Prefab(Body("PlayerBodyB")) };
 		game.SpawnPlaces = spawns;
 		game.HowManySpawnPoint = spawns.Length;
 		game.Pre = hits;
@@ -82,7 +80,7 @@ public static partial class Scenes
 		offline.OfflinePartGenera = particles.gameObject;
 		offline.AddScoreText = Text("AddScoreText", offline.gameObject);
 		offline.AddScoreText.gameObject.AddComponent<Animation>();
-		offline.BOTPrefab = Asset(Bot("BOT", false));
+		offline.BOTPrefab = Prefab(Bot("BOT", false));
 		var kill = Box("DeadZone", null, new Vector3(0, -30, 0), new Vector3(400, 4, 400), null, true).gameObject.AddComponent<DeadTrigger>();
 		kill.Multiplayer_IngameController = game;
 		kill.Offline_OfflineManager = offline;
@@ -142,7 +140,7 @@ public static partial class Scenes
 		drill.Anim = drill.gameObject;
 		drill.WaitTIme = 2;
 		drill.gameObject.AddComponent<Animation>();
-		Box("Board", drill.gameObject, new Vector3(0, 0.5f, 0), new Vector3(1, 2, 0.2f), "Enemy").gameObject.AddComponent<TartgetDamageReciever>().Root = drill.gameObject;
+		Box("Board", drill.gameObject, new Vector3(0, 0.5f, 0), new Vector3(2, 2, 0.2f), "Enemy").gameObject.AddComponent<TartgetDamageReciever>().Root = drill.gameObject;
 	}
 
 	/// The player: tagged "Player", moved by LWCharacterController (keyboard) or TouchScreenInput (touch), its camera in a pivot
@@ -173,7 +171,7 @@ public static partial class Scenes
 		gears.AimCross = gears.crosshairController.gameObject;
 		var shell = Obj("Shell", null, null, true, typeof(Rigidbody), typeof(RotateBullet), typeof(bulletdestroyd));
 		Box("Case", shell, Vector3.zero, Vector3.one * 0.05f);
-		gears.BulletShellAssigned = Asset(shell);
+		gears.BulletShellAssigned = Prefab(shell);
 		var thrower = Obj("GrenadeLauncher", moving, null, true, typeof(AudioSource));
 		thrower.transform.localPosition = new Vector3(0, 0, 0.8f);
 		var toss = thrower.AddComponent<GrenadeOut>();
@@ -320,7 +318,6 @@ public static partial class Scenes
 		var bot = go.AddComponent<BOTINterface>();
 		bot.GUN = gun;
 		bot.Charac = c;
-		bot.Manager = Nothing<PracticeMode>();
 		int[] damage = { 4, 6, 8, 11, 15 };
 		float[] spread = { 6, 4, 3, 2, 1 }, search = { 4, 3, 2, 1.5f, 1 }, turn = { 2, 3, 4, 6, 8 };
 		if (newBrain)
@@ -389,7 +386,7 @@ public static partial class Scenes
 		go.GetComponent<DestroyRubble>().particleEmitters = go.GetComponent<ParticleScript>().AllPar = new[] { go.GetComponent<ParticleEmitter>() };
 		go.GetComponent<DestroyRubble>().time = 0.5f;
 		Add<TimedObjectDestructor>("Smoke", go).timeOut = 1;
-		return Asset(go);
+		return Prefab(go);
 	}
 
 	static GameObject GrenadePrefab()
@@ -401,7 +398,7 @@ public static partial class Scenes
 		boom.Mask = -5;
 		boom.DelayTime = 3;
 		boom.Explosion = ExplosionPrefab();
-		return Asset(go);
+		return Prefab(go);
 	}
 
 	// Hit effects by particle type: 0 untagged, 1 concrete, 2 wood, 3 metal, 4 dirt, 5 (unused), 6 blood.
@@ -413,7 +410,7 @@ public static partial class Scenes
 		{
 			var go = Obj("Hit" + kinds[i], null, null, true, typeof(AudioSource), typeof(ParticleEmitter));
 			go.AddComponent<GeneratePar>().AllPar = new[] { go.GetComponent<ParticleEmitter>() };
-			pre[i] = Asset(go);
+			pre[i] = Prefab(go);
 		}
 		return pre;
 	}
@@ -434,7 +431,7 @@ public static partial class Scenes
 		t.ReportObj = report;
 		t.TargetIndex = index;
 		t.WaitTIme = 2;
-		Box("Board", t.gameObject, new Vector3(0, 0.5f, 0), new Vector3(1, 2, 0.2f), "Enemy").gameObject.AddComponent<TartgetDamageReciever>().Root = t.gameObject;
+		Box("Board", t.gameObject, new Vector3(0, 0.5f, 0), new Vector3(2, 2, 0.2f), "Enemy").gameObject.AddComponent<TartgetDamageReciever>().Root = t.gameObject;
 		return t.gameObject;
 	}
 
@@ -473,10 +470,8 @@ public static partial class Scenes
 		return g;
 	}
 
-	// A reference the scene leaves empty: a sleeping stand-in outside the scene (so the blank fill neither replaces nor
-	// fills it), destroyed at the end of the frame, so the field reads null from then on.
-	static T Nothing<T>() where T : Component { return NoObject().AddComponent<T>(); }
-
+	// An object reference the scene leaves empty: a sleeping stand-in outside the scene (so the blank fill doesn't replace
+	// it), destroyed at the end of the frame, so the field reads null from then on.
 	static GameObject NoObject()
 	{
 		var go = new GameObject("None");
@@ -491,7 +486,4 @@ public static partial class Scenes
 		for (int i = 0; i < n; i++) { a[i] = (T)Activator.CreateInstance(typeof(T), true); a[i].name = name + i; }
 		return a;
 	}
-
-	// A prefab asset, marked so before it is switched on: a template never wakes (no Awake, no timers on it).
-	static GameObject Asset(GameObject root) { EngineHost.Prefab(root); return Prefab(root); }
 }

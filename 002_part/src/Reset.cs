@@ -24,7 +24,7 @@ public class Reset : MonoBehaviour {
 		}
     }
 
-    public virtual void Main()
+    public virtual void Awake()
     {
 		InvokeRepeating("Check",3,3);
     }

@@ -14,7 +14,7 @@ public class TriggedChangeScence : MonoBehaviour {
     {
 		if(other.tag=="Player"){
 			GameObject PreloadObj=GameObject.FindGameObjectWithTag("Preload");
-			PreloadObj.SendMessage("Preload",0);
+			PreloadObj.SendMessage("Preload",(object)0);
       		// The 0.2 second pause lets the Preload object react before the scene loads.
       		yield return new WaitForSeconds(0.2f);
 			Application.LoadLevel(Scence);

@@ -1,115 +1,263 @@
+// The jobs played inside a match or the training lab (J14-J16, J18-J22, J26), each reached as a player reaches it:
+// guest login, Training > Practice > Launch (Practice_0), or the menu's tutorial; then the practice set-up ranges.
+// Touch pixels are those of example/MatchScene.cs (1280x720 from the bottom left): stick 200 170, run 200 400,
+// fire 1070 110, jump 1205 245, aim 1205 385, crouch 1205 525, grenade 1065 385, weapon image 640 650.
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 public class PlayJobsTests : Play
 {
-	readonly ITestOutputHelper o;
-	public PlayJobsTests(ITestOutputHelper o) { this.o = o; }
+	static GameObject Me => GameObject.FindGameObjectWithTag("Player");
+	static Health Life => Me.GetComponent<Health>();
+	static WeaponRifle Gun => WeaponManager.CurrentGear.GetComponent<WeaponRifle>();
+	static bool Shown(string name) => GameObject.Find(name) != null;
+	static string N(float v) => v.ToString("0.#", CultureInfo.InvariantCulture);
 
-	void Practice(int botClicks = 5)
+	// Logs in as a guest, opens Training > Practice, presses the bots and difficulty buttons up to these values, launches.
+	void Practice(int bots = 0, int difficulty = 2)
 	{
 		Do("click GuestButton", "frames 120", "click TrainingButton", "frames 30", "click PracticeButton");
-		for (int i = 0; i < botClicks; i++) Do("click BotsButton");
+		for (int i = 0; i < 7 && PacticeModeSetUp.BOTNumber != bots; i++) Do("click BotsButton");
+		for (int i = 0; i < 5 && PacticeModeSetUp.PracticeModeBotDifficulty != difficulty; i++) Do("click DifficultyButton");
 		Do("click LaunchButton", "frames 60");
+		Assert.Equal("Practice_0", Scene);
 	}
 
-	static GameObject Me => GameObject.FindGameObjectWithTag("Player");
+	// A look finger swipes sideways to turn the player toward a point (yaw = pixels x RotateSpeed 50 x 1/30 s).
 	void Face(Vector3 at)
 	{
 		Vector3 d = at - Me.transform.position;
 		float yaw = Mathf.DeltaAngle(Me.transform.eulerAngles.y, Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg);
-		Do("touch 3 Began 800 450", "touch 3 Moved " + (800 + yaw * 0.6f).ToString(System.Globalization.CultureInfo.InvariantCulture) + " 450", "touch 3 Ended 800 450");
+		Do("touch 3 Began 800 450", "touch 3 Moved " + N(800 + yaw * 0.6f) + " 450", "touch 3 Ended 800 450");
+	}
+
+	// Walks with the stick until the player stands (on the ground plan) within 0.3 of the point or the scene changes.
+	void WalkTo(Vector3 at)
+	{
+		Face(at);
+		Do("touch 0 Began 200 170", "touch 0 Moved 200 300");
+		for (int i = 0; i < 300 && Scene == "Practice_0" && Flat(Me.transform.position - at) > 0.3f; i++) Frames(1);
+		Do("touch 0 Ended 200 300");
+	}
+	static float Flat(Vector3 v) => new Vector2(v.x, v.z).magnitude;
+
+	void Until(Func<bool> done, int frames) { for (int i = 0; i < frames && !done(); i++) Frames(1); }
+	void LookDown() => Do("touch 3 Began 800 450", "touch 3 Moved 800 350", "touch 3 Ended 800 350");
+	void Grenade() => Do("touch 4 Began 1065 385", "touch 4 Ended 1065 385", "frames 35");
+
+	[Fact]
+	public void J14_TouchControlsWalkRunStrafeJumpJetJumpCrouchAndLook()
+	{
+		Practice();
+		Transform me = Me.transform;
+		Vector3 at = me.position;
+		Do("touch 0 Began 200 170", "touch 0 Moved 200 300", "frames 20", "touch 0 Ended 200 300");
+		float walked = Flat(me.position - at);
+		Assert.True(walked > 2, "walked " + walked);
+		at = me.position;
+		Do("touch 1 Began 200 400", "frames 20", "touch 1 Ended 200 400");
+		Assert.True(Flat(me.position - at) > walked * 1.5f, "ran " + Flat(me.position - at));
+		at = me.position;
+		Do("touch 0 Began 200 170", "touch 0 Moved 330 170", "frames 20", "touch 0 Ended 330 170");
+		Assert.True(Vector3.Dot(me.position - at, me.right) > 2, "strafed to " + me.position);
+		Do("touch 2 Began 1205 245", "touch 2 Ended 1205 245", "frames 3");
+		float jump = me.position.y;
+		Do("touch 2 Began 1205 245", "touch 2 Ended 1205 245", "frames 5");
+		Assert.True(jump > at.y + 0.3f && me.position.y > jump + 0.5f && Logged("Jump Jet Activated"), "jumped to " + jump + ", jet to " + me.position.y);
+		Do("frames 60", "touch 0 Began 800 450", "touch 0 Moved 860 480", "touch 0 Ended 860 480");
+		Assert.Equal(100, Mathf.DeltaAngle(0, me.eulerAngles.y), 1);
+		Assert.True(Find<TouchScreenInput>().cameraPivot.localEulerAngles.x > 270, "looked up");
+		// Needs TouchScreenInput to handle its CrouchButtom (see the report): nothing reads a touch on it.
+		Do("touch 5 Began 1205 525", "frames 20", "touch 5 Ended 1205 525");
+		Assert.True(Me.GetComponent<LWCharacterController>().Crouching, "crouched by the crouch button");
 	}
 
 	[Fact]
-	public void Explore2()
+	public void J14_KeyboardAndMouseOnThePcBuildWalkRunStrafeJumpJetCrouchAndLook()
+	{
+		Restart(RuntimePlatform.WindowsPlayer);
+		Practice();
+		Assert.False(Shown("TouchControls"));
+		Transform me = Me.transform, head = Me.GetComponent<LWCharacterController>().PlayerHead.transform;
+		Vector3 at = me.position;
+		Do("hold W", "frames 20");
+		float walked = Flat(me.position - at);
+		at = me.position;
+		Do("hold Run", "frames 20", "release Run", "release W");
+		Assert.True(walked > 2 && Flat(me.position - at) > walked * 1.5f, "walked " + walked + ", ran " + Flat(me.position - at));
+		at = me.position;
+		Do("hold D", "frames 20", "release D");
+		Assert.True(Vector3.Dot(me.position - at, me.right) > 2);
+		Do("key Space", "frames 3");
+		float jump = me.position.y;
+		Do("key B", "frames 5");
+		Assert.True(jump > at.y + 0.3f && me.position.y > jump + 0.5f && Logged("Jump Jet Activated"), "jumped to " + jump + ", jet to " + me.position.y);
+		Do("frames 60", "hold LeftControl", "frames 20");
+		Assert.True(head.localPosition.y < 0.45f, "head at " + head.localPosition.y);
+		Do("release LeftControl", "axis Mouse X 100", "frames 1", "axis Mouse X 0");
+		Assert.NotEqual(0, Mathf.DeltaAngle(0, me.eulerAngles.y), 1);
+	}
+
+	[Fact]
+	public void J15_AimNarrowsTheSpread_AShotHurtsABotAndShowsTheHit_HeldFireEmptiesAndReloads_TheWeaponImageSwitches()
+	{
+		Practice(bots: 1, difficulty: 0);
+		var bot = UnityEngine.Object.FindObjectOfType<BOTINterface>();
+		var cross = Find<CrosshairController>();
+		float hip = cross.targetSpread;
+		Do("touch 4 Began 1205 385", "frames 1");
+		Assert.True(Gun.Aim && cross.targetSpread < hip / 2, "spread " + hip + " -> " + cross.targetSpread);
+		Do("touch 4 Ended 1205 385");
+		Face(bot.transform.position);
+		Do("touch 4 Began 1205 385", "touch 5 Began 1070 110", "frames 3");
+		Assert.True(bot.blood < 200, "bot blood " + bot.blood);
+		Assert.True(Find<WeaponManager>().HitAnimations.IsPlaying("HitCrossed"));
+		Do("touch 4 Ended 1205 385", "frames 180", "touch 5 Ended 1070 110");
+		Assert.Equal((30, 90), (Gun.fullAmmo, Gun.TotalAmmo));
+		Assert.True(Gun.AmmoLeft > 0);
+		Do("touch 6 Began 640 650", "touch 6 Ended 640 500", "frames 2");
+		Assert.Equal("SMG", WeaponManager.CurrentGear.name);
+	}
+
+	[Fact]
+	public void J16_AGrenadeExplodesAfterItsFuse_HurtsThePlayerNearIt_PushesTheGrenadeBesideIt()
+	{
+		Practice();
+		LookDown();
+		Grenade();
+		var first = Find<GrenadeExplosion>();
+		Grenade();
+		var second = UnityEngine.Object.FindObjectsOfType<GrenadeExplosion>().Single(g => g != first);
+		Vector3 lay = second.transform.position;
+		Do("frames 40");
+		Assert.Equal(150, Life.PlayerHealth);
+		Do("frames 15");
+		Assert.Equal(50, Life.PlayerHealth);
+		Assert.NotEqual(lay, second.transform.position);
+		Assert.True(Logged("Gotted Health Minus : 100"));
+	}
+
+	[Fact]
+	public void J18_PracticeBotsSpawnSpotAndShoot_KillingOneScoresAndGivesXp_BotsAndPlayerRespawn()
+	{
+		Practice(bots: 1, difficulty: 4);
+		var bots = UnityEngine.Object.FindObjectsOfType<BOTINterface>();
+		var bot = bots[0];
+		Until(() => Life.PlayerHealth < 150, 300);
+		Assert.True(Logged("Shooted Player"), "no bot shot the player");
+		Face(bot.transform.position);
+		Vector3 on = Life.CameraObj.WorldToScreenPoint(bot.transform.position);
+		Do("touch 5 Began " + N(on.x) + " " + N(on.y));
+		Until(() => bot.blood <= 0, 60);
+		Do("touch 5 Ended " + N(on.x) + " " + N(on.y));
+		Assert.Contains("Score : 100", Texts);
+		Assert.Contains("Exp: 15", Texts);
+		Assert.Equal(15, Xpmanager.XpToAdded);
+		Until(() => !Life.CameraObj.gameObject.activeSelf, 900);
+		Assert.True(Life.DeadBody.activeSelf, "the bots never killed the player");
+		Do("frames 310");
+		Assert.True(Life.CameraObj.gameObject.activeSelf && !Life.DeadBody.activeSelf);
+		Assert.Equal((120, "BotDetected"), (bot.blood, bot.tag));
+		// One bot was picked: needs one spawner in example/MatchScene.cs (see the report).
+		Assert.Single(bots);
+	}
+
+	[Fact]
+	public void J20_EscapePausesAndResumes_SettingsSaveTheSensitivity_ExitLeavesForTheMenu()
+	{
+		Practice();
+		Do("key Escape", "frames 1");
+		Assert.Contains("Resume", EngineHost.GuiButtons());
+		Assert.False(Shown("TouchControls"));
+		Do("gui Resume", "frames 1");
+		Assert.DoesNotContain("Resume", EngineHost.GuiButtons());
+		Assert.True(Shown("TouchControls") && Find<TouchScreenInput>().enabled);
+		Do("key Escape", "frames 1", "gui Settings");
+		Assert.Contains("Look Sensitivity", EngineHost.GuiLabels());
+		Find<InGamePausedMenu>().MouseSensity = 80;	// the IMGUI slider: the host can't drag one (see the report)
+		Do("gui Apply");
+		Assert.Equal((80f, 80f), (PlayerPrefs.GetFloat("MouseSensityData"), Find<TouchScreenInput>().RotateSpeed));
+		Do("gui Exit Match", "click ExitButton", "frames 5");
+		Assert.Equal("MainMenu", Scene);
+	}
+
+	[Fact]
+	public void J21_TouchButtonsDraggedAndPinchedAreSavedLoadNextTimeAndReset()
+	{
+		Practice();
+		Do("key Escape", "frames 1", "gui Settings", "gui Customize Controls");
+		Do("touch 0 Began 1070 110", "touch 0 Moved 900 200", "touch 0 Ended 900 200", "frames 1");
+		Pinch((880, 200), (920, 200), (780, 200), (1020, 200));
+		Rect fire = GameObject.Find("FireButton").GetComponent<GUITexture>().pixelInset;
+		Assert.Equal((830f, 130f), (fire.x, fire.y));
+		Assert.True(fire.width > 140, "width " + fire.width);
+		Do("gui Save && Quit", "frames 20");
+		Assert.True(Shown("TouchControls") && !Shown("ControlCustomize"));
+		Restart();
+		Practice();
+		Assert.Equal(fire, GameObject.Find("FireButton").GetComponent<GUITexture>().pixelInset);
+		Do("key Escape", "frames 1", "gui Settings", "gui Customize Controls", "gui Reset");
+		Assert.Equal(new Rect(1000, 40, 140, 140), GameObject.Find("FireButton").GetComponent<GUITexture>().pixelInset);
+	}
+
+	// Two fingers in the same frames: down at a and b, apart to c and d, up.
+	void Pinch((float x, float y) a, (float x, float y) b, (float x, float y) c, (float x, float y) d)
+	{
+		foreach (var (p, q, phase) in new[] { (a, b, "Began"), (c, d, "Moved"), (c, d, "Ended") })
+		{
+			EngineHost.AddTouch(0, phase, p.x, p.y);
+			EngineHost.AddTouch(1, phase, q.x, q.y);
+			Frames(1);
+		}
+		Frames(1);
+	}
+
+	[Fact]
+	public void J22_WhileDeadTheLoadoutPanelEquipsALoadoutSavedInTheLobby()
+	{
+		PlayerPrefs.SetInt("Loadout#2:LoatoutDataSlot0", 4);	// as the lobby saves it (J8): LMG and SMG
+		PlayerPrefs.SetInt("Loadout#2:LoatoutDataSlot1", 1);
+		Practice();
+		Assert.False(Shown("LoadoutPanel"));
+		LookDown();
+		Grenade();
+		Grenade();
+		Until(() => Shown("LoadoutPanel"), 150);
+		Do("click Loadout2Button");
+		Assert.Equal("LMG", WeaponManager.CurrentGear.name);
+		Do("frames 330");
+		Assert.False(Shown("LoadoutPanel"));
+		Assert.Equal((4, 1), (Find<WeaponManager>().FirstWeaponIndex, Find<WeaponManager>().SecondWeaponIndex));
+	}
+
+	[Fact]
+	public void J26_OfflineCameraMask_TheJumpPadThrowsThePlayerUp_TheExitPortalPreloadsAndLoadsTheMenu()
+	{
+		Practice();
+		Assert.Equal(1, Find<f>().GetComponent<Camera>().cullingMask);
+		WalkTo(GameObject.Find("JumpPad").transform.position);
+		float top = 0;
+		for (int i = 0; i < 20; i++) { Frames(1); top = Math.Max(top, Me.transform.position.y); }
+		Assert.True(top > 2, "bounced to " + top);
+		WalkTo(GameObject.Find("ExitPortal").transform.position);
+		Assert.Equal("MainMenu", Scene);
+	}
+
+	[Fact]
+	public void PracticeSetUp_BotsCycle0To6_DifficultyCycle0To4_MapsCycle_LaunchCarriesThemIntoTheMatch()
 	{
 		Do("click GuestButton", "frames 120", "click TrainingButton", "frames 30", "click PracticeButton");
-		for (int i = 0; i < 6; i++) Do("click BotsButton");
-		for (int i = 0; i < 3; i++) Do("click DifficultyButton");
-		o.WriteLine(string.Join("|", Texts));
-		Do("click LaunchButton", "frames 60");
-		var bots = UnityEngine.Object.FindObjectsOfType<BOTINterface>();
-		o.WriteLine(Scene + " bots " + bots.Length + " diff " + OfflineManager.BOTDifficulty + " me " + Me.transform.position + string.Join(",", bots.Select(b => b.name + b.transform.position)));
-		var bot = bots[0];
-		Face(bot.transform.position);
-		var cam = Find<TouchScreenInput>().MainCamera;
-		var sp = cam.WorldToScreenPoint(bot.transform.position);
-		o.WriteLine("fwd " + Me.transform.forward + " screen " + sp + " bot " + bot.transform.position);
-		Do($"touch 5 Began {(int)sp.x} {(int)sp.y}", "frames 60");
-		o.WriteLine("blood " + bot.blood + " fire " + TouchScreenInput.IsFire + " auto " + TouchScreenInput.AutoFireEnemy + " texts " + string.Join("|", Texts));
-		Do($"touch 5 Ended {(int)sp.x} {(int)sp.y}", "frames 60");
-		o.WriteLine("health " + Me.GetComponent<Health>().PlayerHealth + " xp " + Xpmanager.XpToAdded + " pts " + Find<PracticeMode>().Points + " texts " + string.Join("|", Texts));
-		Do("frames 300");
-		o.WriteLine("health " + Me.GetComponent<Health>().PlayerHealth + " bot " + bot.blood + bot.tag + bot.transform.position);
-		foreach (var l in EngineHost.Log.Where(l => !l.Contains("inactive")).Skip(10).Take(60)) o.WriteLine(l);
-	}
-
-	[Fact]
-	public void Explore3()
-	{
-		Practice();
-		var h = Me.GetComponent<Health>();
-		Do("touch 3 Began 800 450", "touch 3 Moved 800 350", "touch 3 Ended 800 350");
-		o.WriteLine("pitch " + Find<TouchScreenInput>().cameraPivot.localEulerAngles + " me " + Me.transform.position);
-		Do("touch 4 Began 1065 385", "touch 4 Ended 1065 385", "frames 35");
-		var g = GameObject.Find("Grenade(Clone)");
-		o.WriteLine("grenade " + (g ? g.transform.position.ToString() : "none"));
-		Do("touch 4 Began 1065 385", "touch 4 Ended 1065 385", "frames 35");
-		o.WriteLine("grenade " + (g ? g.transform.position.ToString() : "none") + " health " + h.PlayerHealth);
-		for (int k = 0; k < 12; k++) { Do("frames 10"); o.WriteLine("t " + Time.time + " grenade " + (g ? g.transform.position.ToString() : "none") + " health " + h.PlayerHealth + " body " + h.DeadBody.activeSelf + h.DeadBody.transform.position + h.DeadBody.GetComponent<Rigidbody>().velocity); }
-		foreach (var l in EngineHost.Log.Where(l => !l.Contains("inactive")).Skip(10).Take(60)) o.WriteLine(l);
-	}
-
-	[Fact]
-	public void Explore4()
-	{
-		Practice();
-		Do("key Escape", "frames 2");
-		o.WriteLine("paused " + InGamePausedMenu.control + " touch " + GameObject.Find("TouchControls") + " gui " + string.Join("|", EngineHost.GuiButtons()));
-		Do("gui Settings", "frames 1");
-		o.WriteLine("gui " + string.Join("|", EngineHost.GuiButtons()) + " labels " + string.Join("|", EngineHost.GuiLabels()));
-		Find<InGamePausedMenu>().MouseSensity = 80;
-		Do("gui Apply", "frames 1");
-		o.WriteLine("sens " + PlayerPrefs.GetFloat("MouseSensityData") + " rs " + Find<TouchScreenInput>().RotateSpeed);
-		Do("gui Customize Controls", "frames 1");
-		o.WriteLine("custom " + (GameObject.Find("ControlCustomize") != null) + " gui " + string.Join("|", EngineHost.GuiButtons()));
-		var fire = GameObject.Find("FireButton").GetComponent<GUITexture>();
-		Do("touch 0 Began 1070 110", "touch 0 Moved 900 200", "touch 0 Ended 900 200", "frames 2");
-		o.WriteLine("fire " + fire.pixelInset);
-		Do("touch 0 Began 1000 300", "touch 1 Began 1150 100", "touch 0 Stationary 1000 300", "touch 1 Moved 1250 0", "frames 1");
-		o.WriteLine("fire " + fire.pixelInset);
-		Do("gui Save && Quit", "frames 30");
-		o.WriteLine("fire " + fire.pixelInset + " saved " + PlayerPrefs.GetFloat("FireButtonNewPX") + " menu " + (GameObject.Find("PauseMenu") != null) + " custom " + (GameObject.Find("ControlCustomize") != null));
-		Do("gui Exit Match", "click ExitButton", "frames 5");
-		o.WriteLine("scene " + Scene);
-		foreach (var l in EngineHost.Log.Where(l => !l.Contains("inactive")).Skip(10).Take(60)) o.WriteLine(l);
-	}
-
-	[Fact]
-	public void Explore()
-	{
-		Practice();
-		var p = GameObject.FindGameObjectWithTag("Player");
-		o.WriteLine(Scene + " bots=" + OfflineManager.BOTNumbers + " " + PacticeModeSetUp.BOTNumber + " pos " + p.transform.position + " ground " + IsGroundedDetect.Ground + " mobile " + TouchScreenInput.IsUsingMobileInput);
-		o.WriteLine("bots " + UnityEngine.Object.FindObjectsOfType<BOTINterface>().Length);
-		Do("touch 0 Began 200 170", "touch 0 Moved 200 300", "frames 30");
-		o.WriteLine("pos " + p.transform.position);
-		Do("touch 0 Ended 200 300", "touch 1 Began 200 400", "touch 0 Began 200 170", "touch 0 Moved 200 300", "frames 30");
-		o.WriteLine("run pos " + p.transform.position + " run " + TouchScreenInput.IsRun);
-		Do("touch 1 Ended 200 400", "touch 0 Moved 300 170", "frames 30");
-		o.WriteLine("strafe pos " + p.transform.position);
-		Do("touch 0 Ended 300 170", "frames 5", "touch 2 Began 1205 245", "touch 2 Ended 1205 245", "frames 5");
-		o.WriteLine("jump pos " + p.transform.position);
-		Do("touch 2 Began 1205 245", "touch 2 Ended 1205 245", "frames 5");
-		o.WriteLine("jet pos " + p.transform.position + " " + Logged("Jump Jet"));
-		Do("frames 60");
-		o.WriteLine("land pos " + p.transform.position + " rot " + p.transform.eulerAngles);
-		Do("touch 3 Began 700 400", "touch 3 Moved 800 400", "touch 3 Moved 900 450", "frames 3");
-		o.WriteLine("look rot " + p.transform.eulerAngles + " pivot " + Find<TouchScreenInput>().cameraPivot.localEulerAngles);
-		foreach (var l in EngineHost.Log.Where(l => !l.Contains("inactive")).Take(100)) o.WriteLine(l);
+		Assert.Equal(new[] { "Warehouse", "2", "Normal" }, Texts.Where(t => t != "").Take(3));
+		var bots = Enumerable.Range(0, 7).Select(i => { Do("click BotsButton"); return PacticeModeSetUp.BOTNumber; });
+		Assert.Equal(new[] { 3, 4, 5, 6, 0, 1, 2 }, bots.ToArray());
+		var levels = Enumerable.Range(0, 5).Select(i => { Do("click DifficultyButton"); return Texts.Single(t => t.Contains("Easy") || t.Contains("Normal") || t.Contains("Hard")); });
+		Assert.Equal(new[] { "Hard", "Very Hard", "Very Easy", "Easy", "Normal" }, levels.ToArray());
+		var maps = Enumerable.Range(0, 3).Select(i => { Do("click PracticeMapButton"); return Texts.First(t => t != ""); });
+		Assert.Equal(new[] { "Space Station", "Desert Outpost", "Warehouse" }, maps.ToArray());
+		Do("click BotsButton", "click DifficultyButton", "click PracticeMapButton", "click LaunchButton", "frames 60");
+		Assert.Equal(("Practice_1", 3, 3), (Scene, OfflineManager.BOTNumbers, OfflineManager.BOTDifficulty));
 	}
 }
