@@ -31,6 +31,7 @@ public static partial class Scenes
 		particles.Pre = hits;
 		Rig rig = PlayerRig(spawns[0].position, net, grenade);
 		game.LocalPLayer = rig.Player;
+		rig.Health.PlayerTotalHealth = rig.Health.PlayerHealth = game.PlayerTotalHealth;
 		game.CameraPivot = rig.Pivot;
 		game.PlayersPrefab = new[] { Prefab(Body("PlayerBodyA")), Prefab(Body("PlayerBodyB")) };
 		game.SpawnPlaces = spawns;
@@ -293,6 +294,8 @@ public static partial class Scenes
 		var c = go.AddComponent<CharacterPrefabInterface>();
 		c.LivingBody = Obj("Model", go, null, true, typeof(Animation));
 		c.BodyAnim = c.LivingBody.GetComponent<Animation>();
+		c.LivingBody.AddComponent<SkinnedMeshRenderer>().sharedMaterial = new Material();
+		c.LivingBody.AddComponent<ChangeCharacterShader>();
 		Box("Head", c.LivingBody, new Vector3(0, 0.8f, 0), Vector3.one * 0.4f);
 		c.UpperBody = Obj("UpperBody", c.LivingBody, null, true, typeof(Animation)).transform;
 		c.UpperBody.localPosition = new Vector3(0, 0.4f, 0);
@@ -301,6 +304,7 @@ public static partial class Scenes
 		for (int i = 0; i < WeaponNames.Length; i++) c.Weapons[i] = Obj(WeaponNames[i], c.UpperBody.gameObject, null, i == 0);
 		c.GunFlash = (Gun_Flash)Flash(c.UpperBody.gameObject);
 		c.DeadBody = Obj("DeadBody", go, null, false);
+		c.JetPackFire = new[] { Obj("JetPackFire", go, null, true, typeof(ParticleEmitter)).GetComponent<ParticleEmitter>() };
 		return go;
 	}
 
@@ -362,6 +366,8 @@ public static partial class Scenes
 		var fan = Obj("Fan", null, null, true, typeof(Rotater), typeof(MeshRenderer));
 		fan.transform.position = new Vector3(-10, 4, 0);
 		fan.GetComponent<Rotater>().RotateVector = Vector3.up;
+		fan.GetComponent<MeshRenderer>().sharedMaterial = new Material();
+		fan.AddComponent<ChangeShader>();
 		var holo = Add<AndromedaModelSystem>("Hologram");
 		holo.transform.position = new Vector3(0, 3, 20);
 		holo.hologramModel = Obj("HologramModel", holo.gameObject, null, true, typeof(MeshRenderer));

@@ -191,18 +191,18 @@ public class MatchJobsTests : Play
 		Do("peer send Carol i:4 i:2 i:0 i:300 i:0", "frames 2"); // Carol fires at her teammate
 		Assert.True(!Game.IsPlayerDead[0] && InGameController.PlayersHealth[0] == Game.PlayerTotalHealth && !BobGot(5, 0));
 		Do("peer send Carol i:4 i:2 i:1 i:300 i:8", "frames 2"); // Carol's headshot kills Bob (B)
-		Assert.True(BobGot(13, 2, 150, 1) && g(2) == 150 && (int)PhotonNetwork.room.customProperties["TAS"] == 150);
+		Assert.True(BobGot(13, 2, 150, 1) && Score(2) == 150 && (int)PhotonNetwork.room.customProperties["TAS"] == 150);
 		Do("frames 310", "peer send Bob i:4 i:1 i:2 i:300 i:0", "frames 2"); // respawned, Bob kills Carol
-		Assert.True(BobGot(13, 1, 100, 0) && g(1) == 100 && (int)PhotonNetwork.room.customProperties["TBS"] == 100);
+		Assert.True(BobGot(13, 1, 100, 0) && Score(1) == 100 && (int)PhotonNetwork.room.customProperties["TBS"] == 100);
 		Do("peer send Bob i:4 i:1 i:1 i:300 i:9", "frames 2"); // Bob falls into the kill zone
-		Assert.True(Game.IsPlayerDead[1] && g(1) == 100);
+		Assert.True(Game.IsPlayerDead[1] && Score(1) == 100);
 		Assert.Contains("Bob commit suicide.", EngineHost.GuiLabels());
 	}
 
-	static int g(int id) => Game.EveryPlayerScore[id];
+	static int Score(int id) => Game.EveryPlayerScore[id];
 
 	[Fact]
-	public void ATeamIsRefusedWhenItWouldBeTwoAheadOrPastFour()
+	public void ATeamIsRefusedWhenItWouldBeTwoAhead_SoNeitherSidePassesFour()
 	{
 		Enter("TeamDeathMatch");
 		string[] peers = { "P1", "P2", "P3", "P4", "P5", "P6", "P7" };

@@ -12,8 +12,9 @@ public class MenuJobsTests : Play
 {
 	const string Lobby = "frames 120";	// the login window closes, the fade and the move to the lobby
 
-	void Register(string name, string mail) => Do("type EmailInput " + mail, "type UserNameInput " + name, "type PasswordInput secret1", "click RegisterButton", "frames 3");
-	void LogIn(string nameOrMail, string password = "secret1") => Do("type LoginNameInput " + nameOrMail, "type LoginPasswordInput " + password, "click LoginButton", "frames 3");
+	// Each starts with a frame: the scene has started (PlayFabManager.Start saved the auto-login setting) when the player taps.
+	void Register(string name, string mail) => Do("frames 1", "type EmailInput " + mail, "type UserNameInput " + name, "type PasswordInput secret1", "click RegisterButton", "frames 3");
+	void LogIn(string nameOrMail, string password = "secret1") => Do("frames 1", "type LoginNameInput " + nameOrMail, "type LoginPasswordInput " + password, "click LoginButton", "frames 3");
 	static bool Shown(string name) => GameObject.Find(name) != null;
 	static string Error => Object.FindObjectOfType<PlayFabManager>().ErrorMessageBox.text;
 
@@ -137,22 +138,17 @@ public class MenuJobsTests : Play
 		Assert.Same(MultiLan.CustomFont1[MultiLan.Lan], intro.font);
 	}
 
-	// No scene of the host holds ChangeShader or ChangeCharacterShader yet: the test places them as a scene would.
 	[Fact]
 	public void J25_ShadersFollowTheQualityLevel()
 	{
 		foreach (var (level, shader) in new[] { (1, "Mobile/Bumped Diffuse"), (5, "Marmoset/Mobile/Bumped Specular IBL Fast") })
 		{
 			QualitySettings.SetQualityLevel(level);
-			var wall = new GameObject("Wall", typeof(MeshRenderer));
-			wall.GetComponent<Renderer>().sharedMaterial = new Material(Shader.Find("Standard"));
-			wall.AddComponent<ChangeShader>();
-			var body = new GameObject("Body", typeof(MeshRenderer));
-			body.GetComponent<Renderer>().sharedMaterial = new Material(Shader.Find("Standard"));
-			body.AddComponent<ChangeCharacterShader>();
-			Frames(1);
-			Assert.Equal(shader, wall.GetComponent<Renderer>().sharedMaterial.shader.name);
-			Assert.Equal(shader, body.GetComponent<Renderer>().sharedMaterial.shader.name);
+			Do("click SkipButton", "frames 60", "click TrainingButton", "frames 30", "click PracticeButton", "frames 10", "click LaunchButton", "frames 60");
+			Assert.Equal("Practice_0", Scene);
+			Assert.Equal(shader, Find<ChangeShader>().GetComponent<Renderer>().sharedMaterial.shader.name);
+			Assert.Equal(shader, Find<ChangeCharacterShader>().GetComponent<Renderer>().sharedMaterial.shader.name);
+			Restart();
 		}
 	}
 

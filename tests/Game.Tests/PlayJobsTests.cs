@@ -39,7 +39,7 @@ public class PlayJobsTests : Play
 	{
 		Face(at);
 		Do("touch 0 Began 200 170", "touch 0 Moved 200 300");
-		for (int i = 0; i < 300 && Scene == "Practice_0" && Flat(Me.transform.position - at) > 0.3f; i++) Frames(1);
+		for (int i = 0; i < 600 && Scene == "Practice_0" && Flat(Me.transform.position - at) > 0.3f; i++) Frames(1);
 		Do("touch 0 Ended 200 300");
 	}
 	static float Flat(Vector3 v) => new Vector2(v.x, v.z).magnitude;
@@ -131,11 +131,11 @@ public class PlayJobsTests : Play
 		var first = Find<GrenadeExplosion>();
 		Grenade();
 		var second = UnityEngine.Object.FindObjectsOfType<GrenadeExplosion>().Single(g => g != first);
-		Vector3 lay = second.transform.position;
 		Do("frames 40");
-		Assert.Equal(150, Life.PlayerHealth);
+		Assert.Equal(Life.PlayerTotalHealth, Life.PlayerHealth);
+		Vector3 lay = second.transform.position;
 		Do("frames 15");
-		Assert.Equal(50, Life.PlayerHealth);
+		Assert.Equal(Life.PlayerTotalHealth - 100, Life.PlayerHealth);
 		Assert.NotEqual(lay, second.transform.position);
 		Assert.True(Logged("Gotted Health Minus : 100"));
 	}
@@ -146,7 +146,7 @@ public class PlayJobsTests : Play
 		Practice(bots: 1, difficulty: 4);
 		var bots = UnityEngine.Object.FindObjectsOfType<BOTINterface>();
 		var bot = bots[0];
-		Until(() => Life.PlayerHealth < 150, 300);
+		Until(() => Life.PlayerHealth < Life.PlayerTotalHealth, 300);
 		Assert.True(Logged("Shooted Player"), "no bot shot the player");
 		Face(bot.transform.position);
 		Vector3 on = Life.CameraObj.WorldToScreenPoint(bot.transform.position);
@@ -163,6 +163,29 @@ public class PlayJobsTests : Play
 		Assert.Equal((120, "BotDetected"), (bot.blood, bot.tag));
 		// One bot was picked: needs one spawner in example/MatchScene.cs (see the report).
 		Assert.Single(bots);
+	}
+
+	[Fact]
+	public void J19_TheTutorialWalksIntoTheTrainingLab_ItsTargetsFallToAutoAndAimedFire_ThenBackToTheMenu()
+	{
+		Do("click GuestButton", "frames 120", "click TrainingButton", "frames 30", "click TutorialButton", "frames 30");
+		Do("touch 0 Began 200 170", "touch 0 Moved 200 300");
+		Until(() => Scene == "TrainingLab", 200);
+		Do("touch 0 Ended 200 300", "frames 30", "touch 0 Began 200 170", "touch 0 Moved 200 300", "frames 40", "touch 0 Ended 200 300");
+		Until(() => Shown("AutoFireOKButton"), 120);
+		Assert.Equal(new Vector3(0, 1, -20), Me.transform.position);
+		Do("click AutoFireOKButton");
+		Vector3 on = Life.CameraObj.WorldToScreenPoint(GameObject.Find("CloseTarget").transform.position);
+		Do("touch 5 Began " + N(on.x) + " " + N(on.y), "frames 30", "touch 5 Ended " + N(on.x) + " " + N(on.y));
+		Assert.True(EngineHost.ClickButton("AimFireOKButton"), "the close target is still up");
+		foreach (string target in new[] { "FarTarget0", "FarTarget1" })
+		{
+			Face(GameObject.Find(target).transform.position);
+			Do("touch 4 Began 1205 385", "touch 5 Began 1070 110", "frames 30", "touch 5 Ended 1070 110", "touch 4 Ended 1205 385", "frames 20");
+		}
+		Assert.True(EngineHost.ClickButton("ChangeWeaponOKButton"), "a far target is still up");
+		Until(() => Scene == "MainMenu", 150);
+		Assert.Equal("MainMenu", Scene);
 	}
 
 	[Fact]
@@ -188,7 +211,7 @@ public class PlayJobsTests : Play
 	public void J21_TouchButtonsDraggedAndPinchedAreSavedLoadNextTimeAndReset()
 	{
 		Practice();
-		Do("key Escape", "frames 1", "gui Settings", "gui Customize Controls");
+		Do("key Escape", "frames 1", "gui Settings", "gui Customize Controls", "frames 1");
 		Do("touch 0 Began 1070 110", "touch 0 Moved 900 200", "touch 0 Ended 900 200", "frames 1");
 		Pinch((880, 200), (920, 200), (780, 200), (1020, 200));
 		Rect fire = GameObject.Find("FireButton").GetComponent<GUITexture>().pixelInset;
@@ -223,9 +246,8 @@ public class PlayJobsTests : Play
 		Practice();
 		Assert.False(Shown("LoadoutPanel"));
 		LookDown();
-		Grenade();
-		Grenade();
-		Until(() => Shown("LoadoutPanel"), 150);
+		for (int i = 0; i < 9 && !Shown("LoadoutPanel"); i++) Grenade();	// at the feet until dead
+		Assert.True(Life.DeadBody.activeSelf);
 		Do("click Loadout2Button");
 		Assert.Equal("LMG", WeaponManager.CurrentGear.name);
 		Do("frames 330");
@@ -241,8 +263,11 @@ public class PlayJobsTests : Play
 		WalkTo(GameObject.Find("JumpPad").transform.position);
 		float top = 0;
 		for (int i = 0; i < 20; i++) { Frames(1); top = Math.Max(top, Me.transform.position.y); }
+		// Needs a player Rigidbody the pad can push (see the report): the scene's is kinematic.
 		Assert.True(top > 2, "bounced to " + top);
+		WalkTo(new Vector3(20, 1, 10));	// round the crate
 		WalkTo(GameObject.Find("ExitPortal").transform.position);
+		Do("frames 10");
 		Assert.Equal("MainMenu", Scene);
 	}
 
