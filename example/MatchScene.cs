@@ -81,7 +81,7 @@ public static partial class Scenes
 		offline.OfflinePartGenera = particles.gameObject;
 		offline.AddScoreText = Text("AddScoreText", offline.gameObject);
 		offline.AddScoreText.gameObject.AddComponent<Animation>();
-		offline.BOTPrefab = Prefab(Bot("BOT", false));
+		offline.BOTPrefab = Prefab(Bot("BOT", scene != "Practice_0"));	// the newer bot brain (New_SAIcode) on the other maps
 		var kill = Box("DeadZone", null, new Vector3(0, -30, 0), new Vector3(400, 4, 400), null, true).gameObject.AddComponent<DeadTrigger>();
 		kill.Multiplayer_IngameController = game;
 		kill.Offline_OfflineManager = offline;
@@ -91,10 +91,6 @@ public static partial class Scenes
 		manager.Player = rig.Health;
 		manager.RebornPoint = spawns;
 		manager.ScoreAnimation = Obj("AddScoreAnim", manager.gameObject, null, false, typeof(Animation));
-		var extra = Add<PracticeMode_GenerateBOT>("BotGenerator");
-		extra.Places = spawns;
-		extra.BOT = new GameObject[6];
-		for (int i = 0; i < 6; i++) extra.BOT[i] = Bot("SceneBOT" + i, true, false);
 		Add<RandomPlaceAtStart>("RandomPlace").LocalPLayerObject = rig.Player;
 	}
 
@@ -151,7 +147,9 @@ public static partial class Scenes
 		var r = new Rig();
 		r.Player = Obj("Player", parent, "Player", true, typeof(CharacterController), typeof(AudioSource));
 		r.Player.transform.position = at;
-		r.Player.AddComponent<Rigidbody>().isKinematic = true;
+		var body = r.Player.AddComponent<Rigidbody>();
+		body.mass = 80;
+		body.freezeRotation = true;
 		var head = Obj("PlayerHead", r.Player);
 		head.transform.localPosition = new Vector3(0, 0.5f, 0);
 		r.Pivot = Obj("CameraPivot", head).transform;
@@ -198,6 +196,7 @@ public static partial class Scenes
 		t.jumpButton = Pad("JumpButton", r.Touch, 1150, 190, 110, 110);
 		t.AimingButtom = Pad("AimButton", r.Touch, 1150, 330, 110, 110);
 		t.CrouchButtom = Pad("CrouchButton", r.Touch, 1150, 470, 110, 110);
+		t.CrouchTexture = Assets<Texture>("CrouchTexture", 2);
 		t.SpecialWeaponButtom = Pad("GrenadeButton", r.Touch, 1010, 330, 110, 110);
 		t.Reload = Pad("ReloadButton", r.Touch, 860, 40, 110, 110);
 		t.WeaponImage = Pad("WeaponImage", r.Touch, 540, 600, 200, 100);
@@ -362,7 +361,7 @@ public static partial class Scenes
 		(resetPoint = Obj("ResetPoint", null, "ResetPoint").transform).position = new Vector3(0, 2, 0);
 		var pad = Box("JumpPad", null, new Vector3(0, 0.1f, 10), new Vector3(2, 0.2f, 2), null, true).gameObject;
 		pad.AddComponent<AudioSource>();
-		pad.AddComponent<BumpRigid>();
+		pad.AddComponent<BumpRigid>().UpForce = 300;
 		var fan = Obj("Fan", null, null, true, typeof(Rotater), typeof(MeshRenderer));
 		fan.transform.position = new Vector3(-10, 4, 0);
 		fan.GetComponent<Rotater>().RotateVector = Vector3.up;

@@ -375,6 +375,12 @@ public bool Walk = true;
 						IsSpecialWeapon = true;
 						TouchIDIndex[touch.fingerId] = 9;
 					}
+					if(Crouch && CrouchButtom.HitTest(touch.position))
+					{
+						LWCharacterController Controller = gameObject.GetComponent<LWCharacterController>();
+						Controller.Crouching = !Controller.Crouching;
+						CrouchButtom.texture = CrouchTexture[Controller.Crouching ? 1 : 0];
+					}
 				}
 			}	
 			else if (touch.phase == TouchPhase.Moved)

@@ -164,8 +164,7 @@ public class LobbyJobsTests : Play
 		Click("Slot1LeftButton"); // back past the SMG to the open rifle: saved
 		Assert.Empty(Texts.Intersect(new[] { "LV 2" }));
 		Assert.Equal(0, PlayerPrefs.GetInt("Loadout#1:LoatoutDataSlot0", -1));
-		// The saved loadout: rifle and SMG. Fails until SetLoadOut.LoadLoadoutSetting reads a slot never saved with its
-		// default (GetInt(LoadoutName + ":LoatoutDataSlot1", 1)), as SetLoadOutInGame does; now it reads rifle and rifle.
+		// The saved loadout: rifle and the default SMG in the slot never saved.
 		Click("Loadout3Button", "Loadout1Button");
 		Assert.Equal((0, 1), (Find<SetLoadOut>().Slot0Index, Find<SetLoadOut>().Slot1Index));
 	}
@@ -217,7 +216,7 @@ public class LobbyJobsTests : Play
 		Frames(40);
 		Assert.True(Shown("LANStartGroup"));
 		Assert.False(Shown("LobbyGroup"));
-		Assert.False(Shown("JoinGroup")); // fails until LAN_Lobby_uNET.OnLobbyBack also hides JoinGroup
+		Assert.False(Shown("JoinGroup"));
 		Assert.False(NetworkClient.active);
 	}
 }
