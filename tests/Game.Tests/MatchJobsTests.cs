@@ -106,8 +106,6 @@ public class MatchJobsTests : Play
 		Assert.Contains("Bob", Texts);
 	}
 
-	// Fails until example/MatchScene.cs gives the player's Health the match's full health: Health keeps its 150 while
-	// InGameController.PlayerTotalHealth is 225, so a 50 hit refreshes it to 175, "above full": no arrow, no blood.
 	[Fact]
 	public void J17_DamageShowsItsDirectionAndBloodRegeneratesKillsRespawnsAndTheKillZoneKillsToo()
 	{
@@ -153,7 +151,6 @@ public class MatchJobsTests : Play
 			(8, () => g.AddMessageToLog("hello", true), false, null, () => EngineHost.GuiLabels().Count(l => l == "hello") == 2),
 			(12, () => g.SendWeaponSyncronize(1, 3), false, () => Body().SyncronizeWeapon(0), () => Body().Weapons[3].activeSelf),
 			(13, () => g.SendNewScore(1, 300, 0), false, () => g.EveryPlayerScore[1] = 0, () => g.EveryPlayerScore[1] == 300),
-			// 14 fails until example/MatchScene.cs Body() gives the body its jetpack emitters (JetPackFire is left empty).
 			(14, g.SendJPEmit, true, null, () => Body().JetPackFire.Any(e => e.EmitCalls > 0)),
 			(15, () => g.SendObjectCreated(at, Quaternion.identity, 0, Vector3.zero, 0, 1, 0, true, 0, 5), false, () => { UnityEngine.Object.Destroy(g.ObjectManageList[5]); g.ObjectManageList[5] = null; }, () => g.ObjectManageList[5] != null),
 			(17, () => g.SendChooseTeam(1, 1), false, null, () => g.TeamBPlayerList.Count(i => i == 1) == 2),
