@@ -105,19 +105,53 @@ public static partial class Scenes
 		var hide = Add<IsHideCrouchButtom>("CrouchHider");
 		hide.InputController = rig.Input;
 		hide.CrouchButton = rig.Crouch;
+		// The stages unlock look, auto-rotate, run and jump in turn; the run and jump buttons show when their stage does.
+		rig.Input.AutoRotate = rig.Input.Run = rig.Input.Jump = rig.Input.DoubleJump = false;
+		GameObject run = rig.Input.RunButton.gameObject, jump = rig.Input.jumpButton.gameObject;
+		run.SetActive(false);
+		jump.SetActive(false);
 		var ui = Obj("TrainingUI");
-		var fader = Fader("PortalFader", ui, false);
-		var walk = Obj("WalkTutorial");
-		var hint = Text("WalkHint", walk, "Walk through the portal ahead");
+		var fader = Fader("BlackScreen", ui, true);
+		var rotating = Add<Rotating>("RotatingTutorial");
+		var sprinting = Add<Sprinting>("SprintTutorial", null, null, false);
+		var jumping = Add<Jumping>("JumpTutorial", null, null, false);
 		var tutor = Obj("WeaponTutorial", null, null, false);
 		var lesson = tutor.AddComponent<WeaponSystem>();
-		var portal = Box("Portal", null, new Vector3(0, 1, 5), new Vector3(3, 3, 1), null, true).gameObject.AddComponent<PortalTrigger_ToAttack>();
-		portal.FadeScreen = fader;
-		portal.TargetLoc = Obj("RangeStart").transform;
-		portal.TargetLoc.position = new Vector3(0, 1, -20);
-		portal.OldTutorial = walk;
-		portal.OldHint = hint.gameObject;
-		portal.NextTutor = tutor;
+
+		// 1. Look around, set and keep the sensitivity, auto-rotate; then the sprint stage.
+		rotating.InputController = rig.Input;
+		rotating.BlackScreen = fader;
+		rotating.PopUpWindow = Text("LookAroundHint", ui, "Swipe the right of the screen to look around").gameObject;
+		rotating.SwapAroundWindow = Window("LookAroundWindow", ui, "LookAroundOKButton", rotating.LookAroundConfirmed);
+		rotating.SetSensitive = Window("SensitivityWindow", ui, "SensitivityOKButton", rotating.SensitiveOK);
+		var slider = rotating.SensetiveSlider = Add<Slider>("SensitivitySlider", rotating.SetSensitive);
+		slider.maxValue = 100;
+		slider.value = 50;
+		slider.onValueChanged.AddListener(v => rotating.OnSliderChange());
+		rotating.ComfirmSensitive = Window("ConfirmSensitivityWindow", ui, "KeepSensitivityButton", () => rotating.ConfirmWindow(1));
+		Button("ChangeSensitivityButton", rotating.ComfirmSensitive, () => rotating.ConfirmWindow(0));
+		rotating.AutoLookAtWindow = Window("AutoRotateWindow", ui, "AutoRotateOKButton", rotating.AutoRotatingWindowPressed);
+		rotating.Sprinting = sprinting.gameObject;
+
+		// 2. Sprint to the marker ahead, which moves the player back to the start and swaps in the jump stage.
+		sprinting.InputController = rig.Input;
+		sprinting.BlackScreen = fader;
+		sprinting.OldTutorial = rotating.gameObject;
+		sprinting.RunButtom = run;
+		sprinting.PopSprintWindow = Window("SprintWindow", ui, "SprintOKButton", sprinting.OnSprintComfirm);
+		sprinting.Hint = Text("SprintHint", ui, "Hold the run button and sprint to the marker", false).gameObject;
+		sprinting.Target = Gate("SprintTarget", sprinting.gameObject, new Vector3(0, 1, 8), fader, new Vector3(0, 1, 0), sprinting.Hint, jumping.gameObject);
+
+		// 3. Jump the hurdle and walk through the portal, which moves the player to the range and swaps in the weapon stage.
+		jumping.InPutController = rig.Input;
+		jumping.BlackScreen = fader;
+		jumping.JumpButton = jump;
+		jumping.JumpPopupWindow = Window("JumpWindow", ui, "JumpOKButton", jumping.OnJumpComfirm);
+		jumping.Hint = Text("JumpHint", ui, "Jump the hurdle and walk through the portal", false).gameObject;
+		Box("Hurdle", jumping.gameObject, new Vector3(0, 0.4f, 2.5f), new Vector3(4, 0.8f, 0.3f));
+		jumping.TargetLoc = Gate("Portal", jumping.gameObject, new Vector3(0, 1, 5), fader, new Vector3(0, 1, -20), jumping.Hint, tutor);
+
+		// 4. The weapon stage at the range, then back to the menu.
 		lesson.Controller = rig.Input;
 		lesson.WeaponManager = rig.Gear;
 		lesson.AimButton = rig.Aim;
@@ -373,7 +407,9 @@ public static partial class Scenes
 		Obj("Music", null, null, true, typeof(AudioSource), typeof(random)).GetComponent<random>().Songs = Assets<AudioClip>("Song", 2);
 		Obj("Poster", null, null, true, typeof(MeshRenderer), typeof(RandomMat)).GetComponent<RandomMat>().LWPTex = Assets<Texture2D>("PosterTex", 2);
 		Add<ShowTexture>("MapTitle");
-		Obj("Preload", null, "Preload", true, typeof(PreloadScript));
+		var preload = Add<PreloadScript>("Preload", null, "Preload");
+		preload.enabled = false;	// the exit portal's Preload message turns it on
+		preload.LoadLevel = "MainMenu";
 		Box("ExitPortal", null, new Vector3(25, 1, 25), new Vector3(2, 3, 2), null, true).gameObject.AddComponent<TriggedChangeScence>().Scence = "MainMenu";
 		var siren = Obj("Siren", null, null, true, typeof(AudioSource));
 		Box("AlarmTrigger", null, new Vector3(-25, 1, -25), new Vector3(2, 3, 2), null, true).gameObject.AddComponent<Trigger>().XSD = siren;
@@ -438,6 +474,21 @@ public static partial class Scenes
 		t.WaitTIme = 2;
 		Box("Board", t.gameObject, new Vector3(0, 0.5f, 0), new Vector3(2, 2, 0.2f), "Enemy").gameObject.AddComponent<TartgetDamageReciever>().Root = t.gameObject;
 		return t.gameObject;
+	}
+
+	/// A place to reach in the training lab (hidden until its stage shows it): PortalTrigger_ToAttack fades, moves the player to `to`,
+	/// then swaps the stage it sits in for the next one.
+	static GameObject Gate(string name, GameObject stage, Vector3 at, GameObject fader, Vector3 to, GameObject hint, GameObject next)
+	{
+		var gate = Box(name, stage, at, new Vector3(3, 3, 1), null, true).gameObject;
+		gate.SetActive(false);
+		var p = gate.AddComponent<PortalTrigger_ToAttack>();
+		p.FadeScreen = fader;
+		(p.TargetLoc = Obj(name + "Exit").transform).position = to;
+		p.OldTutorial = stage;
+		p.OldHint = hint;
+		p.NextTutor = next;
+		return gate;
 	}
 
 	static GameObject Window(string name, GameObject parent, string button, Action ok)

@@ -26,12 +26,12 @@ public class PlayJobsTests : Play
 		Assert.Equal("Practice_0", Scene);
 	}
 
-	// A look finger swipes sideways to turn the player toward a point (yaw = pixels x RotateSpeed 50 x 1/30 s).
+	// A look finger swipes sideways to turn the player toward a point (yaw = pixels x RotateSpeed (50 unless set) x 1/30 s).
 	void Face(Vector3 at)
 	{
 		Vector3 d = at - Me.transform.position;
 		float yaw = Mathf.DeltaAngle(Me.transform.eulerAngles.y, Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg);
-		Do("touch 3 Began 800 450", "touch 3 Moved " + N(800 + yaw * 0.6f) + " 450", "touch 3 Ended 800 450");
+		Do("touch 3 Began 800 450", "touch 3 Moved " + N(800 + yaw * 30 / Me.GetComponent<TouchScreenInput>().RotateSpeed) + " 450", "touch 3 Ended 800 450");
 	}
 
 	// Walks with the stick until the player stands (on the ground plane) within 0.3 of the point or the scene changes.
@@ -169,12 +169,30 @@ public class PlayJobsTests : Play
 	}
 
 	[Fact]
-	public void J19_TheTutorialWalksIntoTheTrainingLab_ItsTargetsFallToAutoAndAimedFire_ThenBackToTheMenu()
+	public void J19_TheTutorialLooksSprintsJumpsAndWalksIntoTheRange_ItsTargetsFallToAutoAndAimedFire_ThenBackToTheMenu()
 	{
 		Do("click GuestButton", "frames 120", "click TrainingButton", "frames 30", "click TutorialButton", "frames 30");
 		Do("touch 0 Began 200 170", "touch 0 Moved 200 300");
 		Until(() => Scene == "TrainingLab", 200);
-		Do("touch 0 Ended 200 300", "frames 30", "touch 0 Began 200 170", "touch 0 Moved 200 300", "frames 40", "touch 0 Ended 200 300");
+		Do("touch 0 Ended 200 300");
+		TouchScreenInput input = Find<TouchScreenInput>();
+		Assert.False(input.Rotate || input.Run || input.Jump || input.DoubleJump || Shown("RunButton") || Shown("JumpButton"));
+		Until(() => Shown("LookAroundOKButton"), 90);
+		Do("click LookAroundOKButton", "frames 5", "set SensitivitySlider 7", "click SensitivityOKButton", "click KeepSensitivityButton");
+		Assert.Equal((7f, 7f, true), (PlayerPrefs.GetFloat("MouseSensityData"), input.RotateSpeed, input.Rotate));
+		Do("click AutoRotateOKButton", "frames 2", "click SprintOKButton");
+		Assert.True(input.AutoRotate && input.Run && Shown("RunButton") && !Shown("RotatingTutorial"));
+		Do("touch 1 Began 200 400", "frames 5");	// the run button sprints forward on its own
+		Assert.True(TouchScreenInput.IsRun, "sprinting");
+		Until(() => !Shown("SprintHint"), 60);
+		Do("touch 1 Ended 200 400");
+		Until(() => Shown("JumpOKButton"), 120);
+		Assert.False(Shown("SprintTutorial"));
+		Do("click JumpOKButton", "touch 0 Began 200 170", "touch 0 Moved 200 300", "frames 20");
+		Assert.True(input.Jump && input.DoubleJump && Me.transform.position.z < 2.5f, "the hurdle stops a walk at " + Me.transform.position);
+		Do("touch 2 Began 1205 245", "touch 2 Ended 1205 245", "frames 3", "touch 2 Began 1205 245", "touch 2 Ended 1205 245");
+		Until(() => !Shown("JumpHint"), 60);
+		Do("touch 0 Ended 200 300");
 		Until(() => Shown("AutoFireOKButton"), 120);
 		Assert.Equal(new Vector3(0, 1, -20), Me.transform.position);
 		Do("click AutoFireOKButton");
