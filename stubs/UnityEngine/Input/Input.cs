@@ -52,8 +52,6 @@ namespace UnityEngine
 		public static Touch[] touches => (Touch[])frameTouches.Clone();
 		public static int touchCount => frameTouches.Length;
 		public static Touch GetTouch(int index) => frameTouches[index];
-		public static bool anyKey => cur.Count > 0;
-		public static bool anyKeyDown => down.Count > 0;
 
 		public static bool GetKey(KeyCode key) => cur.Contains(KeyName(key));
 		public static bool GetKeyDown(KeyCode key) => down.Contains(KeyName(key));

@@ -37,13 +37,6 @@ namespace UnityEngine.Networking
 			return client;
 		}
 
-		public bool StartServer()
-		{
-			if (!NetworkServer.Listen(networkPort, maxConnections, this)) return false;
-			OnStartServer();
-			return true;
-		}
-
 		// OnStartClient, then OnClientConnect once connected, or OnClientDisconnect when nothing answers at networkAddress:networkPort.
 		public NetworkClient StartClient()
 		{

@@ -20,7 +20,6 @@ namespace UnityEngine
 		public string name { get; }
 		public float length { get; set; }
 		public bool enabled { get; set; }
-		public float weight { get; set; } = 1f;
 		public int layer { get; set; }
 		public WrapMode wrapMode { get; set; }
 		public float speed { get { return speedNow; } set { float t = time; speedNow = value; time = t; } }
@@ -91,12 +90,6 @@ namespace UnityEngine
 		}
 		public void CrossFade(string animation) => Play(animation);
 		public void CrossFade(string animation, float fadeLength, PlayMode mode = PlayMode.StopSameLayer) => Play(animation);
-		public void Blend(string animation, float targetWeight = 1f, float fadeLength = 0.3f)
-		{
-			AnimationState s = this[animation];
-			s.weight = targetWeight;
-			if (!s.Running) { s.enabled = false; s.time = 0f; s.enabled = true; }
-		}
 		public void Stop() { foreach (var s in States.Values) Stop(s); }
 		public void Stop(string name) { if (States.TryGetValue(name, out var s)) Stop(s); }
 		static void Stop(AnimationState s) { s.enabled = false; s.time = 0f; }

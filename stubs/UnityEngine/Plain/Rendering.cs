@@ -60,7 +60,6 @@ namespace UnityEngine
 		Material[] shared = new Material[0];
 		bool instanced;
 		public bool enabled { get; set; } = true;
-		public bool isVisible => enabled && gameObject.activeInHierarchy;
 		public Material sharedMaterial
 		{
 			get { return shared.Length > 0 ? shared[0] : null; }
