@@ -30,6 +30,7 @@ public abstract class Play : IDisposable
 	{
 		EngineHost.Reset();
 		EngineHost.Echo = false;
+		UnityEngine.Random.InitState(1);	// repeatable runs
 		foreach (var f in firstValues) f.Key.SetValue(null, f.Value is Array a ? a.Clone() : f.Value);
 		Program.Start(platform);
 	}

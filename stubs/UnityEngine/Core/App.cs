@@ -1,4 +1,4 @@
-// Part of the stand-in of the Unity engine: Time, Debug, Application, Screen, SystemInfo, Resources.
+// Part of the stand-in of the Unity engine: Time, Debug, Application, SystemLanguage, Screen, SystemInfo, Resources.
 using System;
 using System.IO;
 using UnityEngine.SceneManagement;
@@ -57,6 +57,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static RuntimePlatform platform { get { return EngineHost.Platform; } }
+		public static SystemLanguage systemLanguage { get { return EngineHost.Language; } }
 		public static bool isEditor { get { var p = platform; return p == RuntimePlatform.WindowsEditor || p == RuntimePlatform.OSXEditor || p == RuntimePlatform.LinuxEditor; } }
 		public static bool isPlaying { get { return true; } }
 		public static int targetFrameRate { get; set; } = -1;
@@ -68,6 +69,8 @@ namespace UnityEngine
 		[Obsolete] public static void LoadLevel(string name) { SceneManager.LoadScene(name); }
 		[Obsolete] public static void LoadLevel(int index) { SceneManager.LoadScene(index); }
 	}
+
+	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown }
 
 	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 

@@ -20,6 +20,8 @@ namespace UnityEngine
 		/// Scene names by build index (SceneManager.LoadScene(int), Scene.buildIndex).
 		public static List<string> SceneNames { get; } = new List<string>();
 		public static RuntimePlatform Platform = RuntimePlatform.Android;
+		/// The device's language (Application.systemLanguage).
+		public static SystemLanguage Language = SystemLanguage.English;
 		public static bool QuitRequested;
 
 		static string dataDir;
@@ -94,6 +96,7 @@ namespace UnityEngine
 			SceneManager.Reset();
 			QuitRequested = false;
 			Platform = RuntimePlatform.Android;
+			Language = SystemLanguage.English;
 			dataDir = null;
 			Log.Clear();
 			Resetting?.Invoke();
