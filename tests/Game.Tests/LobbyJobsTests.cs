@@ -133,6 +133,22 @@ public class LobbyJobsTests : Play
 	}
 
 	[Fact]
+	public void J10_AJoinToAnotherDevicesLanGameGetsItsIdLoadsItsMapSendsItsPlayAndALostConnectionGoesBackToTheMenu()
+	{
+		Skip();
+		Click("MultiplayerButton", "LANButton", "JoinButton");
+		Do("peer host Srv", "type IPInput 127.0.0.1");
+		Click("ConnectButton");
+		Assert.True(Shown("LobbyGroup"));
+		Do("peer lobby Srv 4 1", "peer lobby Srv 3 0 0 2", "frames 30"); // our id, then deathmatch on map 0 with two players
+		Assert.Equal(1, ((LAN_MultiplayerInGameController_uNET)NetworkManager.singleton).MyIndex);
+		Assert.Equal("DeathMatch_0", Scene);
+		Assert.Contains(lanGot, s => s.StartsWith("Srv 2:")); // our player's packets reach the device hosting
+		Do("peer leave Srv", "frames 30");
+		Assert.Equal("MainMenu", Scene);
+	}
+
+	[Fact]
 	public void LevelLocks_AWeaponOrAttachmentAboveThePlayersLevelIsShownLockedAndCantBePicked()
 	{
 		Guest(); // level 1

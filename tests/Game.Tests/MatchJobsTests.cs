@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 public class MatchJobsTests : Play
 {
@@ -25,8 +24,7 @@ public class MatchJobsTests : Play
 	// not to, sends its join packet (prefab 0, at spawn point 2).
 	void Join(string name, int id, bool spawn = true)
 	{
-		Do("peer join " + name);
-		PhotonHost.PeerSetProperties(name, new Hashtable { { "GD", id } });
+		Do("peer join " + name, "peer set " + name + " GD i:" + id);
 		if (spawn) Do($"peer send {name} i:0 i:{id} i:0 i:2 s:{name}", "frames 2");
 	}
 

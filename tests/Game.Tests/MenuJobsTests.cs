@@ -1,4 +1,4 @@
-// The main menu's jobs (J3-J6, J23-J25), each played from the MainMenu scene's buttons, then the rules they rest on:
+// The main menu's jobs (J2-J6, J23-J25), each played from the MainMenu scene's buttons, then the rules they rest on:
 // the login errors and XP to level.
 using System.IO;
 using System.Linq;
@@ -17,6 +17,18 @@ public class MenuJobsTests : Play
 	void LogIn(string nameOrMail, string password = "secret1") => Do("frames 1", "type LoginNameInput " + nameOrMail, "type LoginPasswordInput " + password, "click LoginButton", "frames 3");
 	static bool Shown(string name) => GameObject.Find(name) != null;
 	static string Error => Object.FindObjectOfType<PlayFabManager>().ErrorMessageBox.text;
+
+	[Fact]
+	public void J2_TheGameOpensOnTheLoginWindow_TheScreenShowsWhatIsTypedThenTheMenuAfterALogin()
+	{
+		Assert.Contains("scene MainMenu", Screen());
+		Do("frames 1", "type LoginNameInput alice");
+		Assert.Superset(new[] { "type LoginNameInput alice", "click LoginButton", "click GuestButton", "set AutoLoginToggle on" }.ToHashSet(), Screen().ToHashSet());
+		Do("click GuestButton", Lobby);
+		string[] menu = Screen();
+		Assert.Superset(new[] { "click MultiplayerButton", "click TrainingButton", "image Logo EnglishLogo", "view 0 1 -10 0 0" }.ToHashSet(), menu.ToHashSet());
+		Assert.DoesNotContain("click GuestButton", menu);
+	}
 
 	[Fact]
 	public void J3_RegisterLoadsTheProfile_LoginByEmailIsKeptForAutoLogin()
@@ -91,9 +103,10 @@ public class MenuJobsTests : Play
 		Do("click SkipButton", "frames 90");
 		Image badge = GameObject.Find("InvitationBadge").GetComponent<Image>();
 		Assert.False(badge.enabled);
-		PlayGamesPlatform.AddInvitationForHost("Bob");
-		Frames(45);
+		Do("invite Bob", "frames 45");
 		Assert.True(badge.enabled);
+		Do("invite clear", "frames 45");
+		Assert.False(badge.enabled);
 	}
 
 	[Fact]

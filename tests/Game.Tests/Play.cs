@@ -42,6 +42,16 @@ public abstract class Play : IDisposable
 	}
 
 	protected void Frames(int n) { Program.Frames(n); }
+
+	/// The lines the host's `screen` prints.
+	protected static string[] Screen()
+	{
+		TextWriter shown = Console.Out;
+		var lines = new StringWriter();
+		Console.SetOut(lines);
+		try { Program.Command("screen"); } finally { Console.SetOut(shown); }
+		return lines.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
+	}
 	protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 	protected static List<string> Texts => EngineHost.UITexts();
 	protected static bool Logged(string part) => EngineHost.Log.Any(l => l.Contains(part));

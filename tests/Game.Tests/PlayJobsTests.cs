@@ -152,6 +152,7 @@ public class PlayJobsTests : Play
 		Assert.True(Logged("Shooted Player"), "no bot shot the player");
 		Face(Nearest(bots));
 		Vector3 on = Life.CameraObj.WorldToScreenPoint(Nearest(bots));
+		Assert.Contains(Screen(), l => l.StartsWith("seen BOT(Clone) "));
 		Do("touch 5 Began " + N(on.x) + " " + N(on.y));	// a tap on a bot: auto-aim fires at it
 		Until(() => bots.Any(b => b.blood <= 0), 90);
 		var bot = bots.First(b => b.blood <= 0);
@@ -221,8 +222,8 @@ public class PlayJobsTests : Play
 		Assert.True(Shown("TouchControls") && Find<TouchScreenInput>().enabled);
 		Do("key Escape", "frames 1", "gui Settings");
 		Assert.Contains("Look Sensitivity", EngineHost.GuiLabels());
-		Find<InGamePausedMenu>().MouseSensity = 80;	// the IMGUI slider: the host can't drag one
-		Do("gui Apply");
+		Assert.Contains(Screen(), l => l.StartsWith("slider 1 ") && l.EndsWith(" (0-100)"));
+		Do("slide 1 80", "frames 1", "gui Apply");
 		Assert.Equal((80f, 80f), (PlayerPrefs.GetFloat("MouseSensityData"), Find<TouchScreenInput>().RotateSpeed));
 		Do("gui Exit Match", "click ExitButton", "frames 5");
 		Assert.Equal("MainMenu", Scene);
@@ -251,11 +252,7 @@ public class PlayJobsTests : Play
 	void Pinch((float x, float y) a, (float x, float y) b, (float x, float y) c, (float x, float y) d)
 	{
 		foreach (var (p, q, phase) in new[] { (a, b, "Began"), (c, d, "Moved"), (c, d, "Ended") })
-		{
-			EngineHost.AddTouch(0, phase, p.x, p.y);
-			EngineHost.AddTouch(1, phase, q.x, q.y);
-			Frames(1);
-		}
+			Do($"touch 0 {phase} {N(p.x)} {N(p.y)} 1 {phase} {N(q.x)} {N(q.y)}");
 		Frames(1);
 	}
 
@@ -277,10 +274,12 @@ public class PlayJobsTests : Play
 	}
 
 	[Fact]
-	public void J26_OfflineCameraMask_TheJumpPadThrowsThePlayerUp_TheExitPortalLoadsTheMenu()
+	public void J26_OfflineCameraMask_AClickExplodesWhereItPoints_TheJumpPadThrowsThePlayerUp_TheExitPortalLoadsTheMenu()
 	{
 		Practice();
 		Assert.Equal(1, Find<f>().GetComponent<Camera>().cullingMask);
+		Do("mouse 640 360", "key Mouse0");	// a click in the middle of the demo camera's view: the ground at its foot
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<ParticleScript>(), e => e.transform.position.magnitude < 0.1f);
 		WalkTo(GameObject.Find("JumpPad").transform.position);
 		float top = 0;
 		for (int i = 0; i < 20; i++) { Frames(1); top = Math.Max(top, Me.transform.position.y); }

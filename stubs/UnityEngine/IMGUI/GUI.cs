@@ -1,5 +1,6 @@
 // Part of the stand-in of the Unity engine: IMGUI (GUI, GUIUtility). Nothing is drawn: each OnGUI pass records the
-// labels, boxes, window titles and buttons drawn, for the host; a button the host pressed returns true in the next pass.
+// labels, boxes, window titles, buttons, sliders and textures drawn, for the host; a button the host pressed returns
+// true in the next pass, and a slider the host slid returns its new value.
 using System;
 using System.Collections.Generic;
 
@@ -14,8 +15,20 @@ namespace UnityEngine
 		static readonly List<string> pressQueue = new List<string>();
 		static List<string> pressing = new List<string>();
 		internal static List<string> lastLabels = new List<string>(), lastButtons = new List<string>();
+		static readonly List<(float value, float min, float max)> slidersNow = new List<(float, float, float)>();
+		static readonly List<(string picture, Rect position)> picturesNow = new List<(string, Rect)>();
+		static readonly Dictionary<int, float> slideQueue = new Dictionary<int, float>();
+		static Dictionary<int, float> sliding = new Dictionary<int, float>();
+		internal static List<(float value, float min, float max)> lastSliders = new List<(float, float, float)>();
+		internal static List<(string picture, Rect position)> lastPictures = new List<(string, Rect)>();
 
-		static GUI() { EngineHost.Resetting += () => { pressQueue.Clear(); pressing.Clear(); lastLabels.Clear(); lastButtons.Clear(); skinNow = null; }; }
+		static GUI()
+		{
+			EngineHost.Resetting += () => {
+				pressQueue.Clear(); pressing.Clear(); lastLabels.Clear(); lastButtons.Clear(); skinNow = null;
+				slideQueue.Clear(); sliding.Clear(); lastSliders.Clear(); lastPictures.Clear();
+			};
+		}
 
 		public static GUISkin skin { get { return skinNow ?? (skinNow = new GUISkin { name = "DefaultSkin" }); } set { skinNow = value; } }
 		public static Color color { get; set; } = Color.white;
@@ -51,11 +64,17 @@ namespace UnityEngine
 			return clientRect;
 		}
 
-		public static void DrawTexture(Rect position, Texture image) { }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) { }
-		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) => value;
+		public static void DrawTexture(Rect position, Texture image) { if (image != null) picturesNow.Add((image.name, position)); }
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) => DrawTexture(position, image);
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) => DrawTexture(position, image);
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) => DrawTexture(position, image);
+		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
+		{
+			if (enabled && sliding.TryGetValue(slidersNow.Count + 1, out float to))
+				value = Mathf.Clamp(to, Mathf.Min(leftValue, rightValue), Mathf.Max(leftValue, rightValue));
+			slidersNow.Add((value, leftValue, rightValue));
+			return value;
+		}
 
 		static void Record(List<string> list, string text, Texture image)
 		{
@@ -74,13 +93,16 @@ namespace UnityEngine
 		}
 
 		internal static void HostPress(string label) => pressQueue.Add((label ?? "").Trim());
+		internal static void HostSlide(int n, float value) => slideQueue[n] = value;
 
 		// Called by the core around the OnGUI pass of each frame.
 		internal static void BeginFrame()
 		{
-			labelsNow.Clear(); buttonsNow.Clear();
+			labelsNow.Clear(); buttonsNow.Clear(); slidersNow.Clear(); picturesNow.Clear();
 			pressing = new List<string>(pressQueue);
 			pressQueue.Clear();
+			sliding = new Dictionary<int, float>(slideQueue);
+			slideQueue.Clear();
 			matrix = Matrix4x4.identity;
 			color = backgroundColor = contentColor = Color.white;
 			enabled = true; depth = 0;
@@ -89,7 +111,10 @@ namespace UnityEngine
 		{
 			lastLabels = new List<string>(labelsNow);
 			lastButtons = new List<string>(buttonsNow);
+			lastSliders = new List<(float, float, float)>(slidersNow);
+			lastPictures = new List<(string, Rect)>(picturesNow);
 			foreach (string p in pressing) Debug.LogWarning("IMGUI button \"" + p + "\" was not drawn in this frame");
+			foreach (int n in sliding.Keys) if (n > slidersNow.Count) Debug.LogWarning("IMGUI slider " + n + " was not drawn in this frame");
 			pressing.Clear();
 		}
 	}

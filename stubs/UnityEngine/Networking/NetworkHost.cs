@@ -1,4 +1,5 @@
-// Host-facing side of the uNET stand-in: other devices' clients (by name) connected to the server running in this process.
+// Host-facing side of the uNET stand-in: other devices' clients (by name) connected to the server running in this process, and
+// other devices' servers (by name) hosted on this machine's address, which this process's client can join.
 using System;
 using System.Collections.Generic;
 
@@ -10,8 +11,10 @@ namespace UnityEngine.Networking
 		// Cleared by EngineHost.Reset.
 		public static event Action<string, short, byte[]> PeerReceived;
 		static readonly Dictionary<string, NetworkConnection> peers = new Dictionary<string, NetworkConnection>();
+		static readonly Dictionary<string, int> hostPorts = new Dictionary<string, int>();
+		static readonly Dictionary<string, NetworkClient> hostClients = new Dictionary<string, NetworkClient>();
 
-		static NetworkHost() { EngineHost.Resetting += () => { peers.Clear(); PeerReceived = null; }; }
+		static NetworkHost() { EngineHost.Resetting += () => { peers.Clear(); hostPorts.Clear(); hostClients.Clear(); PeerReceived = null; }; }
 
 		static NetworkConnection Conn(string name)
 		{
@@ -53,6 +56,50 @@ namespace UnityEngine.Networking
 			peers.Remove(name);
 			if (c == null) return false;
 			NetworkServer.Drop(c);
+			return true;
+		}
+
+		// That device hosts a server at 127.0.0.1:port; false if a server already listens there.
+		public static bool PeerHost(string name, int port)
+		{
+			if (hostPorts.ContainsValue(port) || (NetworkServer.active && NetworkServer.port == port)) return false;
+			hostPorts[name] = port;
+			return true;
+		}
+
+		public static bool IsPeerHost(string name) { return hostPorts.ContainsKey(name); }
+
+		// A client of this process connects to 127.0.0.1:port: the server hosted there takes it as its first client (connection 1).
+		internal static NetworkConnection Join(NetworkClient client, int port)
+		{
+			foreach (var h in hostPorts)
+				if (h.Value == port)
+				{
+					client.peerServer = h.Key;
+					hostClients[h.Key] = client;
+					return new NetworkConnection { connectionId = 1, client = client, peer = h.Key, address = "127.0.0.1" };
+				}
+			return null;
+		}
+
+		// That device's server sends the client connected to it a message (its handler for msgType gets it a frame later).
+		public static bool PeerHostSend(string name, short msgType, byte[] payload)
+		{
+			NetworkClient c;
+			if (!hostClients.TryGetValue(name, out c) || !c.isConnected || c.peerServer != name) return false;
+			c.Receive(msgType, payload == null ? new byte[0] : (byte[])payload.Clone());
+			return true;
+		}
+
+		public static bool PeerHostSend(string name, short msgType, MessageBase msg) { return PeerHostSend(name, msgType, NetworkServer.Pack(msg)); }
+
+		// That device stops its server: the client connected to it loses the connection (OnClientDisconnect a frame later).
+		public static bool PeerStopHost(string name)
+		{
+			NetworkClient c;
+			if (!hostPorts.Remove(name)) return false;
+			if (hostClients.TryGetValue(name, out c) && c.peerServer == name) c.Lost(false);
+			hostClients.Remove(name);
 			return true;
 		}
 

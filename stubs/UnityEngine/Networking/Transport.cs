@@ -1,5 +1,6 @@
 // Stand-in for uNET's NetworkServer and NetworkClient over an in-process transport: one server listens on a port of this machine;
-// a client that connects to 127.0.0.1 or localhost and that port reaches it, any other address or port fails as a lost connection.
+// a client that connects to 127.0.0.1 or localhost and that port reaches it (or the server another device hosts there: NetworkHost),
+// any other address or port fails as a lost connection.
 // Messages are written with the sender's Serialize and reach the receiver's handler a frame later (EngineHost.Later).
 using System.Collections.Generic;
 
@@ -106,6 +107,7 @@ namespace UnityEngine.Networking
 		public NetworkConnection connection { get; private set; }
 		public bool isConnected { get; private set; }
 		internal NetworkManager manager;
+		internal string peerServer;	// the other device whose server this client joined
 		readonly Dictionary<short, NetworkMessageDelegate> handlers = new Dictionary<short, NetworkMessageDelegate>();
 
 		static NetworkClient() { EngineHost.Resetting += () => clients.Clear(); }
@@ -123,10 +125,11 @@ namespace UnityEngine.Networking
 				if (!clients.Contains(this)) return;
 				bool here = serverIp == "127.0.0.1" || serverIp == "localhost";
 				NetworkConnection sc = here && NetworkServer.active && NetworkServer.port == serverPort ? NetworkServer.Accept(this, null, false) : null;
+				if (sc == null && here) sc = NetworkHost.Join(this, serverPort);
 				if (sc == null) { Lost(true); return; }
 				Connected(sc);
 				NetworkManager server = NetworkServer.manager;
-				if (server != null) server.OnServerConnect(sc);
+				if (server != null && peerServer == null) server.OnServerConnect(sc);
 			});
 		}
 
@@ -170,7 +173,8 @@ namespace UnityEngine.Networking
 		public bool Send(short msgType, MessageBase msg)
 		{
 			if (!isConnected || !connection.serverSide.open) { Debug.LogError("NetworkClient.Send: not connected"); return false; }
-			NetworkServer.Receive(connection.serverSide, msgType, NetworkServer.Pack(msg));
+			if (peerServer != null) NetworkHost.Deliver(peerServer, msgType, NetworkServer.Pack(msg));
+			else NetworkServer.Receive(connection.serverSide, msgType, NetworkServer.Pack(msg));
 			return true;
 		}
 
