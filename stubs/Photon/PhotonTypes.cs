@@ -42,13 +42,13 @@ public class PhotonPlayer
 
 	internal PhotonPlayer(bool isLocal, string nickName) { this.isLocal = isLocal; NickName = nickName; ID = -1; customProperties = new Hashtable(); }
 
-	// Applied at once; a null value removes the key; everyone in the room (this client too) hears of it a frame later.
+	// Applied at once; a null value removes the key; this client hears of its own player's change at once, of another's a frame later.
 	public void SetCustomProperties(Hashtable propertiesToSet)
 	{
 		if (propertiesToSet == null) return;
 		customProperties.Merge(propertiesToSet);
 		if (room != null && room == PhotonNetwork.room)
-			PhotonNetwork.Callback("OnPhotonPlayerPropertiesChanged", new object[] { new object[] { this, new Hashtable(propertiesToSet) } });
+			(isLocal ? (Action<string, object[]>)PhotonNetwork.Send : PhotonNetwork.Callback)("OnPhotonPlayerPropertiesChanged", new object[] { new object[] { this, new Hashtable(propertiesToSet) } });
 	}
 
 	public override bool Equals(object obj) { PhotonPlayer p = obj as PhotonPlayer; return p != null && p.ID == ID; }

@@ -180,6 +180,7 @@ public class LobbyJobsTests : Play
 		Frames(60);
 		Assert.Equal(("dana-tdm", "TeamDeathMatch_2"), (PhotonNetwork.room.name, Scene));
 		Assert.Equal(1, (int)PhotonNetwork.player.customProperties["GD"]);
+		Assert.False(Logged("Exception"));
 	}
 
 	[Fact]
@@ -207,6 +208,8 @@ public class LobbyJobsTests : Play
 		Assert.Equal(0, ((LAN_MultiplayerInGameController_uNET)NetworkManager.singleton).MyIndex);
 		Do("peer leave Bob", "frames 2");
 		Assert.Contains("Players: 2", Texts);
+		Do("peer join Dan", "frames 60");
+		Assert.Contains("Dan 4: 1", lanGot); // Bob's freed id
 
 		Click("BackButton"); // leaves the lobby; then a join where no one hosts
 		Frames(40);

@@ -47,6 +47,14 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type componentType)
 		{
+			if (componentType == typeof(RectTransform) && !(transformField is RectTransform))
+			{	// a RectTransform takes the place of the plain Transform, as in Unity
+				Transform old = transformField;
+				transformField = (Transform)EngineHost.CreateComponent(this, componentType);
+				components.Remove(transformField); components[components.IndexOf(old)] = transformField;
+				old.HandOver(transformField);
+				return transformField;
+			}
 			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
 					if (t != null && GetComponent(t) == null) AddComponent(t);

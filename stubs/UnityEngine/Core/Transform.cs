@@ -37,6 +37,14 @@ namespace UnityEngine
 			parentField = p;
 			p?.children.Add(this);
 		}
+		// To the RectTransform that takes this one's place: the local values, the parent (at this one's index) and the children.
+		internal void HandOver(Transform t)
+		{
+			t.localPos = localPos; t.localRot = localRot; t.localScl = localScl; t.parentField = parentField;
+			if (parentField != null) parentField.children[parentField.children.IndexOf(this)] = t;
+			foreach (Transform c in children) c.parentField = t;
+			t.children.AddRange(children);
+		}
 		public Transform root { get { Transform t = this; while (t.parentField != null) t = t.parentField; return t; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }

@@ -20,10 +20,10 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		// Unity's default Input Manager buttons, plus the buttons this game's project defines; the first key is the one
-		// the host holds when it names the button.
+		// Unity's default Input Manager buttons (but Fire1 without left ctrl, on which this game crouches), plus the buttons
+		// this game's project defines; the first key is the one the host holds when it names the button.
 		static readonly Dictionary<string, string[]> buttons = new Dictionary<string, string[]> {
-			{ "fire1", new[] { "mouse0", "leftcontrol" } }, { "fire2", new[] { "mouse1", "leftalt" } },
+			{ "fire1", new[] { "mouse0" } }, { "fire2", new[] { "mouse1", "leftalt" } },
 			{ "fire3", new[] { "mouse2", "leftshift" } }, { "jump", new[] { "space" } },
 			{ "submit", new[] { "return" } }, { "cancel", new[] { "escape" } },
 			{ "movefoward", new[] { "w", "uparrow" } }, { "movebackward", new[] { "s", "downarrow" } },

@@ -12,7 +12,6 @@ namespace UnityEngine.Networking
 		internal static NetworkManager manager;
 		internal static List<NetworkConnection> connections = new List<NetworkConnection>();
 		static Dictionary<short, NetworkMessageDelegate> handlers = new Dictionary<short, NetworkMessageDelegate>();
-		static int nextId;
 
 		static NetworkServer() { EngineHost.Resetting += () => { active = false; manager = null; connections.Clear(); handlers.Clear(); }; }
 
@@ -21,16 +20,17 @@ namespace UnityEngine.Networking
 		internal static bool Listen(int listenPort, int max, NetworkManager by)
 		{
 			if (active) { Debug.LogError("NetworkServer: already listening on port " + port); return false; }
-			active = true; port = listenPort; maxConnections = max; manager = by; nextId = 0; connections.Clear();
+			active = true; port = listenPort; maxConnections = max; manager = by; connections.Clear();
 			return true;
 		}
 
-		// Connection ids count from 0, the host's own client; a plain server's first client gets 1.
+		// Connection id 0 is the host's own client; any other gets the lowest free id from 1, as uNET reuses its slots.
 		internal static NetworkConnection Accept(NetworkClient client, string peer, bool hostClient)
 		{
-			if (!hostClient && nextId == 0) nextId = 1;
 			if (!hostClient && connections.FindAll(c => c.connectionId != 0).Count >= maxConnections) return null;
-			NetworkConnection conn = new NetworkConnection { connectionId = nextId++, client = client, peer = peer, address = hostClient ? "localClient" : "127.0.0.1" };
+			int id = hostClient ? 0 : 1;
+			while (connections.Exists(c => c.connectionId == id)) id++;
+			NetworkConnection conn = new NetworkConnection { connectionId = id, client = client, peer = peer, address = hostClient ? "localClient" : "127.0.0.1" };
 			connections.Add(conn);
 			return conn;
 		}

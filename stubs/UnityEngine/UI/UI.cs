@@ -4,11 +4,12 @@ using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
+	[RequireComponent(typeof(RectTransform))]
 	public abstract class Graphic : MonoBehaviour
 	{
 		public virtual Color color { get; set; } = Color.white;
 		public bool raycastTarget { get; set; } = true;
-		public RectTransform rectTransform => transform as RectTransform;   // a UI object is made with typeof(RectTransform)
+		public RectTransform rectTransform => transform as RectTransform;
 	}
 
 	public abstract class MaskableGraphic : Graphic { }
@@ -37,6 +38,7 @@ namespace UnityEngine.UI
 		public Rect uvRect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 	}
 
+	[RequireComponent(typeof(RectTransform))]
 	public class Selectable : MonoBehaviour
 	{
 		public bool interactable { get; set; } = true;
