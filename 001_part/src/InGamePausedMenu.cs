@@ -17,7 +17,7 @@ public class InGamePausedMenu : MonoBehaviour {
     public static bool Setting;
     public GUISkin SkinUsed;
     public static bool SBool;
-    private string SBStr="Off";
+    private string SBStr=MultiLan.AllStr[121];
     public bool WaitMatchPractice;
     public GameObject ExitComfirmPanel;
     public bool MiniMap = true;
@@ -146,7 +146,6 @@ public class InGamePausedMenu : MonoBehaviour {
                 Setting = !Setting;
             }
 
-			// SBStr starts as "Off" and only takes localized text after the first press.
 			if (GUI.Button(new Rect(430, 10, 300, 100), MultiLan.AllStr[119] + SBStr)) {
                 SBool = !SBool;
                 if (SBool == true)

@@ -112,6 +112,7 @@ public class LAN_MultiplayerInGameController_uNET : NetworkManager
 		
 		if (InGameControl != null )
 		{
+			DataTransferer.SendPlayerCount(TotalPlayer);
 			DataTransferer.SendSomeoneHasDisconnect(conn.connectionId);
 		}
 	}
@@ -159,6 +160,10 @@ public class LAN_MultiplayerInGameController_uNET : NetworkManager
 			TotalPlayer++;
 			Debug.Log ("Current Total Player : " + TotalPlayer);
 			LobbyManager.TotalPlayer.text = MultiLan.AllStr[141] + " " + TotalPlayer;
+			if (InGameControl != null)
+			{
+				DataTransferer.SendPlayerCount(TotalPlayer);
+			}
 			
 			// Stays false until the delayed ID send finishes, 1.5 seconds later.
 			IsAllCientSigned = false;

@@ -8,6 +8,7 @@ public class NetworkTransporting_uNET : NetworkBehaviour {
     const short OnClientLobUpdMessageTypeID = MsgType.Highest + 3;
     const short OnClientGetAssignedIDMessageTypeID = MsgType.Highest + 4;
     const short OnClientDisfromSerMessageTypeID = MsgType.Highest + 5;
+    const short OnClientPlayerCountMessageTypeID = MsgType.Highest + 6;
 
     [SerializeField]
     LAN_MultiplayerInGameController_uNET NetMan;
@@ -122,6 +123,7 @@ public class NetworkTransporting_uNET : NetworkBehaviour {
         m_client.RegisterHandler(OnClientMessageTypeID, OnClientRecieveMessage);
         m_client.RegisterHandler(OnClientLobUpdMessageTypeID, OnClientGetLobbyUpdate);
         m_client.RegisterHandler(OnClientDisfromSerMessageTypeID, OnSomeoneDisconnected);
+        m_client.RegisterHandler(OnClientPlayerCountMessageTypeID, OnPlayerCount);
 
         //Server
         NetworkServer.RegisterHandler(OnServerMessageTypeID, OnServerRecieveMessage);
@@ -215,6 +217,22 @@ public class NetworkTransporting_uNET : NetworkBehaviour {
         ClientIDPack CPME = new ClientIDPack();
         CPME.ClientID = DisConnID;
         NetworkServer.SendToAll(OnClientDisfromSerMessageTypeID, CPME);
+    }
+
+    //Every device keeps the in-game player count from the server's count, as over Photon on each join and leave.
+    public void SendPlayerCount(int Count)
+    {
+        ClientIDPack CPME = new ClientIDPack();
+        CPME.ClientID = Count;
+        NetworkServer.SendToAll(OnClientPlayerCountMessageTypeID, CPME);
+    }
+
+    void OnPlayerCount(NetworkMessage netMsg)
+    {
+        if (ControllerInGame != null)
+        {
+            ControllerInGame.HowManyPlayers = netMsg.ReadMessage<ClientIDPack>().ClientID;
+        }
     }
 
     void OnSomeoneDisconnected(NetworkMessage netMsg)

@@ -31,10 +31,6 @@ public class PacticeModeSetUp : MonoBehaviour {
         Fader.SetActive(false);
         BotNumText.text = "" + BOTNumber;
 
-        // This reads DifficultyStr before the localized strings are written below, so the first
-        // label is the one set in the Inspector.
-        DifficultyText.text = DifficultyStr[PracticeModeBotDifficulty];
-
         MapsName[0] = MultiLan.AllStr[143];
 
         MapsName[1] = MultiLan.AllStr[144];
@@ -47,6 +43,7 @@ public class PacticeModeSetUp : MonoBehaviour {
         DifficultyStr[2] = MultiLan.AllStr[153];
         DifficultyStr[3] = MultiLan.AllStr[154];
         DifficultyStr[4] = MultiLan.AllStr[155];
+        DifficultyText.text = DifficultyStr[PracticeModeBotDifficulty];
         
     }
 

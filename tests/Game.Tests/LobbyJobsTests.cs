@@ -1,5 +1,6 @@
 // The lobby's jobs, played from the MainMenu scene's buttons: J7 inventory and attachments, J8 loadouts, J9 online match
-// (Photon), J10 LAN game (uNET); then the rules they rest on: level locks, loadout saving, room matching by mode, uNET ids.
+// (Photon), J10 LAN game (uNET); then the rules they rest on: level locks, loadout saving, room matching by mode, the LAN
+// player count, uNET ids.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -195,6 +196,22 @@ public class LobbyJobsTests : Play
 		Click("BackButton", "BackButton");
 		Assert.True(Shown("MainMenu"));
 		Assert.Equal(ConnectionState.Disconnected, PhotonNetwork.connectionState);
+	}
+
+	[Fact]
+	public void LanPlayerCount_APlayerJoiningAfterTheStartBeginsTheDeathmatchAndItsLeaveGoesBackToWaiting()
+	{
+		Skip();
+		Click("MultiplayerButton", "LANButton", "HostButton");
+		Frames(60);
+		Click("StartGameButton");
+		Frames(60);
+		Assert.Contains("Waiting for other players...", Texts);
+		Do("peer join Bob", "frames 60", "peer send Bob i:0 i:1 i:0 i:2 s:Bob", "frames 2");
+		Assert.Contains("Bob 6: 2", lanGot); // each device is told the count
+		Assert.Contains("The match begins!", Texts);
+		Do("peer leave Bob", "frames 2");
+		Assert.Contains("Waiting for other players...", Texts);
 	}
 
 	[Fact]

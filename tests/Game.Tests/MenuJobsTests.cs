@@ -128,14 +128,28 @@ public class MenuJobsTests : Play
 	}
 
 	[Fact]
-	public void J25_MenuStringsAndFontComeFromTheLanguageTable()
+	public void J25_StringsFontsAndLogoFollowTheDevicesLanguage()
 	{
-		Do("click SkipButton", "frames 40", "click MultiplayerButton", "click QuickMatchButton", "frames 1");
-		Assert.Contains(Texts, t => t != null && t.StartsWith("Deathmatch: every player"));
-		Do("click TeamDeathMatchButton");
-		Text intro = GameObject.Find("ModeIntroduction").GetComponent<Text>();
-		Assert.StartsWith("Team Deathmatch: two teams", intro.text);
-		Assert.Same(MultiLan.CustomFont1[MultiLan.Lan], intro.font);
+		foreach (var (language, shown) in new[] {
+			(SystemLanguage.English, new[] { "Login successful", "Deathmatch: every player for himself. Kill to score; the best score when the time runs out wins.", "Warehouse", "Normal", "Scoreboard: Off" }),
+			(SystemLanguage.ChineseSimplified, new[] { "登录成功", "死亡竞赛：各自为战。击杀得分；时间结束时分数最高者获胜。", "仓库", "普通", "记分板：关" }) })
+		{
+			Restart(language: language);
+			Do("click GuestButton", "frames 2");
+			Assert.Contains(shown[0], Texts);
+			Do(Lobby);
+			if (language != SystemLanguage.English) Assert.Equal(new Vector2(1480f, 191f), Find<ChangeMenuLogo>().Title_Logo.rectTransform.sizeDelta); // the Chinese logo's layout
+			Do("click MultiplayerButton", "click QuickMatchButton", "frames 1");
+			Assert.Contains(shown[1], Texts);
+			Assert.Same(MultiLan.CustomFont1[MultiLan.Lan], GameObject.Find("ModeIntroduction").GetComponent<Text>().font);
+			Do("click BackButton", "click BackButton", "frames 30", "click TrainingButton", "frames 30", "click PracticeButton", "frames 10");
+			Assert.Contains(shown[2], Texts);
+			Assert.Contains(shown[3], Texts);
+			Do("click LaunchButton", "frames 90", "key Escape", "frames 2");
+			Assert.Contains(shown[4], EngineHost.GuiButtons());
+			Assert.Same(MultiLan.GeneralFont[MultiLan.Lan], Find<InGamePausedMenu>().SkinUsed.font);
+			Assert.False(Logged("Exception"));
+		}
 	}
 
 	[Fact]

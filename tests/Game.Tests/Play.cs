@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -23,16 +24,29 @@ public abstract class Play : IDisposable
 		Open(platform);
 	}
 
-	/// Quits and opens the game again on the same device (the saved data stays).
-	protected void Restart(RuntimePlatform platform = RuntimePlatform.Android) { Open(platform); }
+	/// Quits and opens the game again on the same device (the saved data stays), set to that language.
+	protected void Restart(RuntimePlatform platform = RuntimePlatform.Android, SystemLanguage language = SystemLanguage.English) { Open(platform, language); }
 
-	void Open(RuntimePlatform platform)
+	void Open(RuntimePlatform platform, SystemLanguage language = SystemLanguage.English)
 	{
 		EngineHost.Reset();
 		EngineHost.Echo = false;
+		EngineHost.Language = language;
 		UnityEngine.Random.InitState(1);	// repeatable runs
 		foreach (var f in firstValues) f.Key.SetValue(null, f.Value is Array a ? a.Clone() : f.Value);
+		if (language != SystemLanguage.English) ReadLanguage();
 		Program.Start(platform);
+	}
+
+	// The game reads the device's language once, at start, in MultiLan's static constructor: runs it again (Invoke
+	// on the type initializer doesn't, once it has run).
+	static void ReadLanguage()
+	{
+		var m = new DynamicMethod("ReadLanguage", null, null, typeof(MultiLan), true);
+		ILGenerator il = m.GetILGenerator();
+		il.Emit(OpCodes.Call, typeof(MultiLan).TypeInitializer);
+		il.Emit(OpCodes.Ret);
+		m.Invoke(null, null);
 	}
 
 	/// Plays host commands, as the README lists them.
