@@ -4,8 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Diagnostics;
 using System.Reflection;
-using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -24,29 +24,28 @@ public abstract class Play : IDisposable
 		Open(platform);
 	}
 
-	/// Quits and opens the game again on the same device (the saved data stays), set to that language.
-	protected void Restart(RuntimePlatform platform = RuntimePlatform.Android, SystemLanguage language = SystemLanguage.English) { Open(platform, language); }
+	/// Quits and opens the game again on the same device (the saved data stays).
+	protected void Restart(RuntimePlatform platform = RuntimePlatform.Android) { Open(platform); }
 
-	void Open(RuntimePlatform platform, SystemLanguage language = SystemLanguage.English)
+	void Open(RuntimePlatform platform)
 	{
 		EngineHost.Reset();
 		EngineHost.Echo = false;
-		EngineHost.Language = language;
 		UnityEngine.Random.InitState(1);	// repeatable runs
 		foreach (var f in firstValues) f.Key.SetValue(null, f.Value is Array a ? a.Clone() : f.Value);
-		if (language != SystemLanguage.English) ReadLanguage();
 		Program.Start(platform);
 	}
 
-	// The game reads the device's language once, at start, in MultiLan's static constructor: runs it again (Invoke
-	// on the type initializer doesn't, once it has run).
-	static void ReadLanguage()
+	/// Starts the host program itself with these options (README), on this test's device, plays the commands: what it printed.
+	protected string[] Host(string options, params string[] commands)
 	{
-		var m = new DynamicMethod("ReadLanguage", null, null, typeof(MultiLan), true);
-		ILGenerator il = m.GetILGenerator();
-		il.Emit(OpCodes.Call, typeof(MultiLan).TypeInitializer);
-		il.Emit(OpCodes.Ret);
-		m.Invoke(null, null);
+		var start = new ProcessStartInfo(Path.ChangeExtension(typeof(Program).Assembly.Location, null), options) { RedirectStandardInput = true, RedirectStandardOutput = true };
+		using Process host = Process.Start(start);
+		foreach (string c in commands) host.StandardInput.WriteLine(c);
+		host.StandardInput.Close();
+		string printed = host.StandardOutput.ReadToEnd();
+		host.WaitForExit();
+		return printed.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
 	}
 
 	/// Plays host commands, as the README lists them.
