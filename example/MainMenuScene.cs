@@ -11,6 +11,7 @@ public static partial class Scenes
 {
 	public static readonly string[] WeaponNames = { "Assault Rifle", "SMG", "Shotgun", "Sniper Rifle", "LMG", "Battle Rifle", "Carbine" };
 	static readonly int[] Unlocks = { 0, 0, 2, 4, 6, 8, 10 }, Damages = { 25, 18, 60, 90, 22, 35, 20 }, Clips = { 30, 35, 8, 5, 100, 20, 30 };
+	static readonly float[] Spread = { 3, 4, 8, 10, 5, 2.5f, 3 }, AimSpread = { 1, 2, 6, 0.2f, 2, 0.8f, 1.2f }, Ranges = { 300, 150, 40, 800, 300, 400, 250 }, Rates = { 0.1f, 0.06f, 0.8f, 1.2f, 0.09f, 0.25f, 0.08f };
 
 	static void MainMenu()
 	{
@@ -60,10 +61,10 @@ public static partial class Scenes
 		Button("BackButton", bar.ToolBar, bar.Back);
 		var ctl = Add<MainmenuController>("MenuController", ui);
 		var util = ctl.gameObject.AddComponent<Menu_UtilityFunctions>();
-		GameObject blackFader = Fader("BlackFader", ui, true), loginFader = Fader("LoginFader", ui, false);
+		GameObject blackFader = Fader("BlackFader", ui, true);
 
 		// Login window
-		GameObject login = Obj("LoginWindow", ui), win = Obj("Window", login, null, true, typeof(Animation));
+		GameObject login = Obj("LoginWindow", ui), win = Obj("Window", login, null, true, typeof(Animation)), loginFader = Fader("LoginFader", login, false);
 		pfm.Email_Reg = Add<InputField>("EmailInput", win);
 		pfm.Username_Reg = Add<InputField>("UserNameInput", win);
 		pfm.Password_Reg = Add<InputField>("PasswordInput", win);
@@ -186,6 +187,9 @@ public static partial class Scenes
 		Button("NextWeaponButton", inv.Viewer, () => inv.SwitchViewWeapon(1));
 		inv.CustomizeButton = Button("EditButton", inv.Viewer, () => inv.EditModeSwitcher(1)).gameObject.AddComponent<Text>();
 		inv.Editor = Obj("Editor", io, null, false);
+		// The stat bars, full at the best value the weapons' stats reach (accuracy and fire rate as the viewer inverts them).
+		(inv.DamageBar, inv.AccuracyBar, inv.RangeBar, inv.FireRateBar, inv.ClipSizeBar) = (Bar("DamageBar", inv.Viewer, 90), Bar("AccuracyBar", inv.Viewer, 30), Bar("RangeBar", inv.Viewer, 900), Bar("FireRateBar", inv.Viewer, 20), Bar("ClipSizeBar", inv.Viewer, 110));
+		(inv.EditorDamageBar, inv.EditorAccuracyBar, inv.EditorRangeBar, inv.EditorFireRateBar, inv.EditorClipSizeBar) = (Bar("EditorDamageBar", inv.Editor, 90), Bar("EditorAccuracyBar", inv.Editor, 30), Bar("EditorRangeBar", inv.Editor, 900), Bar("EditorFireRateBar", inv.Editor, 20), Bar("EditorClipSizeBar", inv.Editor, 110));
 		Button("SightButton", inv.Editor, inv.OnSightEdit);
 		Button("MuzzleButton", inv.Editor, inv.OnMuzzleEdit);
 		Button("MagButton", inv.Editor, inv.OnMagEdit);
@@ -248,8 +252,8 @@ public static partial class Scenes
 		Button("BotsButton", po, practice.OnBOTNumberChanged);
 		Button("DifficultyButton", po, practice.OnBotDifficultyChange);
 		Button("LaunchButton", po, practice.OnLaunchButtomPressed);
-		// The practice panel has no opener of its own: the button shows it and hands it the back button.
-		Button("PracticeButton", choices, () => { choices.SetActive(false); po.SetActive(true); ToolBar_Back.ObjWithBackFun = po; });
+		// The practice panel has no opener of its own: the button hides the choices, shows it and hands it the back button.
+		Button("PracticeButton", choices, () => { choices.SetActive(false); po.SetActive(true); bar.SetBackPanel(po); });
 		ctl.MainMenu = main;
 		ctl.Panels = new[] { mpo, co, training };
 
@@ -294,6 +298,13 @@ public static partial class Scenes
 		return Obj(name, parent, null, active, typeof(Image), typeof(ScreenFade));
 	}
 
+	static Slider Bar(string name, GameObject parent, float max)
+	{
+		var bar = Add<Slider>(name, parent);
+		bar.maxValue = max;
+		return bar;
+	}
+
 	static WeaponsGroupManager Group(string name, GameObject parent)
 	{
 		var group = Add<WeaponsGroupManager>(name, parent);
@@ -302,7 +313,7 @@ public static partial class Scenes
 		return group;
 	}
 
-	/// One weapon of the menu (inventory or lobby character): its stats, and its attachments, chosen by weapon name.
+	/// One weapon of the menu (inventory or lobby character) or of the match (Gun): its stats, and its attachments, chosen by weapon name.
 	public static WeaponRifle Weapon(int i, GameObject parent)
 	{
 		var w = Add<WeaponRifle>(WeaponNames[i], parent);
@@ -311,6 +322,7 @@ public static partial class Scenes
 		w.IsCustomizeAble = i != 2;
 		w.GunDamage = Damages[i];
 		w.fullAmmo = Clips[i];
+		w.accuracy = Spread[i]; w.AimAcc = AimSpread[i]; w.range = Ranges[i]; w.fireRate = Rates[i];
 		go.AddComponent<SwitchWeaponToEditMode>();
 		(w.SigMan = go.AddComponent<SightsManager>()).WeaponName = WeaponNames[i];
 		w.SigMan.Sights = Parts<SightsParameter>(go, "Sight", 3, (p, k) => { p.UnlockLevel = new[] { 0, 1, 3 }[k]; p.Range = 50 * k; p.FarAccuracy = -0.2f * k; p.AimMagnificationValue = 50 - 10 * k; });

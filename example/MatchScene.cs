@@ -11,9 +11,6 @@ using static SceneKit;
 
 public static partial class Scenes
 {
-	// What the match adds to the menu's weapons (Weapon(i), WeaponNames: same names, stats and attachments): spread, range, fire rate.
-	static readonly float[] Spread = { 3, 4, 8, 10, 5, 2.5f, 3 }, AimSpread = { 1, 2, 6, 0.2f, 2, 0.8f, 1.2f }, Ranges = { 300, 150, 40, 800, 300, 400, 250 }, Rates = { 0.1f, 0.06f, 0.8f, 1.2f, 0.09f, 0.25f, 0.08f };
-
 	/// The pieces of the player's rig that the scenes wire to.
 	public class Rig { public GameObject Player, Gear, Touch, Fire, Aim, Crouch; public Transform Pivot; public TouchScreenInput Input; public Health Health; public GUITexture[] Pads; }
 
@@ -45,6 +42,7 @@ public static partial class Scenes
 			mode.ControllerInGame = game;
 			mode.LocalPlayer = rig.Player;
 			mode.AddScoreMessage = game.AddScoreMessage;
+			mode.AddScoreGUIShowTime = 2;
 			mode.InputController = rig.Input;
 			mode.TouchScreenButtons = rig.Touch;
 			mode.PickedTeamUI = Obj("TeamPickPanel", null, null, false);
@@ -62,11 +60,13 @@ public static partial class Scenes
 			mode.ControllerInGame = game;
 			mode.LocalPlayer = rig.Player;
 			mode.AddScoreMessage = game.AddScoreMessage;
+			mode.AddScoreGUIShowTime = 2;
 		}
 
 		var menu = pause.AddComponent<InGamePausedMenu>();
 		menu.TouchScreenButtom = rig.Touch;
 		menu.ControllerScript = rig.Player;
+		menu.MouseSensity = 50;
 		menu.ExitComfirmPanel = Obj("ExitConfirmPanel", pause, null, false);
 		Button("ExitButton", menu.ExitComfirmPanel, () => menu.ExitGame(1));
 		Button("ExitCancelButton", menu.ExitComfirmPanel, () => menu.ExitGame(0));
@@ -75,6 +75,7 @@ public static partial class Scenes
 		custom.Buttoms = rig.Pads;
 		custom.MenuObj = pause;
 		custom.TouchButtom = rig.Touch;
+		custom.ScaleRate = 1;	// the button grows by the fingers' spread, pixel for pixel
 		menu.ControlCustomize = custom.gameObject;
 
 		var offline = Add<OfflineManager>("OfflineManager");
@@ -98,7 +99,9 @@ public static partial class Scenes
 	{
 		Level();
 		Add<OfflineCreateParticle>("OfflineParticleGenerater", null, "OfflineParticleGenerater").Pre = HitEffects();
-		Rig rig = PlayerRig(new Vector3(0, 1, 0), null, GrenadePrefab());
+		var net = Obj("NetWorkManager", null, "NetWorkManager", false);	// offline, as practice switches it off
+		net.AddComponent<InGameController>();
+		Rig rig = PlayerRig(new Vector3(0, 1, 0), net, GrenadePrefab());
 		rig.Input.Fire = rig.Input.Scoping = rig.Input.AutoAiming = false;
 		rig.Fire.SetActive(false);
 		rig.Aim.SetActive(false);
@@ -197,6 +200,7 @@ public static partial class Scenes
 		var gears = r.Gear.AddComponent<WeaponManager>();
 		gears.RayStart = r.Gear.transform;
 		gears.RayCastlayerMask = -5;
+		gears.DisAdj = 0.5f;	// within the crosshair's 8-120 px: the rifle at 20 m, 30 from the hip, 10 aimed
 		gears.gear = new GameObject[WeaponNames.Length];
 		for (int i = 0; i < WeaponNames.Length; i++) gears.gear[i] = Gun(i, r.Gear, cam);
 		gears.SecondWeaponIndex = 1;
@@ -223,6 +227,7 @@ public static partial class Scenes
 		t.MainCamera = cam;
 		t.SpecialWeaponManage = special;
 		t.Masking = -5;
+		t.CancelAutofireMask = 1 << Wall;
 		t.moveOutline = Pad("MoveArea", r.Touch, 20, 20, 360, 300);
 		t.movePad = Add<GUITexture>("MovePad", r.Touch);
 		t.RunButton = Pad("RunButton", r.Touch, 150, 360, 100, 80);
@@ -249,6 +254,8 @@ public static partial class Scenes
 		move.NetWorkManager = net;
 		move.controller = r.Player.GetComponent<CharacterController>();
 		move.walkspeed = 4; move.runspeed = 7;
+		move.MouseSensity = 50;
+		move.fallspeed = -2;	// a landing is a fall faster than 2 m/s; standing still is none
 		move.drop = move.concrete = move.wood = move.dirt = move.metal = move.snow = Assets<AudioClip>("Step", 2);
 		r.Player.AddComponent<IsGroundedDetect>().Lay = -5;
 		r.Player.AddComponent<GroundedDetecter>().Lay = -5;
@@ -279,10 +286,6 @@ public static partial class Scenes
 		pick.WpManager = gears;
 		pick.MainWeaponImages = Assets<Texture2D>("GunImage", WeaponNames.Length);
 		for (int i = 1; i <= 3; i++) { string name = "Loadout#" + i; Button("Loadout" + i + "Button", loadout, () => pick.SelectLoadOut(name)); }
-		var equip = loadout.AddComponent<EquipmentSetupInGame>();
-		equip.WeaponManagerObj = r.Gear;
-		equip.WeaponTex = Assets<Texture2D>("GunImage", WeaponNames.Length - 1);
-		equip.SG = Assets<Texture2D>("GrenadeIcon", 2);
 		r.Player.AddComponent<Reset>().ResetPoint = resetPoint;
 		return r;
 	}
@@ -297,7 +300,6 @@ public static partial class Scenes
 		var go = r.gameObject;
 		go.tag = "Rifile";
 		go.AddComponent<AudioSource>();
-		r.accuracy = Spread[i]; r.AimAcc = AimSpread[i]; r.range = Ranges[i]; r.fireRate = Rates[i];
 		r.Cam = cam;
 		r.Anim = go.AddComponent<Animation>();
 		go.AddComponent<WeaponRifleAim>().AimPosition = new Vector3(0, -0.05f, 0.1f);
@@ -345,13 +347,15 @@ public static partial class Scenes
 	static GameObject Bot(string name, bool newBrain, bool active = true)
 	{
 		var go = Body(name, active);
-		go.AddComponent<Rigidbody>().isKinematic = true;
+		var body = go.AddComponent<Rigidbody>();	// falls when off the map, where the brains reset it (below y -300)
+		body.mass = 80;
+		body.freezeRotation = true;
 		var c = go.GetComponent<CharacterPrefabInterface>();
 		var gun = Obj("Gun", c.UpperBody.gameObject);
 		var muzzle = Obj("RayStart", gun);
 		muzzle.transform.localPosition = new Vector3(0, 0, 0.6f);
 		var eye = Obj("Eye", go);
-		eye.transform.localPosition = new Vector3(0, 0.5f, 0.5f);
+		eye.transform.localPosition = new Vector3(0, 0.5f, 0);	// on the body's axis: turning at a wall doesn't put it inside, where its look ray misses the wall
 		var bot = go.AddComponent<BOTINterface>();
 		bot.GUN = gun;
 		bot.Charac = c;
@@ -377,14 +381,17 @@ public static partial class Scenes
 	}
 
 	static Transform resetPoint;
+	const int Wall = 8;	// the walls' layer, which blocks auto-fire
 
-	/// The map every match scene shares: ground, cover of each surface tag, spawn points ("RebornPoint"), "ResetPoint",
+	/// The map every match scene shares: ground walled at its edges, cover of each surface tag, spawn points ("RebornPoint"), "ResetPoint",
 	/// and the level props (jump pad, spinners, hologram, music, random poster, scene-change portal with its preload picture).
 	static Transform[] Level()
 	{
 		Box("Ground", null, new Vector3(0, -0.5f, 0), new Vector3(60, 1, 60), "Concrete");
 		Box("Crate", null, new Vector3(6, 0.75f, 14), new Vector3(1.5f, 1.5f, 1.5f), "Wood");
-		Box("MetalWall", null, new Vector3(-10, 1.5f, 0), new Vector3(0.5f, 3, 8), "Metal");
+		Box("MetalWall", null, new Vector3(-10, 1.5f, 0), new Vector3(0.5f, 3, 8), "Metal").gameObject.layer = Wall;
+		foreach (var (x, z) in new[] { (30.25f, 0f), (-30.25f, 0f), (0f, 30.25f), (0f, -30.25f) })	// the walls at the ground's edges
+			Box("EdgeWall", null, new Vector3(x, 2, z), new Vector3(z == 0 ? 0.5f : 61, 4, x == 0 ? 0.5f : 61), "Concrete").gameObject.layer = Wall;
 		Box("DirtMound", null, new Vector3(10, 0.25f, -10), new Vector3(4, 0.5f, 4), "Dirt");
 		var spawns = new Transform[6];
 		for (int i = 0; i < spawns.Length; i++)
@@ -404,6 +411,7 @@ public static partial class Scenes
 		var holo = Add<AndromedaModelSystem>("Hologram");
 		holo.transform.position = new Vector3(0, 3, 20);
 		holo.hologramModel = Obj("HologramModel", holo.gameObject, null, true, typeof(MeshRenderer));
+		holo.rotateSpeed = 1;	// degrees a frame
 		Obj("Music", null, null, true, typeof(AudioSource), typeof(random)).GetComponent<random>().Songs = Assets<AudioClip>("Song", 2);
 		Obj("Poster", null, null, true, typeof(MeshRenderer), typeof(RandomMat)).GetComponent<RandomMat>().LWPTex = Assets<Texture2D>("PosterTex", 2);
 		Add<ShowTexture>("MapTitle");
@@ -411,8 +419,6 @@ public static partial class Scenes
 		preload.enabled = false;	// the exit portal's Preload message turns it on
 		preload.LoadLevel = "MainMenu";
 		Box("ExitPortal", null, new Vector3(25, 1, 25), new Vector3(2, 3, 2), null, true).gameObject.AddComponent<TriggedChangeScence>().Scence = "MainMenu";
-		var siren = Obj("Siren", null, null, true, typeof(AudioSource));
-		Box("AlarmTrigger", null, new Vector3(-25, 1, -25), new Vector3(2, 3, 2), null, true).gameObject.AddComponent<Trigger>().XSD = siren;
 		var demo = Obj("DemoCamera", null, null, true, typeof(Camera), typeof(ExplosionAtPoint));
 		demo.transform.position = new Vector3(0, 20, -20);
 		demo.transform.LookAt(Vector3.zero);
@@ -438,6 +444,7 @@ public static partial class Scenes
 		var boom = go.AddComponent<GrenadeExplosion>();
 		boom.Mask = -5;
 		boom.DelayTime = 3;
+		boom.explosionPower = 200;
 		boom.Explosion = ExplosionPrefab();
 		return Prefab(go);
 	}

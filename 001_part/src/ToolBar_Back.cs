@@ -16,6 +16,12 @@ public class ToolBar_Back : MonoBehaviour
 		ToolBarObj = ToolBar != null ? ToolBar : gameObject;
 	}
 
+	// A panel opened by a button (wired in the inspector) takes the back button.
+	public void SetBackPanel (GameObject Panel)
+	{
+		ObjWithBackFun = Panel;
+	}
+
 	public void Back ()
 	{
 		if (ObjWithBackFun != null)

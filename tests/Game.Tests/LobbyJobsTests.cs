@@ -55,6 +55,7 @@ public class LobbyJobsTests : Play
 		Click("CustomizeButton", "InventoryButton", "NextWeaponButton", "NextWeaponButton", "NextWeaponButton");
 		Assert.Contains("Sniper Rifle", Texts);
 		Assert.Contains("Unlocks at level 4", Texts);
+		Assert.Equal(800, Find<InventoryViewer>().RangeBar.value);
 		Click("PrevWeaponButton", "PrevWeaponButton", "EditButton");
 		Assert.Contains("SMG", Texts);
 		Assert.False(Shown("LockedWeapon"));
@@ -65,15 +66,16 @@ public class LobbyJobsTests : Play
 		WeaponRifle smg = InventoryWeapon(1);
 		Assert.True(smg.transform.Find("Sight2").gameObject.activeSelf);
 		Assert.False(smg.transform.Find("Sight0").gameObject.activeSelf);
-		Assert.Equal((15, 45, 380f), (smg.GunDamage, smg.fullAmmo, smg.range));
-		Assert.Equal(0.6f, smg.AimAcc, 3);
-		Assert.Equal(1.5f, smg.accuracy, 3);
-		Assert.Equal(15, Find<InventoryViewer>().Damage);
+		Assert.Equal((15, 45, 230f), (smg.GunDamage, smg.fullAmmo, smg.range));
+		Assert.Equal(1.6f, smg.AimAcc, 3);
+		Assert.Equal(3.5f, smg.accuracy, 3);
+		var bars = Find<InventoryViewer>();
+		Assert.Equal((15f, 230f, 45f), (bars.EditorDamageBar.value, bars.EditorRangeBar.value, bars.EditorClipSizeBar.value));
 
 		Restart(); // the next start builds the weapon with the saved parts
 		Skip();
 		Click("CustomizeButton", "InventoryButton");
-		Assert.Equal((15, 45, 380f), (InventoryWeapon(1).GunDamage, InventoryWeapon(1).fullAmmo, InventoryWeapon(1).range));
+		Assert.Equal((15, 45, 230f), (InventoryWeapon(1).GunDamage, InventoryWeapon(1).fullAmmo, InventoryWeapon(1).range));
 	}
 
 	[Fact]

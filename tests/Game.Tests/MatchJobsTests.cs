@@ -79,6 +79,7 @@ public class MatchJobsTests : Play
 		Assert.True(Game.IsPlayerDead[1]);
 		Assert.True(BobGot(13, 0, 100, 0) && BobGot(6, 1));
 		Assert.Contains("Points: 100", Texts);
+		Assert.Contains("+100", Texts);	// the pop-up stays 2 s
 		Do(RoundTime);
 		Assert.Contains("ScoreBoard", EngineHost.GuiLabels());
 		Assert.Contains("100", EngineHost.GuiLabels());

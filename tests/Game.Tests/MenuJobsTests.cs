@@ -24,7 +24,7 @@ public class MenuJobsTests : Play
 		Register("alice", "alice@mail.com");
 		Do(Lobby);
 		Assert.Equal((PlayFabManager.LoginState.LoggedIn, "alice", 0, 0), (PlayFabManager.loginState, PlayFabManager.UserName, PlayFabManager.Exp, PlayFabManager.GoldBars));
-		Assert.True(Shown("MainMenuWindow") && !Shown("LoginWindow"));
+		Assert.True(Shown("MainMenuWindow") && !Shown("LoginWindow") && !Shown("LoginFader"));
 		Restart();
 		LogIn("alice@mail.com");
 		Do(Lobby);

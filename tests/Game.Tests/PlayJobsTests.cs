@@ -70,7 +70,9 @@ public class PlayJobsTests : Play
 		float jump = me.position.y;
 		Do("touch 2 Began 1205 245", "touch 2 Ended 1205 245", "frames 5");
 		Assert.True(jump > at.y + 0.3f && me.position.y > jump + 0.5f && Logged("Jump Jet Activated"), "jumped to " + jump + ", jet to " + me.position.y);
-		Do("frames 60", "touch 0 Began 800 450", "touch 0 Moved 860 480", "touch 0 Ended 860 480");
+		Do("frames 60");
+		Assert.False(Me.GetComponent<LWCharacterController>().WeaponFallAnim.GetComponent<Animation>().IsPlaying("Fall"), "standing still lands");
+		Do("touch 0 Began 800 450", "touch 0 Moved 860 480", "touch 0 Ended 860 480");
 		Assert.Equal(100, Mathf.DeltaAngle(0, me.eulerAngles.y), 1);
 		Assert.True(Find<TouchScreenInput>().cameraPivot.localEulerAngles.x > 270, "looked up");
 		Do("touch 5 Began 1205 525", "frames 20", "touch 5 Ended 1205 525");
@@ -99,8 +101,8 @@ public class PlayJobsTests : Play
 		Assert.True(jump > at.y + 0.3f && me.position.y > jump + 0.5f && Logged("Jump Jet Activated"), "jumped to " + jump + ", jet to " + me.position.y);
 		Do("frames 60", "hold LeftControl", "frames 20");
 		Assert.True(head.localPosition.y < 0.45f, "head at " + head.localPosition.y);
-		Do("release LeftControl", "axis Mouse X 100", "frames 1", "axis Mouse X 0");
-		Assert.NotEqual(0, Mathf.DeltaAngle(0, me.eulerAngles.y), 1);
+		Do("release LeftControl", "axis Mouse X 10", "frames 1", "axis Mouse X 0");
+		Assert.Equal(20, Mathf.DeltaAngle(0, me.eulerAngles.y), 1);	// sensitivity 50: 50 / 100 x 4 degrees a unit
 	}
 
 	[Fact]
@@ -108,9 +110,13 @@ public class PlayJobsTests : Play
 	{
 		Practice(bots: 2, difficulty: 0);
 		var gear = Find<WeaponManager>();
-		float hip = Find<CrosshairController>().targetSpread / gear.FrontDistance;	// the spread grows with the distance in front
-		Do("touch 4 Began 1205 385", "frames 1");
-		Assert.True(Gun.Aim && Find<CrosshairController>().targetSpread / gear.FrontDistance < hip / 2);
+		var cross = Find<CrosshairController>();
+		Me.transform.position = new Vector3(10, 1, 0);
+		Face(new Vector3(30, 1, 0));	// the map's edge wall 20 m ahead
+		Do("frames 20");
+		float hip = cross.spread;
+		Do("touch 4 Began 1205 385", "frames 20");
+		Assert.True(Gun.Aim && hip < cross.MaxSpread && cross.spread < hip / 2, "hip " + hip + ", aimed " + cross.spread + " at " + gear.FrontDistance);
 		var bots = UnityEngine.Object.FindObjectsOfType<BOTINterface>();
 		Do("touch 4 Ended 1205 385");
 		Face(Nearest(bots));
@@ -140,7 +146,7 @@ public class PlayJobsTests : Play
 		Vector3 lay = second.transform.position;
 		Do("frames 15");
 		Assert.Equal(Life.PlayerTotalHealth - 100, Life.PlayerHealth);
-		Assert.NotEqual(lay, second.transform.position);
+		Assert.True(Vector3.Distance(lay, second.transform.position) > 0.5f, "pushed to " + second.transform.position);
 	}
 
 	[Fact]
@@ -169,6 +175,14 @@ public class PlayJobsTests : Play
 	}
 
 	[Fact]
+	public void J18_PracticeBotsAreStillOnTheMapAfterThreeMinutes()
+	{
+		Practice(bots: 2);
+		Do("frames 5400");
+		Assert.All(UnityEngine.Object.FindObjectsOfType<BOTINterface>(), b => Assert.True(Math.Max(Math.Abs(b.transform.position.x), Math.Abs(b.transform.position.z)) < 30.5f && b.transform.position.y > 0, "a bot at " + b.transform.position));
+	}
+
+	[Fact]
 	public void J19_TheTutorialLooksSprintsJumpsAndWalksIntoTheRange_ItsTargetsFallToAutoAndAimedFire_ThenBackToTheMenu()
 	{
 		Do("click GuestButton", "frames 120", "click TrainingButton", "frames 30", "click TutorialButton", "frames 30");
@@ -191,6 +205,7 @@ public class PlayJobsTests : Play
 		Do("click JumpOKButton", "touch 0 Began 200 170", "touch 0 Moved 200 300", "frames 20");
 		Assert.True(input.Jump && input.DoubleJump && Me.transform.position.z < 2.5f, "the hurdle stops a walk at " + Me.transform.position);
 		Do("touch 2 Began 1205 245", "touch 2 Ended 1205 245", "frames 3", "touch 2 Began 1205 245", "touch 2 Ended 1205 245");
+		Assert.True(Logged("Jump Jet Activated") && !Logged("Exception"));
 		Until(() => !Shown("JumpHint"), 60);
 		Do("touch 0 Ended 200 300");
 		Until(() => Shown("AutoFireOKButton"), 120);
@@ -221,6 +236,8 @@ public class PlayJobsTests : Play
 		Assert.True(Shown("TouchControls") && Find<TouchScreenInput>().enabled);
 		Do("key Escape", "frames 1", "gui Settings");
 		Assert.Contains("Look Sensitivity", EngineHost.GuiLabels());
+		Do("gui Apply");
+		Assert.Equal(50f, PlayerPrefs.GetFloat("MouseSensityData"));	// a new install keeps the default
 		Find<InGamePausedMenu>().MouseSensity = 80;	// the IMGUI slider: the host can't drag one
 		Do("gui Apply");
 		Assert.Equal((80f, 80f), (PlayerPrefs.GetFloat("MouseSensityData"), Find<TouchScreenInput>().RotateSpeed));
@@ -237,7 +254,7 @@ public class PlayJobsTests : Play
 		Pinch((880, 200), (920, 200), (780, 200), (1020, 200));
 		Rect fire = GameObject.Find("FireButton").GetComponent<GUITexture>().pixelInset;
 		Assert.Equal((830f, 130f), (fire.x, fire.y));
-		Assert.True(fire.width > 140, "width " + fire.width);
+		Assert.Equal(340, fire.width);	// grown by the pinch's 200 px
 		Do("gui Save && Quit", "frames 20");
 		Assert.True(Shown("TouchControls") && !Shown("ControlCustomize"));
 		Restart();
@@ -269,7 +286,7 @@ public class PlayJobsTests : Play
 		LookDown();
 		for (int i = 0; i < 9 && !Shown("LoadoutPanel"); i++) Grenade();	// at the feet until dead
 		Assert.True(Life.DeadBody.activeSelf);
-		Do("click Loadout2Button");
+		Do("click Loadout2Button", "key J", "frames 1");	// J was the older picker's key: nothing else equips
 		Assert.Equal("LMG", WeaponManager.CurrentGear.name);
 		Do("frames 330");
 		Assert.False(Shown("LoadoutPanel"));
@@ -281,10 +298,12 @@ public class PlayJobsTests : Play
 	{
 		Practice();
 		Assert.Equal(1, Find<f>().GetComponent<Camera>().cullingMask);
+		Quaternion holo = Find<AndromedaModelSystem>().transform.rotation;
 		WalkTo(GameObject.Find("JumpPad").transform.position);
 		float top = 0;
 		for (int i = 0; i < 20; i++) { Frames(1); top = Math.Max(top, Me.transform.position.y); }
 		Assert.True(top > 2, "bounced to " + top);
+		Assert.NotEqual(holo, Find<AndromedaModelSystem>().transform.rotation);
 		WalkTo(new Vector3(20, 1, 10));	// round the crate
 		WalkTo(GameObject.Find("ExitPortal").transform.position);
 		Do("frames 10");
