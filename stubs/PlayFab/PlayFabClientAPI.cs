@@ -122,27 +122,25 @@ namespace PlayFab
 
 		public static void LoginWithPlayFab(LoginWithPlayFabRequest request, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback)
 		{
-			Account found = null;
-			Answer(() => {
-				found = Find(a => a.Username, request.Username);
-				if (found == null)
-					return Fail(PlayFabErrorCode.AccountNotFound, "User not found");
-				if (found.Password != request.Password)
-					return Fail(PlayFabErrorCode.InvalidUsernameOrPassword, "Invalid username or password");
-				session = found;
-				return null;
-			}, () => new LoginResult { PlayFabId = found.PlayFabId, SessionTicket = Ticket(found) }, resultCallback, errorCallback);
+			LogIn(a => a.Username, request.Username, request.Password, PlayFabErrorCode.InvalidUsernameOrPassword, "Invalid username or password", resultCallback, errorCallback);
 		}
 
 		public static void LoginWithEmailAddress(LoginWithEmailAddressRequest request, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback)
 		{
+			LogIn(a => a.Email, request.Email, request.Password, PlayFabErrorCode.InvalidEmailOrPassword, "Invalid email address or password", resultCallback, errorCallback);
+		}
+
+		// A login by the account's user name or e-mail and its password.
+		static void LogIn(Func<Account, string> key, string value, string password, PlayFabErrorCode wrongPassword, string wrongPasswordMessage,
+			Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback)
+		{
 			Account found = null;
 			Answer(() => {
-				found = Find(a => a.Email, request.Email);
+				found = Find(key, value);
 				if (found == null)
 					return Fail(PlayFabErrorCode.AccountNotFound, "User not found");
-				if (found.Password != request.Password)
-					return Fail(PlayFabErrorCode.InvalidEmailOrPassword, "Invalid email address or password");
+				if (found.Password != password)
+					return Fail(wrongPassword, wrongPasswordMessage);
 				session = found;
 				return null;
 			}, () => new LoginResult { PlayFabId = found.PlayFabId, SessionTicket = Ticket(found) }, resultCallback, errorCallback);
