@@ -61,7 +61,7 @@ public static partial class Scenes
 		Button("BackButton", bar.ToolBar, bar.Back);
 		var ctl = Add<MainmenuController>("MenuController", ui);
 		var util = ctl.gameObject.AddComponent<Menu_UtilityFunctions>();
-		GameObject blackFader = Fader("BlackFader", ui, true);
+		GameObject blackFader = Fader("BlackFader", ui, false);
 
 		// Login window
 		GameObject login = Obj("LoginWindow", ui), win = Obj("Window", login, null, true, typeof(Animation)), loginFader = Fader("LoginFader", login, false);
@@ -242,7 +242,7 @@ public static partial class Scenes
 		GameObject po = practice.gameObject;
 		practice.TrainingMainMenu = ctl.gameObject;
 		practice.TrainingPanel = choices;
-		practice.Fader = Fader("PracticeFader", ui, true);
+		practice.Fader = Fader("PracticeFader", ui, false);
 		practice.MapsName = new string[3];
 		practice.DifficultyStr = new[] { "Very Easy", "Easy", "Normal", "Hard", "Very Hard" };
 		practice.MapDisplayText = Text("PracticeMapText", po, MultiLan.AllStr[143]);
@@ -292,10 +292,13 @@ public static partial class Scenes
 		gui.Marble = marble;
 	}
 
-	// A black full-screen Image that ScreenFade fades (FadeIn / FadeOut messages).
+	// A black full-screen Image that ScreenFade fades (FadeIn / FadeOut messages): covered if it is active at the start,
+	// clear if its caller switches it on to fade.
 	static GameObject Fader(string name, GameObject parent, bool active)
 	{
-		return Obj(name, parent, null, active, typeof(Image), typeof(ScreenFade));
+		GameObject fader = Obj(name, parent, null, active, typeof(Image), typeof(ScreenFade));
+		fader.GetComponent<Image>().color = new Color(0, 0, 0, active ? 1 : 0);
+		return fader;
 	}
 
 	static Slider Bar(string name, GameObject parent, float max)

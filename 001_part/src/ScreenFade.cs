@@ -20,14 +20,14 @@ public class ScreenFade : MonoBehaviour {
 	
 	public void FadeIn(float Time){
 		FadeTime = Time;
-		// FadeIn targets alpha 0, which clears the screen.
-		FinalFloat = 0;
+		// FadeIn targets alpha 3, which covers the screen.
+		FinalFloat = 3f;
 	}
 	
 	public void FadeOut(float Time){
 		FadeTime = Time;
-		// FadeOut targets alpha 3, which darkens the screen.
-		FinalFloat = 3f;
+		// FadeOut targets alpha 0, which clears the screen.
+		FinalFloat = 0;
 	}
 	
 	// Update is called once per frame

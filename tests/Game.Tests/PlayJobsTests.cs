@@ -187,6 +187,7 @@ public class PlayJobsTests : Play
 	public void J19_TheTutorialLooksSprintsJumpsAndWalksIntoTheRange_ItsTargetsFallToAutoAndAimedFire_ThenBackToTheMenu()
 	{
 		Do("click GuestButton", "frames 120", "click TrainingButton", "frames 30", "click TutorialButton", "frames 30");
+		Assert.DoesNotContain(Screen(), l => l.StartsWith("image BlackFader "));
 		Do("touch 0 Began 200 170", "touch 0 Moved 200 300");
 		Until(() => Scene == "TrainingLab", 200);
 		Do("touch 0 Ended 200 300");
@@ -209,8 +210,12 @@ public class PlayJobsTests : Play
 		Assert.True(Logged("Jump Jet Activated") && !Logged("Exception"));
 		Until(() => !Shown("JumpHint"), 60);
 		Do("touch 0 Ended 200 300");
+		Until(() => Me.transform.position == new Vector3(0, 1, -20), 120);
+		Assert.Contains(Screen(), l => l.StartsWith("image BlackScreen "));	// the gate moves the player behind the fader
 		Until(() => Shown("AutoFireOKButton"), 120);
 		Assert.Equal(new Vector3(0, 1, -20), Me.transform.position);
+		Do("frames 90");	// the window pops up as the screen clears
+		Assert.DoesNotContain(Screen(), l => l.StartsWith("image BlackScreen "));
 		Do("click AutoFireOKButton");
 		Vector3 on = Life.CameraObj.WorldToScreenPoint(GameObject.Find("CloseTarget").transform.position);
 		Do("touch 5 Began " + N(on.x) + " " + N(on.y), "frames 30", "touch 5 Ended " + N(on.x) + " " + N(on.y));
