@@ -390,8 +390,10 @@ public static partial class Scenes
 		Box("Ground", null, new Vector3(0, -0.5f, 0), new Vector3(60, 1, 60), "Concrete");
 		Box("Crate", null, new Vector3(6, 0.75f, 14), new Vector3(1.5f, 1.5f, 1.5f), "Wood");
 		Box("MetalWall", null, new Vector3(-10, 1.5f, 0), new Vector3(0.5f, 3, 8), "Metal").gameObject.layer = Wall;
-		foreach (var (x, z) in new[] { (30.25f, 0f), (-30.25f, 0f), (0f, 30.25f), (0f, -30.25f) })	// the walls at the ground's edges
-			Box("EdgeWall", null, new Vector3(x, 2, z), new Vector3(z == 0 ? 0.5f : 61, 4, x == 0 ? 0.5f : 61), "Concrete").gameObject.layer = Wall;
+		// The walls at the ground's edges. The far (+z) wall is open from x = -12 to 12: running straight ahead from a spawn
+		// point (x = -8 or 8, facing +z) leads off the ground into the DeadZone.
+		foreach (var (x, z, length) in new[] { (30.25f, 0f, 61f), (-30.25f, 0f, 61f), (-21.25f, 30.25f, 18.5f), (21.25f, 30.25f, 18.5f), (0f, -30.25f, 61f) })
+			Box("EdgeWall", null, new Vector3(x, 2, z), new Vector3(z == 0 ? 0.5f : length, 4, z == 0 ? length : 0.5f), "Concrete").gameObject.layer = Wall;
 		Box("DirtMound", null, new Vector3(10, 0.25f, -10), new Vector3(4, 0.5f, 4), "Dirt");
 		var spawns = new Transform[6];
 		for (int i = 0; i < spawns.Length; i++)

@@ -121,10 +121,13 @@ public class MatchJobsTests : Play
 		Do("frames 310");
 		Assert.True(!Game.IsPlayerDead[0] && Camera.main != null && GameObject.Find("PlayerDeadBody") == null);
 
-		Me.transform.position = new Vector3(40, -20, 0); // off the map's edge, above the kill zone
-		Do("frames 90");
-		Assert.True(Game.IsPlayerDead[0]);
+		Do("touch 1 Began 200 400"); // runs straight ahead from the spawn point, out through the far wall's opening
+		Until(() => Game.IsPlayerDead[0], 300);
+		Do("touch 1 Ended 200 400", "frames 2");
+		Assert.True(Game.IsPlayerDead[0] && BobGot(4, 0, 0, 87940) && BobGot(8), "the fall is a death Bob hears of");
 		Assert.Contains(EngineHost.GuiLabels(), l => l.EndsWith("commit suicide."));
+		Do("frames 310");
+		Assert.True(!Game.IsPlayerDead[0] && Me.transform.position.y > 0);
 	}
 
 	[Fact]

@@ -55,6 +55,7 @@ public abstract class Play : IDisposable
 	}
 
 	protected void Frames(int n) { Program.Frames(n); }
+	protected void Until(Func<bool> done, int frames) { for (int i = 0; i < frames && !done(); i++) Frames(1); }
 
 	/// The lines the host's `screen` prints.
 	protected static string[] Screen()

@@ -47,7 +47,6 @@ public class PlayJobsTests : Play
 	// Where the nearest bot stands, out of the player's own spawn point (auto-aim reaches 30 m).
 	static Vector3 Nearest(BOTINterface[] bots) => bots.Select(b => b.transform.position).Where(p => Flat(p - Me.transform.position) > 2).OrderBy(p => Flat(p - Me.transform.position)).First();
 
-	void Until(Func<bool> done, int frames) { for (int i = 0; i < frames && !done(); i++) Frames(1); }
 	void LookDown() => Do("touch 3 Began 800 450", "touch 3 Moved 800 350", "touch 3 Ended 800 350");
 	void Grenade() => Do("touch 4 Began 1065 385", "touch 4 Ended 1065 385", "frames 35");
 
