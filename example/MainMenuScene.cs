@@ -61,7 +61,10 @@ public static partial class Scenes
 		Button("BackButton", bar.ToolBar, bar.Back);
 		var ctl = Add<MainmenuController>("MenuController", ui);
 		var util = ctl.gameObject.AddComponent<Menu_UtilityFunctions>();
+		// The tutorial fades the menu's fader out at once and its portal fades it in, so it is on and clear from the start.
 		GameObject blackFader = Fader("BlackFader", ui, false);
+		blackFader.GetComponent<ScreenFade>().AutoFadeIn = false;
+		blackFader.SetActive(true);
 
 		// Login window
 		GameObject login = Obj("LoginWindow", ui), win = Obj("Window", login, null, true, typeof(Animation)), loginFader = Fader("LoginFader", login, false);
@@ -293,7 +296,7 @@ public static partial class Scenes
 	}
 
 	// A black full-screen Image that ScreenFade fades (FadeIn / FadeOut messages): covered if it is active at the start,
-	// clear if its caller switches it on to fade.
+	// clear if not (its caller switches it on to fade).
 	static GameObject Fader(string name, GameObject parent, bool active)
 	{
 		GameObject fader = Obj(name, parent, null, active, typeof(Image), typeof(ScreenFade));

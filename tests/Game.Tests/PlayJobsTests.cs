@@ -187,8 +187,11 @@ public class PlayJobsTests : Play
 	{
 		Do("click GuestButton", "frames 120", "click TrainingButton", "frames 30", "click TutorialButton", "frames 30");
 		Assert.DoesNotContain(Screen(), l => l.StartsWith("image BlackFader "));
+		Assert.False(Logged("has no receiver"), "the tutorial's FadeOut reaches the fader");
 		Do("touch 0 Began 200 170", "touch 0 Moved 200 300");
-		Until(() => Scene == "TrainingLab", 200);
+		Until(() => Screen().Any(l => l.StartsWith("image BlackFader ")), 200);	// the portal covers the menu
+		Assert.Equal("MainMenu", Scene);
+		Until(() => Scene == "TrainingLab", 90);
 		Do("touch 0 Ended 200 300");
 		TouchScreenInput input = Find<TouchScreenInput>();
 		Assert.False(input.Rotate || input.Run || input.Jump || input.DoubleJump || Shown("RunButton") || Shown("JumpButton"));
