@@ -255,7 +255,6 @@ public static partial class Scenes
 		move.controller = r.Player.GetComponent<CharacterController>();
 		move.walkspeed = 4; move.runspeed = 7;
 		move.MouseSensity = 50;
-		move.fallspeed = -2;	// a landing is a fall faster than 2 m/s; standing still is none
 		move.drop = move.concrete = move.wood = move.dirt = move.metal = move.snow = Assets<AudioClip>("Step", 2);
 		r.Player.AddComponent<IsGroundedDetect>().Lay = -5;
 		r.Player.AddComponent<GroundedDetecter>().Lay = -5;

@@ -28,8 +28,8 @@ public class ChangeShader : MonoBehaviour {
 			} 
 			else {
 
-				// Only logs on a length mismatch; the loop below still indexes SkippedMats and the
-				// name array by material index.
+				// Only logs on a length mismatch; a material past the end of SkippedMats is not
+				// skipped, and one past the end of the name array keeps the shader found before it.
 				if (SkippedMats.Length != rend.sharedMaterials.Length || TargetShaderName.Length != rend.sharedMaterials.Length) {
 
 					Debug.LogError ("SkippedMats.Length or TargetShaderName.Length is not same as sharedMaterials.Length,Object name and ID : " + gameObject.name + "," + gameObject.GetInstanceID ());
@@ -38,11 +38,11 @@ public class ChangeShader : MonoBehaviour {
 
 				for (int i = 0; i < rend.sharedMaterials.Length; i++) {
 
-					if (!SkippedMats [i]) {
+					if (i >= SkippedMats.Length || !SkippedMats [i]) {
 
 						// A null name keeps the shader found for the previous material, so one
 						// entry can cover the slots after it.
-						if (TargetShaderName [i] != null) {
+						if (i < TargetShaderName.Length && TargetShaderName [i] != null) {
 							
 							ShaderToUse = Shader.Find (TargetShaderName [i]);
 						}
@@ -76,9 +76,9 @@ public class ChangeShader : MonoBehaviour {
 
 				for (int i = 0; i < rend.sharedMaterials.Length; i++) {
 
-					if (!SkippedMats[i]) {
+					if (i >= SkippedMats.Length || !SkippedMats[i]) {
 						
-						if (OriginalShaderName [i] != null) {
+						if (i < OriginalShaderName.Length && OriginalShaderName [i] != null) {
 
 							ShaderToUse = Shader.Find (OriginalShaderName [i]);
 						}

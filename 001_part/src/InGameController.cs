@@ -72,6 +72,7 @@ public class InGameController : MonoBehaviour {
     /// Player Death Controller
     /// </summary>
     public bool[] IsPlayerDead = new bool[18];//Self-explatory
+    private float[] LastDeadTime = new float[18];//Last time each player died.
 
 
 
@@ -790,6 +791,7 @@ public class InGameController : MonoBehaviour {
             AllPlayersChar[DiePlayerID].SendMessage("CharacterDead");
         }
         IsPlayerDead[DiePlayerID] = true;//This bool will immediately stop character being syncronize with others.
+        LastDeadTime[DiePlayerID] = Time.time;
         if (IsAutoRespawn)
             StartCoroutine(AutoRespawnAfter(AutoRespawnTime, DiePlayerID));
     }
@@ -797,7 +799,7 @@ public class InGameController : MonoBehaviour {
     IEnumerator AutoRespawnAfter(float WaitTime, int IDToRespawn)
     {
         yield return new WaitForSeconds(WaitTime);
-        if (IsPlayerDead[IDToRespawn])//this is a precheked case that in scenerio that some one might be not dead using other respawn command.
+        if (IsPlayerDead[IDToRespawn] && Time.time - LastDeadTime[IDToRespawn] >= WaitTime - 0.1f)//this is a precheked case that in scenerio that some one might be not dead using other respawn command, or died again since.
         {
             IsPlayerDead[IDToRespawn] = false;
             PlayersHealth[IDToRespawn] = PlayerTotalHealth;
@@ -1131,7 +1133,7 @@ public class InGameController : MonoBehaviour {
         GameObject ins = null;
         if (managedIndex != -1)//when it got create
         {
-            ObjectManageList[managedIndex] = Instantiate(ObjForCreate[ObjectIndexOfObject], Pos, rot) as GameObject;
+            ins = ObjectManageList[managedIndex] = Instantiate(ObjForCreate[ObjectIndexOfObject], Pos, rot) as GameObject;
             ObjectManageList[managedIndex].SendMessage("SignManageIndex", managedIndex, SendMessageOptions.DontRequireReceiver);//the index is kept in ObjectManageList.
             ObjectManageList[managedIndex].SendMessage("SignOwner", OwnerindexOfObject);
             ObjectManageList[managedIndex].SendMessage("ValueToAssign", ValueOfObject, SendMessageOptions.DontRequireReceiver);
@@ -1244,6 +1246,8 @@ public class InGameController : MonoBehaviour {
         if (!IsIndexInRange(PlayerIndex, PlayersBelongTeam))
             return;
         PlayersBelongTeam[PlayerIndex] = TeamChosen;
+        TeamAPlayerList.Remove(PlayerIndex);
+        TeamBPlayerList.Remove(PlayerIndex);
         if (TeamChosen == 0)
             TeamAPlayerList.Add(PlayerIndex);
         if (TeamChosen == 1)

@@ -17,7 +17,7 @@ public class InGamePausedMenu : MonoBehaviour {
     public static bool Setting;
     public GUISkin SkinUsed;
     public static bool SBool;
-    private string SBStr=MultiLan.AllStr[121];
+    private string SBStr=MultiLan.AllStr[SBool ? 120 : 121];
     public bool WaitMatchPractice;
     public GameObject ExitComfirmPanel;
     public bool MiniMap = true;
@@ -158,8 +158,7 @@ public class InGamePausedMenu : MonoBehaviour {
                 }
             }
 
-			// Resume mirrors the Escape close path, except for the exit panel and the cursor
-			// order.
+			// Resume mirrors the Escape close path, except for the cursor order.
 			if (GUI.Button(new Rect(740, 10, 200, 100), MultiLan.AllStr[122] ))
             {
                 if (TouchScreenInput.IsUsingMobileInput)
@@ -177,6 +176,7 @@ public class InGamePausedMenu : MonoBehaviour {
                 }
 
                 Screen.lockCursor = true;
+                ExitComfirmPanel.SetActive(false);
             }
 
             if (Setting == true)

@@ -20,6 +20,7 @@ public class LAN_MultiplayerInGameController_uNET : NetworkManager
 	public int MyIndex = -1; //Index Start From 0
 
 	public bool IsAllCientSigned;
+	int UnsignedClients;
 
 	private void Start ()
 	{
@@ -165,8 +166,9 @@ public class LAN_MultiplayerInGameController_uNET : NetworkManager
 				DataTransferer.SendPlayerCount(TotalPlayer);
 			}
 			
-			// Stays false until the delayed ID send finishes, 1.5 seconds later.
+			// Stays false until every delayed ID send finishes, each 1.5 seconds after its connect.
 			IsAllCientSigned = false;
+			UnsignedClients++;
 			StartCoroutine(SendClientID_Delay(conn.connectionId));
 		}
 	}
@@ -175,7 +177,7 @@ public class LAN_MultiplayerInGameController_uNET : NetworkManager
 	{
 		yield return new WaitForSeconds(1.5f);
 		DataTransferer.SendIDToClient(ID);
-		IsAllCientSigned = true;
+		IsAllCientSigned = --UnsignedClients == 0;
 	}
 
 	public override void OnClientConnect(NetworkConnection conn)

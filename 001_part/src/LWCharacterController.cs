@@ -21,7 +21,7 @@ public class LWCharacterController : MonoBehaviour
     public float FallJumpableTime = 0.5f;
 	public float RunAnimSpeed = 1;
 	public float WalkAnimSpeed = 1;
-    public float fallspeed = 1;
+    public float fallspeed = -2;
     private bool falling = true;
     public int actiontype = 0;
 	public float CrouchDownSpeed = 0.6f;
@@ -419,8 +419,9 @@ public class LWCharacterController : MonoBehaviour
                 LeftGroundedTimeBool = false;
             }
 
-            // A landing is a downward speed beyond fallspeed while the ground detector reports
-            // contact. It can fire on several consecutive frames until the speed settles.
+            // A landing is a vertical speed below fallspeed (by default a fall faster than 2 m/s) while
+            // the ground detector reports contact. It can fire on several consecutive frames until the
+            // speed settles.
             if (controller.velocity.y < fallspeed && IsGroundedDetect.Ground)
             {
                 TheFallSpeed = controller.velocity.y;

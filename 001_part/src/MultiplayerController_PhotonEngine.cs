@@ -15,6 +15,7 @@ public class MultiplayerController_PhotonEngine : Photon.PunBehaviour
     private string expectedRoomName;        //The expected expectedRoomName
     private int expectedGameMode = -1;      //The input expected Gamemode
     private int MapCountWithCurrentMode = -1;
+    private bool ReconnectWhenDisconnected;
 
     //ID Transfer List . Help to convert them to each other when needed
     public System.Collections.Hashtable IDTransfer_PtoG = new System.Collections.Hashtable();     //Key: PhotonPlayer, Value: IngameID
@@ -26,10 +27,13 @@ public class MultiplayerController_PhotonEngine : Photon.PunBehaviour
         // anything else falls back to usw.
         int RegionPreferance = PlayerPrefs.GetInt("CustomRegion", 0);
 
-        // An existing connection is dropped first so the new region or settings take effect.
+        // An existing connection is dropped first so the new region or settings take effect; the
+        // connect follows once the disconnect is done (OnDisconnectedFromPhoton).
         if (PhotonNetwork.connectionState == ConnectionState.Connected)
         {
+            ReconnectWhenDisconnected = true;
             PhotonNetwork.Disconnect();
+            return;
         }
 
         if (RegionPreferance == 0)
@@ -463,6 +467,12 @@ public class MultiplayerController_PhotonEngine : Photon.PunBehaviour
         {
             IngameConnecter.OnDisconnectFromServer("Disconnected from server");
         }
+
+        if (ReconnectWhenDisconnected)
+        {
+            ReconnectWhenDisconnected = false;
+            Manager_ConnectToRegion();
+        }
     }
     public override void OnLeftRoom()
     {
@@ -529,7 +539,7 @@ public class MultiplayerController_PhotonEngine : Photon.PunBehaviour
     {
         RaiseEventOptions raiseEventOptions = new RaiseEventOptions();
         // -1 goes to every other player, while a known in-game ID is turned into that player's
-        // Photon actor number.
+        // Photon actor number; an unknown ID sends nothing.
         if (Reciever == -1)
         {
             raiseEventOptions.Receivers = ReceiverGroup.Others;
@@ -541,6 +551,7 @@ public class MultiplayerController_PhotonEngine : Photon.PunBehaviour
         else
         {
             Debug.Log("GID : " + Reciever + "is not in the IDTransfer_GtoP Hash Table keys");
+            return;
         }
 
         // Event code 0 is the only code RecieveEvent passes on to the in-game controller.

@@ -148,7 +148,14 @@ public class NetworkTransporting_uNET : NetworkBehaviour {
         ToServerMessagePack CNO = new ToServerMessagePack();
         CNO.RecieverID = Reciever;
         CNO.Datas = DataToSend;
-        m_client.SendUnreliable(OnServerMessageTypeID, CNO);
+        if (IsReliable)
+        {
+            m_client.Send(OnServerMessageTypeID, CNO);
+        }
+        else
+        {
+            m_client.SendUnreliable(OnServerMessageTypeID, CNO);
+        }
         
     }
 

@@ -335,6 +335,7 @@ public class PlayFabManager : MonoBehaviour
 			
 		}, error => {
 			Debug.Log ("Got error retrieving user data: " + error.ErrorMessage);
+			ErrorMessageBox.text = "Error loading user data, error code: " + (int)error.Error;
 		});
 	}
 
@@ -356,6 +357,7 @@ public class PlayFabManager : MonoBehaviour
 		}, error => {
 			Debug.Log ("Got error setting user data Ancestor to Arthur");
 			Debug.Log (error.ErrorDetails);
+			ErrorMessageBox.text = "Error saving user data, error code: " + (int)error.Error;
 		});
 	}
 

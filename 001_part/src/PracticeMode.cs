@@ -42,7 +42,7 @@ public class PracticeMode : MonoBehaviour {
 	IEnumerator RestoreHealth()
 	{
 		yield return new WaitForSeconds(10);
-		if(Time.time - LastDamagedTime > 9)
+		if(Time.time - LastDamagedTime > 9 && !IsDead)
 		{
 			blood = 200;
 			Player.gameObject.SendMessage("HealthRestore");

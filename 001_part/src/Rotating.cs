@@ -62,8 +62,8 @@ public class Rotating : MonoBehaviour {
 
 	public void SensitiveOK(){
 		SetSensitive.SetActive (false);
-		ComfirmSensitive.GetComponent<Animation> ().Play ("TutorialPopout");
 		ComfirmSensitive.SetActive (true);
+		ComfirmSensitive.GetComponent<Animation> ().Play ("TutorialPopout");
 	}
 
 	/// <summary>

@@ -85,17 +85,18 @@ public class SetLoadOut : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Steps Slot0 while skipping the weapon held in Slot1. If that step runs past either end, the
-	/// previous index is restored.
+	/// Steps Slot0 while skipping the weapon saved in Slot1 (a locked weapon shown there is not
+	/// saved). If that step runs past either end, the previous index is restored.
 	/// </summary>
 	public void OnSlotOneButtonPressed(int LeftOrRight)
 	{
 		int SwitchLastTime = Slot0Index;
+		int SavedSlot1 = PlayerPrefs.GetInt(TitleStr + ":LoatoutDataSlot1", 1);
 		
 		if(LeftOrRight == -1)
 		{
 			Slot0Index -= 1;
-			if(Slot0Index == Slot1Index)
+			if(Slot0Index == SavedSlot1)
 			{
 				Slot0Index -= 1;
 			}
@@ -105,7 +106,7 @@ public class SetLoadOut : MonoBehaviour
 			}
 		}else{
 			Slot0Index += 1;
-			if(Slot0Index == Slot1Index)
+			if(Slot0Index == SavedSlot1)
 			{
 				Slot0Index += 1;
 			}
@@ -133,11 +134,12 @@ public class SetLoadOut : MonoBehaviour
 	public void OnSlotTwoButtonPressed(int LeftOrRight)
 	{
 		int SwitchLastTime = Slot1Index;
+		int SavedSlot0 = PlayerPrefs.GetInt(TitleStr + ":LoatoutDataSlot0", 0);
 		
 		if(LeftOrRight == -1)
 		{
 			Slot1Index -= 1;
-			if(Slot0Index == Slot1Index)
+			if(SavedSlot0 == Slot1Index)
 			{
 				Slot1Index -= 1;
 			}
@@ -147,7 +149,7 @@ public class SetLoadOut : MonoBehaviour
 			}
 		}else{
 			Slot1Index += 1;
-			if(Slot0Index == Slot1Index)
+			if(SavedSlot0 == Slot1Index)
 			{
 				Slot1Index += 1;
 			}

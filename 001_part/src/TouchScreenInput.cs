@@ -520,10 +520,10 @@ public bool Walk = true;
 		
 			  if(AutoFireEnemy)
 			  {
-				  float Dis=Vector3.Distance(EnemyTran.position,gameObject.transform.position);
+				  float Dis=EnemyTran==null ? Mathf.Infinity : Vector3.Distance(EnemyTran.position,gameObject.transform.position);
 				  
-				// Auto-fire drops if the enemy is beyond 30 units, a weapon switch is pending, or
-				// CancelAutofireMask blocks the line of sight.
+				// Auto-fire drops if the enemy is gone or beyond 30 units, a weapon switch is pending,
+				// or CancelAutofireMask blocks the line of sight.
 				if(Dis>30|| IsWeaponImage==true ||   Physics.Raycast( transform.position, EnemyTran.position - transform.position, Dis,CancelAutofireMask))
 				{
 					TouchIDIndex[AutoAimFingerID] = -1;

@@ -32,6 +32,7 @@ public class TrainingTarget : MonoBehaviour {
 		yield return new WaitForSeconds(WaitTIme);
 		// Health resets to 100 before the rise animation, ready for the next round.
 		Blood = 100;
+		DeadLock = false;
 		Anim.GetComponent<Animation> () ["GoBack"].speed = RestoreSpeed;
 		Anim.GetComponent<Animation> ().Play ("GoBack");
 	}	

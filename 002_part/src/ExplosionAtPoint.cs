@@ -19,8 +19,8 @@ public class ExplosionAtPoint : MonoBehaviour {
 		/// </summary>
 		public virtual void Update() {
 		
-				// Did we press the left mouse button?
-				if (Input.GetKeyDown ("mouse 0")) {
+				// Did we press the left mouse button, no sooner than rate seconds after the last copy?
+				if (Input.GetKeyDown ("mouse 0") && Time.time >= nextCopy) {
 						nextCopy = Time.time + rate;
 						// Find out where we clicked
 						Ray ray = GetComponent<Camera>().ScreenPointToRay (Input.mousePosition);

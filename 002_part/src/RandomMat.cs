@@ -8,7 +8,7 @@ public class RandomMat : MonoBehaviour {
     {
 		// Integer Range excludes the upper bound, keeping Rand below LWPTex.Length.
 		int Rand=Random.Range(0,LWPTex.Length);
-		this.GetComponent<Renderer>().material.SetTexture(0, LWPTex[Rand]);
+		this.GetComponent<Renderer>().material.SetTexture("_MainTex", LWPTex[Rand]);
     }
 
     public virtual void Main()

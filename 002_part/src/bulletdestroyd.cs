@@ -16,7 +16,7 @@ public class bulletdestroyd : MonoBehaviour {
 		Rotation.y=Random.Range(-66,66)*rotatespeed;//set random rotation
 		Rotation.z=Random.Range(-66,66)*rotatespeed;//set random rotation
 		Rotation.x=Random.Range(-66,66)*rotatespeed;//set random rotation
-		gameObject.transform.rotation=Rotation;//rotate case
+		gameObject.transform.rotation=Quaternion.Euler(Rotation.x, Rotation.y, Rotation.z);//rotate case
     }
 
     public virtual void Main()

@@ -62,8 +62,13 @@ public class MatchJobsTests : Play
 		Do("peer send Bob i:7 i:0 i:1", "peer send Bob i:13 i:1 i:100 i:0", "peer send Bob i:12 i:1 i:3", "frames 2");
 		Assert.True(!bob.DeadBody.activeSelf && bob.LivingBody.activeSelf && bob.Weapons[3].activeSelf);
 		Assert.Equal(100, Game.EveryPlayerScore[1]);
+		ShootBob(0);
+		Vector3 on = Camera.main.WorldToScreenPoint(bob.transform.position);
+		Do(FormattableString.Invariant($"touch 1 Began {on.x} {on.y}"), "frames 2");	// a tap on Bob: auto-aim fires at him
+		Assert.True(TouchScreenInput.AutoFireEnemy);
 		Do("peer leave Bob", "frames 2");
 		Assert.True(bob == null && Game.PlayerNames[1] == null);
+		Assert.False(TouchScreenInput.AutoFireEnemy, "auto-aim lets go of a player who left");
 	}
 
 	[Fact]
@@ -154,8 +159,8 @@ public class MatchJobsTests : Play
 			(12, () => g.SendWeaponSyncronize(1, 3), false, () => Body().SyncronizeWeapon(0), () => Body().Weapons[3].activeSelf),
 			(13, () => g.SendNewScore(1, 300, 0), false, () => g.EveryPlayerScore[1] = 0, () => g.EveryPlayerScore[1] == 300),
 			(14, g.SendJPEmit, true, null, () => Body().JetPackFire.Any(e => e.EmitCalls > 0)),
-			(15, () => g.SendObjectCreated(at, Quaternion.identity, 0, Vector3.zero, 0, 1, 0, true, 0, 5), false, () => { UnityEngine.Object.Destroy(g.ObjectManageList[5]); g.ObjectManageList[5] = null; }, () => g.ObjectManageList[5] != null),
-			(17, () => g.SendChooseTeam(1, 1), false, null, () => g.TeamBPlayerList.Count(i => i == 1) == 2),
+			(15, () => g.SendObjectCreated(at, Quaternion.identity, 1, new Vector3(5, 0, 0), 0, 1, 0, true, 0, 5), false, () => { UnityEngine.Object.Destroy(g.ObjectManageList[5]); g.ObjectManageList[5] = null; }, () => g.ObjectManageList[5] != null && g.ObjectManageList[5].GetComponent<Rigidbody>().velocity.x > 4),
+			(17, () => g.SendChooseTeam(1, 1), false, () => g.TeamBPlayerList.Remove(1), () => g.TeamBPlayerList.Count(i => i == 1) == 1),
 			(18, () => g.SendSyncronizeTeamScore(1, 500), false, () => g.TeamBScore = 0, () => g.TeamBScore == 500),
 			(19, () => g.SendObjectDestroy(5, 1, "gone"), false, () => g.ObjectManageList[5] = new GameObject("Thing"), () => g.ObjectManageList[5] == null),
 			(20, () => g.SendTime(77), false, () => mode.TimeLeftUI.text = "", () => mode.TimeLeftUI.text == "77"),

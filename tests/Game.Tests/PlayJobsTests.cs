@@ -227,6 +227,12 @@ public class PlayJobsTests : Play
 			Face(GameObject.Find(target).transform.position);
 			Do("touch 4 Began 1205 385", "touch 5 Began 1070 110", "frames 30", "touch 5 Ended 1070 110", "touch 4 Ended 1205 385", "frames 20");
 		}
+		var first = GameObject.Find("FarTarget0").GetComponent<TrainingTarget>();	// risen again since
+		Face(first.transform.position);
+		Do("touch 4 Began 1205 385", "touch 5 Began 1070 110");
+		Until(() => first.Blood <= 0, 30);
+		Do("touch 5 Ended 1070 110", "touch 4 Ended 1205 385");
+		Assert.True(first.Anim.GetComponent<Animation>().IsPlaying("TakenDown"), "a risen target falls again");
 		Assert.True(EngineHost.ClickButton("ChangeWeaponOKButton"), "a far target is still up");
 		Until(() => Scene == "MainMenu", 150);
 		Assert.Equal("MainMenu", Scene);
@@ -302,8 +308,12 @@ public class PlayJobsTests : Play
 	{
 		Practice();
 		Assert.Equal(1, Find<f>().GetComponent<Camera>().cullingMask);
+		Assert.Contains(Find<RandomMat>().GetComponent<Renderer>().material.mainTexture, Find<RandomMat>().LWPTex);
 		Do("mouse 640 360", "key Mouse0");	// a click in the middle of the demo camera's view: the ground at its foot
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType<ParticleScript>(), e => e.transform.position.magnitude < 0.1f);
+		Me.transform.position = new Vector3(0, -150, 0);	// far below the map: back to the reset point
+		Do("frames 100");
+		Assert.True(Me.transform.position.y > 0, "left at " + Me.transform.position);
 		Quaternion holo = Find<AndromedaModelSystem>().transform.rotation;
 		WalkTo(GameObject.Find("JumpPad").transform.position);
 		float top = 0;
