@@ -1,5 +1,5 @@
-// The lobby's jobs, played from the MainMenu scene's buttons: J7 inventory and attachments, J8 loadouts, J9 online match
-// (Photon), J10 LAN game (uNET); then the rules they rest on: level locks, loadout saving, room matching by mode, the LAN
+// The lobby's jobs, played from the MainMenu scene's buttons: inventory and attachments, loadouts, online match
+// (Photon), LAN game (uNET); then the rules they rest on: level locks, loadout saving, room matching by mode, the LAN
 // player count, uNET ids.
 using System;
 using System.Collections.Generic;
@@ -50,7 +50,7 @@ public class LobbyJobsTests : Play
 	static bool Shown(string name) => GameObject.Find(name) != null;
 
 	[Fact]
-	public void J7_InventoryShowsWeaponsAndTheirLockAndSavesTheAttachmentsPickedIntoTheWeaponsStats()
+	public void InventoryShowsWeaponsAndTheirLockAndSavesTheAttachmentsPickedIntoTheWeaponsStats()
 	{
 		Guest(2000); // level 3
 		Click("CustomizeButton", "InventoryButton", "NextWeaponButton", "NextWeaponButton", "NextWeaponButton");
@@ -80,7 +80,7 @@ public class LobbyJobsTests : Play
 	}
 
 	[Fact]
-	public void J8_LoadoutsKeepTheirOwnTwoWeaponsAndSpecialItemRefuseALockedWeaponAndAreSaved()
+	public void LoadoutsKeepTheirOwnTwoWeaponsAndSpecialItemRefuseALockedWeaponAndAreSaved()
 	{
 		Guest(2000); // level 3: the shotgun (2) is open, the sniper rifle (4) is locked
 		Click("CustomizeButton", "Loadout2Button", "Slot1RightButton", "Slot2RightButton");
@@ -102,7 +102,7 @@ public class LobbyJobsTests : Play
 	}
 
 	[Fact]
-	public void J9_GoConnectsCreatesARoomOfTheChosenModeGetsAnInGameIdAndLoadsItsMap()
+	public void GoConnectsCreatesARoomOfTheChosenModeGetsAnInGameIdAndLoadsItsMap()
 	{
 		Guest();
 		Click("MultiplayerButton", "QuickMatchButton", "TeamDeathMatchButton", "GoButton");
@@ -113,7 +113,7 @@ public class LobbyJobsTests : Play
 	}
 
 	[Fact]
-	public void J10_LanHostPicksModeAndMapSeesPlayersAndIpAndStartLoadsTheMapOnEveryDevice()
+	public void LanHostPicksModeAndMapSeesPlayersAndIpAndStartLoadsTheMapOnEveryDevice()
 	{
 		Skip();
 		Click("MultiplayerButton", "LANButton");
@@ -136,7 +136,7 @@ public class LobbyJobsTests : Play
 	}
 
 	[Fact]
-	public void J10_AJoinToAnotherDevicesLanGameGetsItsIdLoadsItsMapSendsItsPlayAndALostConnectionGoesBackToTheMenu()
+	public void AJoinToAnotherDevicesLanGameGetsItsIdLoadsItsMapSendsItsPlayAndALostConnectionGoesBackToTheMenu()
 	{
 		Skip();
 		Click("MultiplayerButton", "LANButton", "JoinButton");

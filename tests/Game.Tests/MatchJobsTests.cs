@@ -1,7 +1,7 @@
 // The match's jobs, reached as a player reaches them: guest login, the multiplayer panel's quick match of a mode, Go
 // through the Photon stand-in (this device makes the room: master, in-game id 0) -> DeathMatch_x / TeamDeathMatch_x.
-// Other devices' players join with PhotonHost and play by their packets. J11 sync, J12 deathmatch, J13 team
-// deathmatch, J17 health; then the rules they rest on: each packet code's round trip, kill scoring, team balance.
+// Other devices' players join with PhotonHost and play by their packets. Sync, deathmatch, team
+// deathmatch, health; then the rules they rest on: each packet code's round trip, kill scoring, team balance.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -41,7 +41,7 @@ public class MatchJobsTests : Play
 	}
 
 	[Fact]
-	public void J11_AnotherDevicesPlayerSpawnsMovesTakesOurHitAndItsHealthDeathRespawnAndScoreShow()
+	public void AnotherDevicesPlayerSpawnsMovesTakesOurHitAndItsHealthDeathRespawnAndScoreShow()
 	{
 		Enter("DeathMatch");
 		Join("Bob", 1);
@@ -72,7 +72,7 @@ public class MatchJobsTests : Play
 	}
 
 	[Fact]
-	public void J12_DeathmatchWaitsForTwoCountsInScoresAKillEndsOnTimeShowsTheScoreboardSavesXpAndGoesBackToTheMenu()
+	public void DeathmatchWaitsForTwoCountsInScoresAKillEndsOnTimeShowsTheScoreboardSavesXpAndGoesBackToTheMenu()
 	{
 		Enter("DeathMatch");
 		Assert.Contains("Waiting for other players...", Texts);
@@ -94,7 +94,7 @@ public class MatchJobsTests : Play
 	}
 
 	[Fact]
-	public void J13_TeamDeathmatchSharesTheTeamPickKeepsTeamScoresInTheRoomAndEndsWithTheWinner()
+	public void TeamDeathmatchSharesTheTeamPickKeepsTeamScoresInTheRoomAndEndsWithTheWinner()
 	{
 		Enter("TeamDeathMatch");
 		Join("Bob", 1);
@@ -111,7 +111,7 @@ public class MatchJobsTests : Play
 	}
 
 	[Fact]
-	public void J17_DamageShowsItsDirectionAndBloodRegeneratesKillsRespawnsAndTheKillZoneKillsToo()
+	public void DamageShowsItsDirectionAndBloodRegeneratesKillsRespawnsAndTheKillZoneKillsToo()
 	{
 		Enter("DeathMatch");
 		Join("Bob", 1);

@@ -1,4 +1,4 @@
-// The main menu's jobs (J2-J6, J23-J25), each played from the MainMenu scene's buttons, then the rules they rest on:
+// The main menu's jobs, each played from the MainMenu scene's buttons, then the rules they rest on:
 // the login errors and XP to level.
 using System.IO;
 using System.Linq;
@@ -19,7 +19,7 @@ public class MenuJobsTests : Play
 	static string Error => Object.FindObjectOfType<PlayFabManager>().ErrorMessageBox.text;
 
 	[Fact]
-	public void J2_TheGameOpensOnTheLoginWindow_TheScreenShowsWhatIsTypedThenTheMenuAfterALogin()
+	public void TheGameOpensOnTheLoginWindow_TheScreenShowsWhatIsTypedThenTheMenuAfterALogin()
 	{
 		Assert.Contains("scene MainMenu", Screen());
 		Do("frames 1", "type LoginNameInput alice");
@@ -31,7 +31,7 @@ public class MenuJobsTests : Play
 	}
 
 	[Fact]
-	public void J3_RegisterLoadsTheProfile_LoginByEmailIsKeptForAutoLogin()
+	public void RegisterLoadsTheProfile_LoginByEmailIsKeptForAutoLogin()
 	{
 		Register("alice", "alice@mail.com");
 		Do(Lobby);
@@ -47,7 +47,7 @@ public class MenuJobsTests : Play
 	}
 
 	[Fact]
-	public void J3_GuestKeepsTheDeviceAccount_SkipPlaysWithoutOne()
+	public void GuestKeepsTheDeviceAccount_SkipPlaysWithoutOne()
 	{
 		Do("click GuestButton", Lobby);
 		string guest = PlayFabManager.UserName;
@@ -63,7 +63,7 @@ public class MenuJobsTests : Play
 	}
 
 	[Fact]
-	public void J4_GooglePlayProgressIsImportedIntoTheAccountOnce()
+	public void GooglePlayProgressIsImportedIntoTheAccountOnce()
 	{
 		Register("alice", "alice@mail.com");
 		Do(Lobby);
@@ -80,7 +80,7 @@ public class MenuJobsTests : Play
 	}
 
 	[Fact]
-	public void J5_MenuByLoginState_MultiplayerPanelAndBack_QuitAfterTheRatePrompt()
+	public void MenuByLoginState_MultiplayerPanelAndBack_QuitAfterTheRatePrompt()
 	{
 		Assert.True(Shown("LoginWindow") && !Shown("MainMenuWindow"));
 		Do("click SkipButton", "frames 40");
@@ -98,7 +98,7 @@ public class MenuJobsTests : Play
 	}
 
 	[Fact]
-	public void J6_InvitationBadgeShowsWhileAnInvitationWaits()
+	public void InvitationBadgeShowsWhileAnInvitationWaits()
 	{
 		Do("click SkipButton", "frames 90");
 		Image badge = GameObject.Find("InvitationBadge").GetComponent<Image>();
@@ -110,7 +110,7 @@ public class MenuJobsTests : Play
 	}
 
 	[Fact]
-	public void J23_RewardedAdWatchedToItsEndAddsFiveCoinsToTheAccount()
+	public void RewardedAdWatchedToItsEndAddsFiveCoinsToTheAccount()
 	{
 		Register("alice", "alice@mail.com");
 		Do(Lobby);
@@ -126,7 +126,7 @@ public class MenuJobsTests : Play
 	}
 
 	[Fact]
-	public void J24_MatchXpIsAddedToTheAccountAndTheLevelFollows()
+	public void MatchXpIsAddedToTheAccountAndTheLevelFollows()
 	{
 		Register("alice", "alice@mail.com");
 		Do(Lobby);
@@ -141,7 +141,7 @@ public class MenuJobsTests : Play
 	}
 
 	[Fact]
-	public void J25_StringsFontsAndLogoFollowTheDevicesLanguage()
+	public void StringsFontsAndLogoFollowTheDevicesLanguage()
 	{
 		string[] session = { "frames 30", "click GuestButton", "frames 2", "screen", Lobby, "screen", "click MultiplayerButton", "click QuickMatchButton", "frames 1", "screen",
 			"click BackButton", "click BackButton", "frames 30", "click TrainingButton", "frames 30", "click PracticeButton", "frames 10", "screen", "click LaunchButton", "frames 90", "key Escape", "frames 2", "screen" };
@@ -156,7 +156,7 @@ public class MenuJobsTests : Play
 	}
 
 	[Fact]
-	public void J25_ShadersFollowTheQualityLevel()
+	public void ShadersFollowTheQualityLevel()
 	{
 		foreach (var (level, shader) in new[] { (1, "Mobile/Bumped Diffuse"), (5, "Marmoset/Mobile/Bumped Specular IBL Fast") })
 		{

@@ -1,4 +1,4 @@
-// The jobs played inside a match or the training lab (J14-J16, J18-J22, J26), each reached as a player reaches it:
+// The jobs played inside a match or the training lab, each reached as a player reaches it:
 // guest login, Training > Practice > Launch (Practice_0), or the menu's tutorial; then the practice set-up ranges.
 // Touch pixels are those of example/MatchScene.cs (1280x720 from the bottom left): stick 200 170, run 200 400,
 // fire 1070 110, jump 1205 245, aim 1205 385, crouch 1205 525, grenade 1065 385, weapon image 640 650.
@@ -51,7 +51,7 @@ public class PlayJobsTests : Play
 	void Grenade() => Do("touch 4 Began 1065 385", "touch 4 Ended 1065 385", "frames 35");
 
 	[Fact]
-	public void J14_TouchControlsWalkRunStrafeJumpJetJumpCrouchAndLook()
+	public void TouchControlsWalkRunStrafeJumpJetJumpCrouchAndLook()
 	{
 		Practice();
 		Transform me = Me.transform;
@@ -79,7 +79,7 @@ public class PlayJobsTests : Play
 	}
 
 	[Fact]
-	public void J14_KeyboardAndMouseOnThePcBuildWalkRunStrafeJumpJetCrouchAndLook()
+	public void KeyboardAndMouseOnThePcBuildWalkRunStrafeJumpJetCrouchAndLook()
 	{
 		Restart(RuntimePlatform.WindowsPlayer);
 		Practice();
@@ -105,7 +105,7 @@ public class PlayJobsTests : Play
 	}
 
 	[Fact]
-	public void J15_AimNarrowsTheSpread_AShotHurtsABotAndShowsTheHit_HeldFireEmptiesAndReloads_TheWeaponImageSwitches()
+	public void AimNarrowsTheSpread_AShotHurtsABotAndShowsTheHit_HeldFireEmptiesAndReloads_TheWeaponImageSwitches()
 	{
 		Practice(bots: 2, difficulty: 0);
 		var gear = Find<WeaponManager>();
@@ -132,7 +132,7 @@ public class PlayJobsTests : Play
 	}
 
 	[Fact]
-	public void J16_AGrenadeExplodesAfterItsFuse_HurtsThePlayerNearIt_PushesTheGrenadeBesideIt()
+	public void AGrenadeExplodesAfterItsFuse_HurtsThePlayerNearIt_PushesTheGrenadeBesideIt()
 	{
 		Practice();
 		LookDown();
@@ -149,7 +149,7 @@ public class PlayJobsTests : Play
 	}
 
 	[Fact]
-	public void J18_PracticeBotsSpawnSpotAndShoot_KillingOneScoresAndGivesXp_BotsAndPlayerRespawn()
+	public void PracticeBotsSpawnSpotAndShoot_KillingOneScoresAndGivesXp_BotsAndPlayerRespawn()
 	{
 		Practice(bots: 2, difficulty: 4);
 		var bots = UnityEngine.Object.FindObjectsOfType<BOTINterface>();
@@ -175,7 +175,7 @@ public class PlayJobsTests : Play
 	}
 
 	[Fact]
-	public void J18_PracticeBotsAreStillOnTheMapAfterThreeMinutes()
+	public void PracticeBotsAreStillOnTheMapAfterThreeMinutes()
 	{
 		Practice(bots: 2);
 		Do("frames 5400");
@@ -183,7 +183,7 @@ public class PlayJobsTests : Play
 	}
 
 	[Fact]
-	public void J19_TheTutorialLooksSprintsJumpsAndWalksIntoTheRange_ItsTargetsFallToAutoAndAimedFire_ThenBackToTheMenu()
+	public void TheTutorialLooksSprintsJumpsAndWalksIntoTheRange_ItsTargetsFallToAutoAndAimedFire_ThenBackToTheMenu()
 	{
 		Do("click GuestButton", "frames 120", "click TrainingButton", "frames 30", "click TutorialButton", "frames 30");
 		Assert.DoesNotContain(Screen(), l => l.StartsWith("image BlackFader "));
@@ -239,7 +239,7 @@ public class PlayJobsTests : Play
 	}
 
 	[Fact]
-	public void J20_EscapePausesAndResumes_SettingsSaveTheSensitivity_ExitLeavesForTheMenu()
+	public void EscapePausesAndResumes_SettingsSaveTheSensitivity_ExitLeavesForTheMenu()
 	{
 		Practice();
 		Do("key Escape", "frames 1");
@@ -260,7 +260,7 @@ public class PlayJobsTests : Play
 	}
 
 	[Fact]
-	public void J21_TouchButtonsDraggedAndPinchedAreSavedLoadNextTimeAndReset()
+	public void TouchButtonsDraggedAndPinchedAreSavedLoadNextTimeAndReset()
 	{
 		Practice();
 		Do("key Escape", "frames 1", "gui Settings", "gui Customize Controls", "frames 1");
@@ -287,9 +287,9 @@ public class PlayJobsTests : Play
 	}
 
 	[Fact]
-	public void J22_WhileDeadTheLoadoutPanelEquipsALoadoutSavedInTheLobby()
+	public void WhileDeadTheLoadoutPanelEquipsALoadoutSavedInTheLobby()
 	{
-		PlayerPrefs.SetInt("Loadout#2:LoatoutDataSlot0", 4);	// as the lobby saves it (J8): LMG and SMG
+		PlayerPrefs.SetInt("Loadout#2:LoatoutDataSlot0", 4);	// as the lobby saves it: LMG and SMG
 		PlayerPrefs.SetInt("Loadout#2:LoatoutDataSlot1", 1);
 		Practice();
 		Assert.False(Shown("LoadoutPanel"));
@@ -304,7 +304,7 @@ public class PlayJobsTests : Play
 	}
 
 	[Fact]
-	public void J26_OfflineCameraMask_AClickExplodesWhereItPoints_TheJumpPadThrowsThePlayerUp_TheExitPortalLoadsTheMenu()
+	public void OfflineCameraMask_AClickExplodesWhereItPoints_TheJumpPadThrowsThePlayerUp_TheExitPortalLoadsTheMenu()
 	{
 		Practice();
 		Assert.Equal(1, Find<f>().GetComponent<Camera>().cullingMask);
