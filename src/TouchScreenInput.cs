@@ -122,9 +122,9 @@ public bool Walk = true;
 	{
 		if(PlayerPrefs.HasKey("MouseSensityData")== true)
 		{
-			RotateSpeed = (float)PlayerPrefs.GetFloat("MouseSensityData");
+			RotateSpeed = PlayerPrefs.GetFloat("MouseSensityData");
 		}else{
-			RotateSpeed = (float)50f;
+			RotateSpeed = 50f;
 		}
 	}
 	
@@ -398,8 +398,8 @@ public bool Walk = true;
 							Temp = movePad.transform.position;
 							// Pad drawn at centre plus clamped offset, converted to viewport
 							// units; e.g. 50 px right on a 1000 px wide screen adds 0.05.
-							Temp.x = leftFingerCenter.x / Screen.width + (mDiff.normalized.x * Distance / 100f * moveStickDiff / (float)Screen.width);
-							Temp.y = leftFingerCenter.y / Screen.height + (mDiff.normalized.y * Distance / 100f * moveStickDiff / (float)Screen.height );
+							Temp.x = leftFingerCenter.x / Screen.width + (mDiff.normalized.x * Distance / 100f * moveStickDiff / Screen.width);
+							Temp.y = leftFingerCenter.y / Screen.height + (mDiff.normalized.y * Distance / 100f * moveStickDiff / Screen.height );
 							movePad.transform.position = Temp;
 					
                 } 
@@ -606,7 +606,7 @@ public bool Walk = true;
 				transform.Rotate(new Vector3(0,rotationX,0) * Time.deltaTime);
             	
 			       //    Generator Camera Up Down Rotation
-			       rotationYAccum+= (float)(rotationY *Time.deltaTime*0.6F);
+			       rotationYAccum+= rotationY *Time.deltaTime*0.6F;
 			     		
 			     		
 			     // Pitch is clamped to ±80 degrees so the camera never flips over.
