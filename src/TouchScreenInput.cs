@@ -583,7 +583,6 @@ public bool Walk = true;
 				Quaternion RotCam = Quaternion.LookRotation(RotPos);
 				
 				cameraPivot.rotation = Quaternion.Slerp(cameraPivot.rotation, RotCam, Time.deltaTime * 8f);
-				Quaternion iQ = RotCam;
 
 				if(cameraPivot.localEulerAngles.x > 270 && cameraPivot.localEulerAngles.x < 360) rotationYAccum = -(cameraPivot.localEulerAngles.x-360);
             	else rotationYAccum = -(cameraPivot.localEulerAngles.x);
@@ -595,7 +594,7 @@ public bool Walk = true;
 				transform.rotation = Quaternion.Slerp(transform.rotation, RotMain, Time.deltaTime * 8f);
 		
 				// The turn ends once body and camera are both within 1.2 degrees of the target.
-				if(Quaternion.Angle(transform.rotation,RotMain) < 1.2f && Quaternion.Angle(cameraPivot.rotation,iQ) < 1.2f)
+				if(Quaternion.Angle(transform.rotation,RotMain) < 1.2f && Quaternion.Angle(cameraPivot.rotation,RotCam) < 1.2f)
 				{
 					RotateToNew = false;
 				}
