@@ -115,9 +115,8 @@ public class AIMutipleyer : MonoBehaviour
 					AnimStatus = 1;
 				} 
 			
-				var z = 0;
 				Vector3 WalkGunAngles = Gun.transform.eulerAngles;
-				WalkGunAngles.x = z;
+				WalkGunAngles.x = 0;
 				Gun.transform.eulerAngles = WalkGunAngles;
 				
 				Status = 1;
@@ -146,9 +145,8 @@ public class AIMutipleyer : MonoBehaviour
 					AnimStatus = 2;
 				}
 			
-				var x = 0;
 				Vector3 TurnGunAngles = Gun.transform.eulerAngles;
-				TurnGunAngles.x = x;
+				TurnGunAngles.x = 0;
 				Gun.transform.eulerAngles = TurnGunAngles;
 			} else {
 				// Reached when blocked outside status 3: picks a turn side at random, 0 right, 1
