@@ -88,9 +88,9 @@ public class AIMutipleyer : MonoBehaviour
 		
 		if (Freeze == false) {//正常状态
 			Vector3 Position = DetectedObject.transform.position;
-			Vector3 Side = gameObject.transform.forward;
+			Vector3 Forward = gameObject.transform.forward;
 		
-			Debug.DrawRay (Position, Side * Range, Color.red); //出现障碍物
+			Debug.DrawRay (Position, Forward * Range, Color.red); //出现障碍物
 		
 			if (EnemyDetectedBool == true) { //正式攻击
 				Vector3 targetdir = Enemy.position - transform.position; 
@@ -107,7 +107,7 @@ public class AIMutipleyer : MonoBehaviour
 				if (LockJump == false) {
 					AnimStatus = 11;
 				} 
-			} else if (!Physics.Raycast (Position, Side, DetectedRange, Mask.value) && Status != 3) {
+			} else if (!Physics.Raycast (Position, Forward, DetectedRange, Mask.value) && Status != 3) {
 				transform.Translate (Vector3.forward * WalkSpeed * Time.deltaTime); //行进
 			
 				//跳跳WALKER
@@ -131,7 +131,7 @@ public class AIMutipleyer : MonoBehaviour
 			
 				// Once the longer FindWayRange ray is clear, status 1 lets the walking branch take
 				// over next frame.
-				if (!Physics.Raycast (Position, Side, FindWayRange, Mask.value)) {
+				if (!Physics.Raycast (Position, Forward, FindWayRange, Mask.value)) {
 					buff = true;
 					StartCoroutine (wait (1)); //直行一秒 -> 防止被遮住
 					Status = 1;
