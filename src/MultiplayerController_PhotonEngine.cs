@@ -150,9 +150,9 @@ public class MultiplayerController_PhotonEngine : Photon.PunBehaviour
             {
                 // A false return means the request could not be sent; a join refused by the server
                 // arrives later through OnPhotonJoinRoomFailed instead.
-                bool _ = PhotonNetwork.JoinRoom(RoomName);
+                bool JoinRequestSent = PhotonNetwork.JoinRoom(RoomName);
                 Debug.Log("Room Match");
-                if (!_)
+                if (!JoinRequestSent)
                 {
                     MatchOptionPanel.RoomSetUpFaild = true;
                     MatchOptionPanel.MatchingStatus = MultiLan.AllStr[278];
