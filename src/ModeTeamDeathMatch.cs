@@ -225,7 +225,7 @@ public class ModeTeamDeathMatch : MonoBehaviour
                                 string AttackerName = ControllerInGame.PlayerNames[Attacker];
                                 string VictimName = ControllerInGame.PlayerNames[Victim];
                                 int TotalAttackerScore;
-                                int GetScoreTeam = -1;
+                                int NewTeamScore = -1;
 
                                 // Attacker equal to victim is self damage (the kill zone): no score.
                                 if (Attacker != Victim)
@@ -243,14 +243,14 @@ public class ModeTeamDeathMatch : MonoBehaviour
                                         switch (ControllerInGame.PlayerTeam[Attacker])
                                         {
                                             case 0:
-                                                GetScoreTeam = TeamAScore + 150;
+                                                NewTeamScore = TeamAScore + 150;
                                                 break;
                                             case 1:
-                                                GetScoreTeam = TeamBScore + 150;
+                                                NewTeamScore = TeamBScore + 150;
                                                 break;
                                         }
                                         ControllerInGame.SendNewScore(Attacker, TotalAttackerScore, 1);//color yello
-                                        ControllerInGame.SendNewTeamScore(ControllerInGame.PlayerTeam[Attacker], GetScoreTeam);
+                                        ControllerInGame.SendNewTeamScore(ControllerInGame.PlayerTeam[Attacker], NewTeamScore);
                                         AddMessage("[HeadShot] " + AttackerName + " Killed " + VictimName, true);
                                     }
                                     else
@@ -259,14 +259,14 @@ public class ModeTeamDeathMatch : MonoBehaviour
                                         switch (ControllerInGame.PlayerTeam[Attacker])
                                         {
                                             case 0:
-                                                GetScoreTeam = TeamAScore + 100;
+                                                NewTeamScore = TeamAScore + 100;
                                                 break;
                                             case 1:
-                                                GetScoreTeam = TeamBScore + 100;
+                                                NewTeamScore = TeamBScore + 100;
                                                 break;
                                         }
                                         ControllerInGame.SendNewScore(Attacker, TotalAttackerScore, 0);
-                                        ControllerInGame.SendNewTeamScore(ControllerInGame.PlayerTeam[Attacker], GetScoreTeam);
+                                        ControllerInGame.SendNewTeamScore(ControllerInGame.PlayerTeam[Attacker], NewTeamScore);
                                         AddMessage(AttackerName + " Killed " + VictimName, true);
                                     }
                                 }
