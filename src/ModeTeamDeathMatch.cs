@@ -454,8 +454,7 @@ public class ModeTeamDeathMatch : MonoBehaviour
                 {
                     LastSendTime = Time.time;
                     // The value is truncated toward zero. With 12.7 s remaining it sends 12.
-                    int timeleft = (int)(RoundEndTime - Time.time);
-                    ControllerInGame.SendTime(timeleft);
+                    ControllerInGame.SendTime((int)(RoundEndTime - Time.time));
                 }
             }
         }
@@ -488,8 +487,7 @@ public class ModeTeamDeathMatch : MonoBehaviour
 
         // The integer form of Random.Range excludes the upper bound, so every child of the point
         // group can be picked.
-        int pick = Random.Range(0, AviableSpawn.Count);
-        return AviableSpawn[pick].position;
+        return AviableSpawn[Random.Range(0, AviableSpawn.Count)].position;
     }
 
     IEnumerator WaitAndStart()
