@@ -49,10 +49,10 @@ public class FT2 : MonoBehaviour {
 
     void SendDamageFunction()
     {
-        int[] GG = { 1, 3, 15, 2 };
+        int[] damageValues = { 1, 3, 15, 2 };
         // SendMessage passes one argument, so the four values go as a single int array that the
         // receiver has to accept.
-        ddd.SendMessage("Damager", GG);
+        ddd.SendMessage("Damager", damageValues);
 
     }
 }
