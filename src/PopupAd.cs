@@ -57,14 +57,14 @@ public class PopupAd : MonoBehaviour {
 		// NextShowTime, then pushes it ShowFrequency seconds ahead (540 by default).
 		if(Time.time>(NextShowTime) && !DisabledAd){
 			NextShowTime=Time.time + ShowFrequency;
-			int RanaD = UnityEngine.Random.Range(0 , 10);
+			int adRoll = UnityEngine.Random.Range(0 , 10);
             // Roll 0-9: 0-1 rewarded, 2-8 video, 9 interstitial; every eighth stored load always
             // tries rewarded first.
-            if (RanaD < 2 || (LoadedTime % 8 == 0))
+            if (adRoll < 2 || (LoadedTime % 8 == 0))
             {
                 ShowRewardedAd();
             }
-            else if(RanaD>=2 && RanaD != 9)
+            else if(adRoll>=2 && adRoll != 9)
             {
                 ShowVideoAd();
             }
