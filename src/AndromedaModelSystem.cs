@@ -17,7 +17,7 @@ public class AndromedaModelSystem : MonoBehaviour {
 	
 //FLICKER EFFECT	
 	private object floatup;
-	private float flickerSpeed;
+	private float flickerAlpha;
 	public float minFlicker;
 	public float maxFlicker;
 	
@@ -53,15 +53,15 @@ public class AndromedaModelSystem : MonoBehaviour {
 		// only the world-Y spin.
 		transform.Rotate(Vector3.up * rotateSpeed,Space.World);
 		Quaternion q = transform.rotation;
-		Vector3 east = q.eulerAngles;
-		east.x = 0;
-		q.eulerAngles = east;
+		Vector3 euler = q.eulerAngles;
+		euler.x = 0;
+		q.eulerAngles = euler;
 		transform.rotation = q;
 		
 		Quaternion r = transform.rotation;
-		Vector3 east1 = r.eulerAngles;
-		east1.z = 0;
-		r.eulerAngles = east1;
+		Vector3 euler1 = r.eulerAngles;
+		euler1.z = 0;
+		r.eulerAngles = euler1;
 		transform.rotation = r;
 		
 		//BOB UP AND DOWN SECTION
@@ -76,12 +76,12 @@ public class AndromedaModelSystem : MonoBehaviour {
 			StartCoroutine_Auto(floatingdown());
 		
 		//FLICKER SECTION
-		flickerSpeed = Random.Range(minFlicker,maxFlicker);
+		flickerAlpha = Random.Range(minFlicker,maxFlicker);
 		{
 		    // Alpha is redrawn each frame between minFlicker and maxFlicker; the defaults give 0
 		    // to 1.
 		    Color modelColor = hologramModel.GetComponent<Renderer>().material.color;
-		    modelColor.a = flickerSpeed;
+		    modelColor.a = flickerAlpha;
 		    hologramModel.GetComponent<Renderer>().material.color = modelColor;
 		}
 		
