@@ -41,12 +41,12 @@ public class WeaponMoveMent : MonoBehaviour {
 			
 			// SmoothDamp eases toward the target, and speedX and speedY carry velocity between
 			// frames for that smoothing.
-			float Positionz = Mathf.SmoothDamp(transform.localPosition.x,MoveSideX*MouseXScale,ref speedX,smoofTimeX);
+			float Positionx = Mathf.SmoothDamp(transform.localPosition.x,MoveSideX*MouseXScale,ref speedX,smoofTimeX);
 			
 			float Positiony = Mathf.SmoothDamp(transform.localPosition.y,MoveSideY*MouseYScale,ref speedY,smoofTimeY);
 			
 			Temp = transform.localPosition;
-			Temp.x = Positionz;
+			Temp.x = Positionx;
 			Temp.y = Positiony;
 			transform.localPosition = Temp;
 		} else {
