@@ -64,18 +64,18 @@ public class SetLoadOutInGame : MonoBehaviour
 	
 	public void SetLoadOutsPic()
 	{
-		int SetPic2 = 0;
+		int WeaponIndex = 0;
 		
 		if(PlayerPrefs.HasKey("Loadout#1:HaveLoatoutData"))
 		{
-			SetPic2 = PlayerPrefs.GetInt("Loadout#1:LoatoutDataSlot0");
-			LoadOut_1.texture = MainWeaponImages[SetPic2];
+			WeaponIndex = PlayerPrefs.GetInt("Loadout#1:LoatoutDataSlot0");
+			LoadOut_1.texture = MainWeaponImages[WeaponIndex];
 		}
 		
 		if(PlayerPrefs.HasKey("Loadout#2:HaveLoatoutData"))
 		{
-			SetPic2 = PlayerPrefs.GetInt("Loadout#2:LoatoutDataSlot0");
-			LoadOut_2.texture = MainWeaponImages[SetPic2];
+			WeaponIndex = PlayerPrefs.GetInt("Loadout#2:LoatoutDataSlot0");
+			LoadOut_2.texture = MainWeaponImages[WeaponIndex];
 		}
 		
 		if(PlayerPrefs.HasKey("Loadout#3:HaveLoatoutData"))
