@@ -15,9 +15,8 @@ public class ButtomsSetup : MonoBehaviour
 	{
 		// Defaults are authored for a 1280-pixel-wide screen; on 640 wide, a 200-wide rect becomes
 		// 100.
-		float BaseScreenWidth = Screen.width;
 		float BaseWidth = 1280.0f;
-		float ChangeRate = BaseScreenWidth / BaseWidth;	
+		float ChangeRate = Screen.width / BaseWidth;	
 		
 		DefaultValue.width *= ChangeRate;
 		DefaultValue.height *= ChangeRate;
