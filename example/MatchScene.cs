@@ -199,7 +199,7 @@ public static partial class Scenes
 		r.Gear = Obj("GearManager", moving, "GearManager", true, typeof(AudioSource));
 		var gears = r.Gear.AddComponent<WeaponManager>();
 		gears.RayStart = r.Gear.transform;
-		gears.RayCastlayerMask = -5;
+		gears.RayCastlayerMask = Physics.DefaultRaycastLayers;
 		gears.DisAdj = 0.5f;	// within the crosshair's 8-120 px: the rifle at 20 m, 30 from the hip, 10 aimed
 		gears.gear = new GameObject[WeaponNames.Length];
 		for (int i = 0; i < WeaponNames.Length; i++) gears.gear[i] = Gun(i, r.Gear, cam);
@@ -226,7 +226,7 @@ public static partial class Scenes
 		t.cameraPivot = r.Pivot;
 		t.MainCamera = cam;
 		t.SpecialWeaponManage = special;
-		t.Masking = -5;
+		t.Masking = Physics.DefaultRaycastLayers;
 		t.CancelAutofireMask = 1 << Wall;
 		t.moveOutline = Pad("MoveArea", r.Touch, 20, 20, 360, 300);
 		t.movePad = Add<GUITexture>("MovePad", r.Touch);
@@ -256,8 +256,8 @@ public static partial class Scenes
 		move.walkspeed = 4; move.runspeed = 7;
 		move.MouseSensity = 50;
 		move.drop = move.concrete = move.wood = move.dirt = move.metal = move.snow = Assets<AudioClip>("Step", 2);
-		r.Player.AddComponent<IsGroundedDetect>().Lay = -5;
-		r.Player.AddComponent<GroundedDetecter>().Lay = -5;
+		r.Player.AddComponent<IsGroundedDetect>().Lay = Physics.DefaultRaycastLayers;
+		r.Player.AddComponent<GroundedDetecter>().Lay = Physics.DefaultRaycastLayers;
 		var platform = r.Player.AddComponent<PlatformSetted>();
 		platform.DetectPlatform = true;
 		platform.MouseScript1 = r.Player;
@@ -364,17 +364,17 @@ public static partial class Scenes
 		{
 			var ai = go.AddComponent<New_SAIcode>();
 			ai.DetectedObject = eye; ai.Gun = gun; ai.CharacterInterface = c; ai.RotateSpeed = 90;
-			ai.Mask = ai.NoneDetectLayer = ai.GrounderMask = -5; ai.SearchTime = search; ai.AttackDampTime = turn;
+			ai.Mask = ai.NoneDetectLayer = ai.GrounderMask = Physics.DefaultRaycastLayers; ai.SearchTime = search; ai.AttackDampTime = turn;
 			var w = gun.AddComponent<New_weapon>();
-			w.RayStart = muzzle; w.AIMotor = ai; w.layerMask = -5; w.Damage = damage; w.Accurate = spread; w.fireRate = 1.5f;
+			w.RayStart = muzzle; w.AIMotor = ai; w.layerMask = Physics.DefaultRaycastLayers; w.Damage = damage; w.Accurate = spread; w.fireRate = 1.5f;
 		}
 		else
 		{
 			var ai = go.AddComponent<SimpleAICodes>();
 			ai.DetectedObject = eye; ai.Gun = gun; ai.CharacterInterface = c; ai.RotateSpeed = 90;
-			ai.Mask = ai.NoneDetectLayer = ai.GrounderMask = -5; ai.SearchTime = search; ai.AttackDampTime = turn;
+			ai.Mask = ai.NoneDetectLayer = ai.GrounderMask = Physics.DefaultRaycastLayers; ai.SearchTime = search; ai.AttackDampTime = turn;
 			var w = gun.AddComponent<WeaponScript_AI>();
-			w.RayStart = muzzle; w.AIMotor = ai; w.layerMask = -5; w.Damage = damage; w.Accurate = spread; w.fireRate = 1.5f;
+			w.RayStart = muzzle; w.AIMotor = ai; w.layerMask = Physics.DefaultRaycastLayers; w.Damage = damage; w.Accurate = spread; w.fireRate = 1.5f;
 		}
 		return go;
 	}
@@ -443,7 +443,7 @@ public static partial class Scenes
 		Obj("Spin", go, null, true, typeof(RotateGrenade));
 		go.AddComponent<SphereCollider>().radius = 0.1f;
 		var boom = go.AddComponent<GrenadeExplosion>();
-		boom.Mask = -5;
+		boom.Mask = Physics.DefaultRaycastLayers;
 		boom.DelayTime = 3;
 		boom.explosionPower = 200;
 		boom.Explosion = ExplosionPrefab();
