@@ -168,15 +168,15 @@ public static partial class Scenes
 		var inv = Add<InventoryViewer>("Inventory", ui, null, false);
 		GameObject io = inv.gameObject;
 		inv.Inventory3D = inv3d;
-		inv.AllWeapons = new GameObject[7];
-		inv.Transforms = new Transform[7];
-		for (int i = 0; i < 7; i++)
+		inv.AllWeapons = new GameObject[WeaponNames.Length];
+		inv.Transforms = new Transform[WeaponNames.Length];
+		for (int i = 0; i < WeaponNames.Length; i++)
 		{
 			(inv.AllWeapons[i] = Weapon(i, inv3d).gameObject).transform.position = new Vector3(20 + 2 * i, 1, 0);
 			(inv.Transforms[i] = Obj("View" + i, inv3d).transform).position = new Vector3(20 + 2 * i, 1, -1.5f);
 		}
 		inv.WeaponNameTexts = WeaponNames;
-		inv.WeaponIntroTexts = new string[7];
+		inv.WeaponIntroTexts = new string[WeaponNames.Length];
 		inv.WeaponNameText = Text("WeaponName", io);
 		inv.WeaponIntroText = Text("WeaponIntro", io);
 		inv.CameraTransform = cam.transform;
@@ -199,7 +199,7 @@ public static partial class Scenes
 		Button("ExtraButton", inv.Editor, inv.OnExtraAttEdit);
 		GameObject pick = inv.SelectAttachment = Obj("SelectAttachment", io, null, false);
 		Button("CloseAttachmentButton", pick, inv.CloseSelectAttachmentWindow);
-		for (int i = 0; i < 9; i++)
+		for (int i = 0; i < inv.SelectAttahmentImages.Length; i++)
 		{
 			int k = i;
 			Button slot = Button("Attachment" + i, pick, () => inv.OnSelectPart(k));
@@ -314,8 +314,8 @@ public static partial class Scenes
 	static WeaponsGroupManager Group(string name, GameObject parent)
 	{
 		var group = Add<WeaponsGroupManager>(name, parent);
-		group.Weapons = new WeaponRifle[7];
-		for (int i = 0; i < 7; i++) group.Weapons[i] = Weapon(i, group.gameObject);
+		group.Weapons = new WeaponRifle[WeaponNames.Length];
+		for (int i = 0; i < WeaponNames.Length; i++) group.Weapons[i] = Weapon(i, group.gameObject);
 		return group;
 	}
 
