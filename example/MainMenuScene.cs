@@ -96,8 +96,7 @@ public static partial class Scenes
 		Button("NoThanksButton", rate.gameObject, rate.RateTheGameNag);
 		Button("QuitButton", main, rate.ReadyToQuit);
 		main.AddComponent<MainMenuInvitationNotification>().InvitationNotice = Add<Image>("InvitationBadge", main);
-		var logo = main.AddComponent<ChangeMenuLogo>();
-		logo.Title_Logo = Add<Image>("Logo", main);
+		main.AddComponent<ChangeMenuLogo>().Title_Logo = Add<Image>("Logo", main);
 		var import = main.AddComponent<Menu_GoogleDataImport>();
 		import.googleLoginManager = google;
 		import.xpManager = xp;

@@ -241,8 +241,7 @@ public static partial class Scenes
 		t.WeaponImage = Pad("WeaponImage", r.Touch, 540, 600, 200, 100);
 		t.MiddleFireButton = Pad("MiddleFireButton", r.Touch, 580, 300, 120, 120);
 		t.WeaponImage.gameObject.AddComponent<WeaponImageChangeColor>();
-		var icon = t.SpecialWeaponButtom.gameObject.AddComponent<AutoChangeIcon>();
-		icon.Icon = Assets<Texture2D>("GrenadeIcon", 2);
+		t.SpecialWeaponButtom.gameObject.AddComponent<AutoChangeIcon>().Icon = Assets<Texture2D>("GrenadeIcon", 2);
 		r.Pads = new[] { t.moveOutline, t.RunButton, t.FireButtom, t.jumpButton, t.AimingButtom, t.CrouchButtom, t.SpecialWeaponButtom, t.Reload, t.WeaponImage, t.MiddleFireButton };
 		r.Fire = t.FireButtom.gameObject; r.Aim = t.AimingButtom.gameObject; r.Crouch = t.CrouchButtom.gameObject;
 
