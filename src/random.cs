@@ -15,7 +15,7 @@ public class random : MonoBehaviour {
 		// A new random clip starts whenever nothing is playing, so the same song may repeat.
 		if(GetComponent<AudioSource>().isPlaying==false)
 		{
-		    i = (int)Random.Range(0, Songs.Length);
+		    i = Random.Range(0, Songs.Length);
 		    GetComponent<AudioSource>().clip=Songs[i];
 		    GetComponent<AudioSource>().Play();
 		}
