@@ -8,9 +8,8 @@ public class ScecialWeapon : MonoBehaviour {
 
     public virtual void Start()
     {
-		bool zc=true;
 		// A saved SpecialGear choice overrides the Inspector WeapnID.
-		if(PlayerPrefs.HasKey("SpecialGear")==zc)
+		if(PlayerPrefs.HasKey("SpecialGear")==true)
 		WeapnID=PlayerPrefs.GetInt("SpecialGear");
     }
 
