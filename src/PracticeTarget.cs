@@ -20,8 +20,8 @@ public class PracticeTarget : MonoBehaviour
 	public void Update (){
 	}
 	
-	public System.Collections.IEnumerator DamageGetter(int KKK) {
-		Blood -= KKK;
+	public System.Collections.IEnumerator DamageGetter(int damage) {
+		Blood -= damage;
 		
 		// DeadLock stops hits during the fall or wait from restarting the sequence.
 		if (Blood <= 0 && DeadLock == false) {

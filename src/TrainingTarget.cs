@@ -16,8 +16,8 @@ public class TrainingTarget : MonoBehaviour {
 	public int Blood = 100;
 	public int TargetIndex = -1;
 
-	public void DamageGetter (int KKK){
-		Blood -= KKK;
+	public void DamageGetter (int damage){
+		Blood -= damage;
 		// DeadLock stops further hits from restarting the takedown while it plays.
 		if (Blood <= 0 && DeadLock == false){
 			StartCoroutine(TakenDowReact());
