@@ -21,8 +21,8 @@ public class GeneratePar : MonoBehaviour {
 		transform.position=Point;
 		transform.rotation=Rot;
 
-		foreach(ParticleEmitter aa in AllPar){
-			aa.Emit();
+		foreach(ParticleEmitter Par in AllPar){
+			Par.Emit();
 		}
 		
 		GetComponent<AudioSource>().PlayOneShot(Sound);
