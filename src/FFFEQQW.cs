@@ -8,11 +8,11 @@ public class FFFEQQW : MonoBehaviour {
     {
         // Runs the delayed print as a coroutine, so the print below always appears first, about
         // three seconds before the other.
-        StartCoroutine(TTT());
+        StartCoroutine(PrintAfterDelay());
         print("FFFFFFF");
     }
 
-    IEnumerator TTT()
+    IEnumerator PrintAfterDelay()
     {
         yield return new WaitForSeconds(3.0f);
         print("HAHAHA");
