@@ -7,16 +7,16 @@ public class Gun_Flash : MonoBehaviour
 {
 	public Texture[] Flasher; //伸缩快到闪光都算在里面
 	int FlareRotate;
-	int Flares;
+	int FlareIndex;
 	
 	public System.Collections.IEnumerator Flash()
 	{
 		// Random.Range with ints excludes the max, so the spin is 1..359 degrees and the texture
 		// index always stays inside Flasher.
 		FlareRotate = UnityEngine.Random.Range(1,360);
-		Flares = UnityEngine.Random.Range(0,Flasher.Length);
+		FlareIndex = UnityEngine.Random.Range(0,Flasher.Length);
 	
-		GetComponent<Renderer>().material.mainTexture = Flasher[Flares];
+		GetComponent<Renderer>().material.mainTexture = Flasher[FlareIndex];
 	
 		Quaternion FlareRotation = transform.rotation;
 		Vector3 FlareAngles = FlareRotation.eulerAngles;
