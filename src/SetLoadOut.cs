@@ -39,9 +39,9 @@ public class SetLoadOut : MonoBehaviour
 		// as MainWeaponImages.
 		UnlockLevel = new int[MainWeaponImages.Length];
 		
-		for(int UnlokLevelSetterBox = 0; UnlokLevelSetterBox < MainWeaponImages.Length; UnlokLevelSetterBox ++)
+		for(int i = 0; i < MainWeaponImages.Length; i ++)
 		{
-			UnlockLevel[UnlokLevelSetterBox] = Inventory.AllWeapons[UnlokLevelSetterBox].GetComponent<WeaponRifle>().UnlockLevel;
+			UnlockLevel[i] = Inventory.AllWeapons[i].GetComponent<WeaponRifle>().UnlockLevel;
 		}
 		// Runs after LoadLoadoutSetting, which does not use UnlockLevel.
 		SetLoadOutsPic();
