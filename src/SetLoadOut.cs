@@ -90,7 +90,7 @@ public class SetLoadOut : MonoBehaviour
 	/// </summary>
 	public void OnSlotOneButtonPressed(int LeftOrRight)
 	{
-		int SwitchLastTime = Slot0Index;
+		int PreviousIndex = Slot0Index;
 		int SavedSlot1 = PlayerPrefs.GetInt(TitleStr + ":LoatoutDataSlot1", 1);
 		
 		if(LeftOrRight == -1)
@@ -102,7 +102,7 @@ public class SetLoadOut : MonoBehaviour
 			}
 			if(Slot0Index < 0)
 			{
-				Slot0Index = SwitchLastTime;
+				Slot0Index = PreviousIndex;
 			}
 		}else{
 			Slot0Index += 1;
@@ -112,7 +112,7 @@ public class SetLoadOut : MonoBehaviour
 			}
 			if(Slot0Index > MainWeaponImages.Length -1)
 			{
-				Slot0Index = SwitchLastTime;
+				Slot0Index = PreviousIndex;
 			}
 		}
 		
@@ -133,7 +133,7 @@ public class SetLoadOut : MonoBehaviour
 	
 	public void OnSlotTwoButtonPressed(int LeftOrRight)
 	{
-		int SwitchLastTime = Slot1Index;
+		int PreviousIndex = Slot1Index;
 		int SavedSlot0 = PlayerPrefs.GetInt(TitleStr + ":LoatoutDataSlot0", 0);
 		
 		if(LeftOrRight == -1)
@@ -145,7 +145,7 @@ public class SetLoadOut : MonoBehaviour
 			}
 			if(Slot1Index < 0)
 			{
-				Slot1Index = SwitchLastTime;
+				Slot1Index = PreviousIndex;
 			}
 		}else{
 			Slot1Index += 1;
@@ -155,7 +155,7 @@ public class SetLoadOut : MonoBehaviour
 			}
 			if(Slot1Index > MainWeaponImages.Length - 1)
 			{
-				Slot1Index = SwitchLastTime;
+				Slot1Index = PreviousIndex;
 			}
 		}
 		
