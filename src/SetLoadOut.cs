@@ -204,19 +204,14 @@ public class SetLoadOut : MonoBehaviour
 	/// </summary>
 	public void SetLoadOutsPic()
 	{
-		int SetPic0 = 0;
-		int SetPic1 = 1;
-		
 		if(PlayerPrefs.HasKey("Loadout#1:HaveLoatoutData"))
 		{
-			SetPic0 = PlayerPrefs.GetInt("Loadout#1:LoatoutDataSlot0");
-			LoadOut_1.texture = MainWeaponImages[SetPic0];
+			LoadOut_1.texture = MainWeaponImages[PlayerPrefs.GetInt("Loadout#1:LoatoutDataSlot0")];
 		}
 		
 		if(PlayerPrefs.HasKey("Loadout#2:HaveLoatoutData"))
 		{
-			SetPic1 = PlayerPrefs.GetInt("Loadout#2:LoatoutDataSlot0");
-			LoadOut_2.texture = MainWeaponImages[SetPic1];
+			LoadOut_2.texture = MainWeaponImages[PlayerPrefs.GetInt("Loadout#2:LoatoutDataSlot0")];
 		}
 		
 		if(PlayerPrefs.HasKey("Loadout#3:HaveLoatoutData"))
