@@ -37,7 +37,7 @@ public class MobileInputCustomize : MonoBehaviour
 	public void Start ()
 	{
 		// GUI coordinates are laid out for 1280x800 and scaled to the screen in OnGUI.
-		scale = new Vector2 ((((float)Screen.width) / baseW), (((float)Screen.height) / baseH));
+		scale = new Vector2 ((Screen.width / baseW), (Screen.height / baseH));
 	}
 	
 	public void SetButtomSetted (bool Status)
