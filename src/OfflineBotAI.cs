@@ -59,9 +59,9 @@ public class OfflineBotAI : MonoBehaviour {
 			Debug.DrawRay(StartPos,direct * Range, Color.red);
 			//Check if Enemy is Detected
 			if (EnemyDetectedBool){
-				Vector3 TargetQuan = Enemy.position - transform.position;
-				TargetQuan.y = 0;
-				Quaternion targetRotation = Quaternion.LookRotation( TargetQuan );
+				Vector3 TargetDirection = Enemy.position - transform.position;
+				TargetDirection.y = 0;
+				Quaternion targetRotation = Quaternion.LookRotation( TargetDirection );
 				transform.rotation = Quaternion.Slerp(transform.rotation,targetRotation,Time.deltaTime*AttackDamp);
 
 				//Gun
@@ -122,11 +122,11 @@ public class OfflineBotAI : MonoBehaviour {
 
 			bool FindEnemey = false;
 			RaycastHit hit;
-			Vector3 Coll = Player.transform.position - transform.position;
-			Debug.DrawRay(transform.position,Coll,Color.black);
+			Vector3 PlayerDirection = Player.transform.position - transform.position;
+			Debug.DrawRay(transform.position,PlayerDirection,Color.black);
 			// Unlike SimpleAICodes there is no difficulty distance check, and a failed search
 			// forces Status 1.
-			if (Physics.Raycast(transform.position,Coll,out hit,DetectRange ,NoneDetectLayer.value)){
+			if (Physics.Raycast(transform.position,PlayerDirection,out hit,DetectRange ,NoneDetectLayer.value)){
 				if (hit.transform.tag == "Player"){
 					print ("Searched Ene");
 					Enemy = Player.transform;
