@@ -91,14 +91,14 @@ public class New_SAIcode : MonoBehaviour {
 
 		bool Detected=false;
 
-		RaycastHit obj;
+		RaycastHit hit;
 
 		Vector3 PlayerDirection = ThePlayer.transform.position - transform.position;
 
 		Debug.DrawRay(transform.position, PlayerDirection, Color.black);
 		// Sight needs both a ray hit within Attackrange and the hit object tagged Player; anything
 		// in the way blocks detection.
-		if (Physics.Raycast (transform.position, PlayerDirection, out obj, Attackrange , NoneDetectLayer.value)&& obj.transform.tag== "Player") {
+		if (Physics.Raycast (transform.position, PlayerDirection, out hit, Attackrange , NoneDetectLayer.value)&& hit.transform.tag== "Player") {
 			Enemy = ThePlayer.transform;
 			Detected = true;
 		} 
