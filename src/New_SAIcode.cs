@@ -127,10 +127,10 @@ public class New_SAIcode : MonoBehaviour {
 
         if (EnemyDetectedBool)
         {
-            Vector3 targetRotation = Enemy.position- transform.position;
-            targetRotation.y = 0;
+            Vector3 targetDirection = Enemy.position- transform.position;
+            targetDirection.y = 0;
 
-            Quaternion toRotation = Quaternion.LookRotation(targetRotation);
+            Quaternion toRotation = Quaternion.LookRotation(targetDirection);
             // Turns only on the horizontal plane, since y is zeroed, at a rate scaled by
             // AttackDamp from the difficulty.
             transform.rotation = Quaternion.Slerp(transform.rotation, toRotation, Time.deltaTime * AttackDamp);
