@@ -34,7 +34,7 @@ public class WeaponRifle : MonoBehaviour {
 	public ExtraAttachmentManager ExtraAttachment;
 	[Header("Scene")]
 	public Camera Cam;//the ray starts here; Camera.main when empty
-	public LayerMask layerMask = -5;
+	public LayerMask layerMask = Physics.DefaultRaycastLayers;
 	public GameObject GunFlash;//has Gun_Flash or Gun_Flash_Silence
 	public LaunchShell Shell;
 	public Animation Anim;
