@@ -123,8 +123,8 @@ public class ModeDeathMatch : MonoBehaviour {
 			{
 				ControllerInGame.IsPlayerDead[Victim] = true;
 				
-				string a = ControllerInGame.PlayerNames[Attacker];
-				string b = ControllerInGame.PlayerNames[Victim];
+				string AttackerName = ControllerInGame.PlayerNames[Attacker];
+				string VictimName = ControllerInGame.PlayerNames[Victim];
 				int NewScore;
 				int HeadShot=-1;
 				if(Attacker != Victim)
@@ -136,18 +136,18 @@ public class ModeDeathMatch : MonoBehaviour {
 					{
 						NewScore = ControllerInGame.EveryPlayerScore[Attacker] + 150;
 						ControllerInGame.SendNewScore(Attacker, NewScore,1);	//  HeadShot=1
-						AddMessage("[HeadShot] "+a + " Killed " + b, true);
+						AddMessage("[HeadShot] "+AttackerName + " Killed " + VictimName, true);
 					}
 					else
 					{
 						NewScore = ControllerInGame.EveryPlayerScore[Attacker] + 100;
 						ControllerInGame.SendNewScore(Attacker, NewScore,0);  //  HeadShot=0
-						AddMessage(a + " Killed " + b, true);
+						AddMessage(AttackerName + " Killed " + VictimName, true);
 					}
 				}
 				else
 				{
-					AddMessage(a + " commit suicide.", true);
+					AddMessage(AttackerName + " commit suicide.", true);
 				}
 
 
@@ -182,12 +182,12 @@ public class ModeDeathMatch : MonoBehaviour {
 
 		//get value change
 		//eg. 90 + 100
-		int ScoreChange = ControllerInGame.EveryPlayerScore[PlayerIndex];
+		int OldScore = ControllerInGame.EveryPlayerScore[PlayerIndex];
 		ControllerInGame.EveryPlayerScore[PlayerIndex] = NewScoreGot;
 		// The headshot flag doubles as an index into AddScoreMessage, so out-of-range flags update
 		// the score without a pop-up.
 		if (PlayerIndex == ControllerInGame.MyIndex && HeadSHot >= 0 && HeadSHot < AddScoreMessage.Length) {
-			CurrentPlayerScoreGUI(NewScoreGot-ScoreChange,HeadSHot);
+			CurrentPlayerScoreGUI(NewScoreGot-OldScore,HeadSHot);
 		}
 	}
 
