@@ -252,22 +252,22 @@ public class InventoryViewer : MonoBehaviour
 			
 			switch (SelectedPart)
 			{
-				case 0: string NewSightName = SightsMan.WeaponName;
+				case 0: string SightWeaponName = SightsMan.WeaponName;
 						// The choice is stored per weapon name under a part-specific key, then the
 						// manager rereads it to apply the part.
-						PlayerPrefs.SetInt(NewSightName + "SightData", SelectId);
+						PlayerPrefs.SetInt(SightWeaponName + "SightData", SelectId);
 						SightsMan.GetSightSetting();
 						break;
-				case 1: string NewMuzzleName = MuzzMan.WeaponName;
-						PlayerPrefs.SetInt(NewMuzzleName + "MuzzleData", SelectId);
+				case 1: string MuzzleWeaponName = MuzzMan.WeaponName;
+						PlayerPrefs.SetInt(MuzzleWeaponName + "MuzzleData", SelectId);
 						MuzzMan.GetMuzzleSetting();
 						break;
-				case 2: string NewMagName = MagMan.WeaponName;
-						PlayerPrefs.SetInt(NewMagName + "MagData", SelectId);
+				case 2: string MagWeaponName = MagMan.WeaponName;
+						PlayerPrefs.SetInt(MagWeaponName + "MagData", SelectId);
 						MagMan.GetMagsetting();
 						break;
-				case 3: string NewExtName = ExtMan.WeaponName;
-						PlayerPrefs.SetInt(NewExtName + "ExtraAttachmentData", SelectId);
+				case 3: string ExtWeaponName = ExtMan.WeaponName;
+						PlayerPrefs.SetInt(ExtWeaponName + "ExtraAttachmentData", SelectId);
 						ExtMan.GetExtraAttachmentSetting();
 						break;
 			}
