@@ -89,21 +89,21 @@ public class PlayFabManager : MonoBehaviour
 	public void OnLoginButtonClicked ()
 	{
 
-		string IuoE = UsernameOrEmail_Login.text;
+		string UsernameOrEmail = UsernameOrEmail_Login.text;
 		string Password = Password_Login.text;
 
 		if (AutoLoginToggle.isOn == true)
 		{//Save this log in to playerprefs
-			PlayerPrefs.SetString ("NotUserName", IuoE);
+			PlayerPrefs.SetString ("NotUserName", UsernameOrEmail);
 			PlayerPrefs.SetString ("NotPassword", Password);
 		}
 
-		if (IsNameOrEmail (IuoE) == 0)
+		if (IsNameOrEmail (UsernameOrEmail) == 0)
 		{
-			Login_UserName (IuoE, Password);
+			Login_UserName (UsernameOrEmail, Password);
 		} else
 		{
-			Login_EmailAddress (IuoE, Password);
+			Login_EmailAddress (UsernameOrEmail, Password);
 		}
 	}
 
