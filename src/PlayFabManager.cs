@@ -69,11 +69,11 @@ public class PlayFabManager : MonoBehaviour
 
 			switch ((int)error.Error)
 			{
-			case 1006:
+			case (int)PlayFabErrorCode.EmailAddressNotAvailable:
 				Debug.LogError ("EmailAddressNotAvailable");
 				ErrorMessageBox.text = "Email address not available";
 				break;
-			case 1005:
+			case (int)PlayFabErrorCode.InvalidEmailAddress:
 				Debug.LogError ("InvalidEmailAddress");
 				ErrorMessageBox.text = "Invalid email address";
 				break;
@@ -128,15 +128,15 @@ public class PlayFabManager : MonoBehaviour
 
 			switch ((int)error.Error)
 			{
-			case 1001:
+			case (int)PlayFabErrorCode.AccountNotFound:
 				Debug.LogError ("AccountNotFound");
 				ErrorMessageBox.text = "Account not found";
 				break;
-			case 1002:
+			case (int)PlayFabErrorCode.AccountBanned:
 				Debug.LogError ("AccountBanned");
 				ErrorMessageBox.text = "Account banned";
 				break;
-			case 1003:
+			case (int)PlayFabErrorCode.InvalidUsernameOrPassword:
 				Debug.LogError ("InvalidUsernameOrPassword");
 				ErrorMessageBox.text = "Invalid username or password";
 				break;
@@ -168,11 +168,11 @@ public class PlayFabManager : MonoBehaviour
 
 			switch ((int)error.Error)
 			{
-			case 1142:
+			case (int)PlayFabErrorCode.InvalidEmailOrPassword:
 				Debug.LogError ("InvalidEmailOrPassword");
 				ErrorMessageBox.text = "Invalid email or password";
 				break;
-			case 1002:
+			case (int)PlayFabErrorCode.AccountBanned:
 				Debug.LogError ("AccountBanned");
 				ErrorMessageBox.text = "Account banned";
 				break;
