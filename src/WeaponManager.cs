@@ -119,10 +119,10 @@ public class WeaponManager : MonoBehaviour {
 			if (hit.transform.tag=="BotDetected") {
 				if (NetManager!=null) {
 					int id = hit.transform.GetComponent<CharacterPrefabInterface>().PlayerID;
-					string Nameneym = NetManager.GetComponent<InGameController>().PlayerNames[id];
+					string PlayerName = NetManager.GetComponent<InGameController>().PlayerNames[id];
 					// The rect is in 1280x720 design units, and ScaleAroundPivot above maps it to
 					// the real screen.
-					GUI.Label(new Rect(439,370,400,45),"#"+Nameneym);
+					GUI.Label(new Rect(439,370,400,45),"#"+PlayerName);
 				}
 			}
 		}
