@@ -131,51 +131,51 @@ public class NetworkTransporting_uNET : NetworkBehaviour {
 
     public void SendIDToClient(int TheClientID)
     {
-        ClientIDPack CPME = new ClientIDPack();
-        CPME.ClientID = TheClientID;
-        NetworkServer.SendToClient(TheClientID, OnClientGetAssignedIDMessageTypeID, CPME);
+        ClientIDPack IDPack = new ClientIDPack();
+        IDPack.ClientID = TheClientID;
+        NetworkServer.SendToClient(TheClientID, OnClientGetAssignedIDMessageTypeID, IDPack);
     }
 
     public void OnIDAssigned(NetworkMessage netMsg)
     {
-        ClientIDPack CPME = netMsg.ReadMessage<ClientIDPack>();
-        MyID = CPME.ClientID;
+        ClientIDPack IDPack = netMsg.ReadMessage<ClientIDPack>();
+        MyID = IDPack.ClientID;
         NetMan.MyIndex = MyID;
     }
 
     public void SendNetworkMessage(byte[] DataToSend, bool IsReliable , int Reciever)
     {
-        ToServerMessagePack CNO = new ToServerMessagePack();
-        CNO.RecieverID = Reciever;
-        CNO.Datas = DataToSend;
+        ToServerMessagePack ServerPack = new ToServerMessagePack();
+        ServerPack.RecieverID = Reciever;
+        ServerPack.Datas = DataToSend;
         if (IsReliable)
         {
-            m_client.Send(OnServerMessageTypeID, CNO);
+            m_client.Send(OnServerMessageTypeID, ServerPack);
         }
         else
         {
-            m_client.SendUnreliable(OnServerMessageTypeID, CNO);
+            m_client.SendUnreliable(OnServerMessageTypeID, ServerPack);
         }
         
     }
 
     void OnServerRecieveMessage(NetworkMessage netMsg)
     {
-        ToServerMessagePack CNO = netMsg.ReadMessage<ToServerMessagePack>();
+        ToServerMessagePack ServerPack = netMsg.ReadMessage<ToServerMessagePack>();
 
-        ToClientMessagePack TCMagPck = new ToClientMessagePack();
-        TCMagPck.Datas = CNO.Datas;
-        TCMagPck.SenderID = netMsg.conn.connectionId;
+        ToClientMessagePack ClientPack = new ToClientMessagePack();
+        ClientPack.Datas = ServerPack.Datas;
+        ClientPack.SenderID = netMsg.conn.connectionId;
 
-        if (CNO.RecieverID == -1)
+        if (ServerPack.RecieverID == -1)
         {
             //Send to all
-            NetworkServer.SendToAll(OnClientMessageTypeID, TCMagPck);
+            NetworkServer.SendToAll(OnClientMessageTypeID, ClientPack);
         }
         else
         {
             //Send to speciafic player
-            NetworkServer.SendToClient(CNO.RecieverID, OnClientMessageTypeID, TCMagPck);
+            NetworkServer.SendToClient(ServerPack.RecieverID, OnClientMessageTypeID, ClientPack);
         }
         
     }
@@ -221,17 +221,17 @@ public class NetworkTransporting_uNET : NetworkBehaviour {
 
     public void SendSomeoneHasDisconnect(int DisConnID)
     {
-        ClientIDPack CPME = new ClientIDPack();
-        CPME.ClientID = DisConnID;
-        NetworkServer.SendToAll(OnClientDisfromSerMessageTypeID, CPME);
+        ClientIDPack IDPack = new ClientIDPack();
+        IDPack.ClientID = DisConnID;
+        NetworkServer.SendToAll(OnClientDisfromSerMessageTypeID, IDPack);
     }
 
     //Every device keeps the in-game player count from the server's count, as over Photon on each join and leave.
     public void SendPlayerCount(int Count)
     {
-        ClientIDPack CPME = new ClientIDPack();
-        CPME.ClientID = Count;
-        NetworkServer.SendToAll(OnClientPlayerCountMessageTypeID, CPME);
+        ClientIDPack IDPack = new ClientIDPack();
+        IDPack.ClientID = Count;
+        NetworkServer.SendToAll(OnClientPlayerCountMessageTypeID, IDPack);
     }
 
     void OnPlayerCount(NetworkMessage netMsg)
@@ -244,8 +244,8 @@ public class NetworkTransporting_uNET : NetworkBehaviour {
 
     void OnSomeoneDisconnected(NetworkMessage netMsg)
     {
-        ClientIDPack CPME = netMsg.ReadMessage<ClientIDPack>();
-        int DiscID = CPME.ClientID;
+        ClientIDPack IDPack = netMsg.ReadMessage<ClientIDPack>();
+        int DiscID = IDPack.ClientID;
         Debug.Log("Get PLayer ID " + DiscID + " have disconnected message");
         if (ControllerInGame != null)
         {
