@@ -265,7 +265,7 @@ public class NetworkTransporting_uNET : NetworkBehaviour {
     {
         print("A data is sent!!");
         
-        byte[] serializedMessage = System.BitConverter.GetBytes((int)15);
+        byte[] serializedMessage = System.BitConverter.GetBytes(15);
         
         SendNetworkMessage(serializedMessage, false , 1);
     }
