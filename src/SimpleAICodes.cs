@@ -93,11 +93,11 @@ public class SimpleAICodes : MonoBehaviour {
 
 		bool FindEnemey = false;
 		RaycastHit hit;
-		Vector3 Coll = ThePlayer.transform.position - transform.position;
-		Debug.DrawRay(transform.position,Coll,Color.black);
+		Vector3 ToPlayer = ThePlayer.transform.position - transform.position;
+		Debug.DrawRay(transform.position,ToPlayer,Color.black);
 		// The player counts as seen only if the first hit on NoneDetectLayer is tagged Player, so
 		// geometry in between blocks sight.
-		if (Physics.Raycast(transform.position,Coll,out hit,Attackrange ,NoneDetectLayer.value)){
+		if (Physics.Raycast(transform.position,ToPlayer,out hit,Attackrange ,NoneDetectLayer.value)){
 			if (hit.transform.tag == "Player"){
 				Enemy = ThePlayer.transform;
 				FindEnemey = true;
@@ -105,10 +105,10 @@ public class SimpleAICodes : MonoBehaviour {
 			}
 
 		if (FindEnemey){
-			Vector3 Coll2 = Enemy.position - transform.position;
+			Vector3 ToEnemy = Enemy.position - transform.position;
 			// Engage distance is (difficulty+1)*10, so difficulty 2 gives 30 units. A visible
 			// player beyond that leaves EnemyDetectedBool as it was.
-			if (Coll2.magnitude < (OfflineManager.BOTDifficulty+1) *10){
+			if (ToEnemy.magnitude < (OfflineManager.BOTDifficulty+1) *10){
 			EnemyDetectedBool = true;
 			Status = 4;
 			}
@@ -130,10 +130,10 @@ public class SimpleAICodes : MonoBehaviour {
 		//Check if Enemy is Detected
 		if (EnemyDetectedBool)
 		{
-			Vector3 TargetQuan = Enemy.position - transform.position;
+			Vector3 TargetDir = Enemy.position - transform.position;
 			// Flattening y keeps the body turning about the vertical axis only.
-			TargetQuan.y = 0;
-			Quaternion targetRotation = Quaternion.LookRotation( TargetQuan );
+			TargetDir.y = 0;
+			Quaternion targetRotation = Quaternion.LookRotation( TargetDir );
 			// A higher AttackDamp turns the bot toward the target faster.
 			transform.rotation = Quaternion.Slerp(transform.rotation,targetRotation,Time.deltaTime*AttackDamp);
 			Gun.transform.LookAt(Enemy);
