@@ -62,7 +62,7 @@ public class SimpleAICodes : MonoBehaviour {
 		Status = 3;
 		ResetPoint = GameObject.Find("ResetPoint");
 		SetDifficulty(OfflineManager.BOTDifficulty);
-		TheFunction();
+		StartChangeEverySec();
 		}
 
 	void SetDifficulty(int NewDif){
@@ -251,7 +251,7 @@ public class SimpleAICodes : MonoBehaviour {
 		}
 
 
-	void TheFunction(){
+	void StartChangeEverySec(){
 		StartCoroutine(ChangeEverySec());
 		}
 
