@@ -343,9 +343,9 @@ public class InGameController : MonoBehaviour {
 	{
 		if (!HasLength(data, 4))
 			return;
-		int a = BitConverter.ToInt32 (data, 0);
+		int code = BitConverter.ToInt32 (data, 0);
 		Delegate handler;
-		if (!dico.TryGetValue(a, out handler) || handler == null)
+		if (!dico.TryGetValue(code, out handler) || handler == null)
 			return;
 		handler.DynamicInvoke (new object[]{data});
 	}
