@@ -39,7 +39,7 @@ public class InGameController : MonoBehaviour {
     //IF character id is not equal <- to id i have already instatiate, destroy that and reinstantite the corresponding character.
     public GameObject[] AllPlayersChar = new GameObject[18];//all character
 	public int[] AllPlayerCharPrefabID = new int[18]{-1,-1,-1,-1,-1,-1,-1,-1,-1,-1,-1, -1, -1, -1, -1, -1, -1, -1};//self-explatory.
-	private Dictionary<int,Delegate> dico = new Dictionary<int, Delegate>();//Create Function dictionary.
+	private Dictionary<int,Delegate> ReceiverByCode = new Dictionary<int, Delegate>();//Create Function dictionary.
 
 	private float baseW = 1280;//Do Not Touch
 	private float baseH = 720;//Do Not Touch
@@ -237,7 +237,7 @@ public class InGameController : MonoBehaviour {
 		int[] Codes = { 0, 1, 2, 3, 4, 5, 6, 7, 8, 12, 13, 14, 15, 17, 18, 19, 20, 25, 26, 27 };//the header's table: each Send... writes its code first.
 		Action<byte[]>[] Receivers = { InitiatePlayer, UpdateTran, GetBulletParticle, GettingGunFlash, GetNewDamage, GetSyncronizeHealth, GetPutPlayerToDie, GetPlayerRestore, GetMessageFromLog, GetWeaponSyncronize, GetNewScore, GettingJPEmit, GetObjectCreated, GetChooseTeam, GetSyncornizeTeamScore, GetObjectDestroy, GetTime, GetRemoteCharAnimation, GetUpdateTeamStatus, GetNewTeamScore };
 		for (int i = 0; i < Codes.Length; i++)
-			dico[Codes[i]] = Receivers[i];
+			ReceiverByCode[Codes[i]] = Receivers[i];
 		scale = new Vector2(Screen.width / baseW, Screen.height / baseH);
 		if (OfflineManager.IsOffline)//Offline: OfflineManager turns this object off (Networking_Method may still hold the last match's value).
 			return;
@@ -345,7 +345,7 @@ public class InGameController : MonoBehaviour {
 			return;
 		int code = BitConverter.ToInt32 (data, 0);
 		Delegate handler;
-		if (!dico.TryGetValue(code, out handler) || handler == null)
+		if (!ReceiverByCode.TryGetValue(code, out handler) || handler == null)
 			return;
 		handler.DynamicInvoke (new object[]{data});
 	}
