@@ -479,7 +479,7 @@ public class InGameController : MonoBehaviour {
     /// Without bit value 1, it will be same request as to what it did when instantiate player. since instead of this packet if I send it, bit value 0 control
     /// using bit value 0 instantiate function only disable my drive transform control.
     /// </summary>
-    /// <param name="arg2"></param>
+    /// <param name="TransformData"></param>
     //////BYTEALLOCATIONTABLE/////////
     //0------------------Data Type
     //4------------------MyIngame index
@@ -491,23 +491,23 @@ public class InGameController : MonoBehaviour {
     //28 -----------------Camera Pivot.
     //32 ---------------- Animation
     //36 ---------------- Reloadvalue
-    public void UpdateTran(byte[] arg2)
+    public void UpdateTran(byte[] TransformData)
 	{
-		if (!HasLength(arg2, 40))
+		if (!HasLength(TransformData, 40))
 			return;
-		int i = BitConverter.ToInt32(arg2, 4);//whoiam
+		int i = BitConverter.ToInt32(TransformData, 4);//whoiam
 		if (!IsIndexInRange(i, HasJoined) || !IsIndexInRange(i, AllPlayersChar) || !IsIndexInRange(i, PlayersLastPos) || !IsIndexInRange(i, PlayerLastRot))
 			return;
 
 		if (i != MyIndex&&HasJoined[i]) {//if that who is sending, is not myself. set and set the packet to array
-            float Xpos = BitConverter.ToSingle(arg2, 8);
-			float Ypos = BitConverter.ToSingle(arg2, 12);
-			float Zpos = BitConverter.ToSingle(arg2, 16);
-			float Yrot = BitConverter.ToSingle(arg2, 20);
-			float Wrot = BitConverter.ToSingle(arg2, 24);
-			float Cam = BitConverter.ToSingle(arg2, 28);
-            int Anim = BitConverter.ToInt32(arg2, 32);
-            int Reload = BitConverter.ToInt32(arg2, 36);
+            float Xpos = BitConverter.ToSingle(TransformData, 8);
+			float Ypos = BitConverter.ToSingle(TransformData, 12);
+			float Zpos = BitConverter.ToSingle(TransformData, 16);
+			float Yrot = BitConverter.ToSingle(TransformData, 20);
+			float Wrot = BitConverter.ToSingle(TransformData, 24);
+			float Cam = BitConverter.ToSingle(TransformData, 28);
+            int Anim = BitConverter.ToInt32(TransformData, 32);
+            int Reload = BitConverter.ToInt32(TransformData, 36);
 
 			Vector3 Pos=new Vector3();//figure out the position
 			Pos.x = Xpos;
