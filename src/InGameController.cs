@@ -1313,12 +1313,12 @@ public class InGameController : MonoBehaviour {
     {
         TeamPicked = MyTeam;
         byte[] Identity = BitConverter.GetBytes(26);
-        byte[] TeamB = BitConverter.GetBytes(MyTeam);
+        byte[] TeamBytes = BitConverter.GetBytes(MyTeam);
         byte[] ReplyRequired = BitConverter.GetBytes(IsReplyRequired);
         byte[] Packet = new byte[16];
         Buffer.BlockCopy(Identity, 0, Packet, 0, Identity.Length);
         Buffer.BlockCopy(MyIndexBC, 0, Packet, 4, MyIndexBC.Length);
-        Buffer.BlockCopy(TeamB, 0, Packet, 8, TeamB.Length);
+        Buffer.BlockCopy(TeamBytes, 0, Packet, 8, TeamBytes.Length);
         Buffer.BlockCopy(ReplyRequired, 0, Packet, 12, ReplyRequired.Length);
         SendData(true, -1, Packet);
         if (Networking_Method==0)//Record the picked team.
@@ -1333,11 +1333,11 @@ public class InGameController : MonoBehaviour {
         if (!HasLength(TeamData, 16))
             return;
         int i = BitConverter.ToInt32(TeamData, 4);
-        int TeamB = BitConverter.ToInt32(TeamData, 8);
+        int Team = BitConverter.ToInt32(TeamData, 8);
         int ReplyRequired = BitConverter.ToInt32(TeamData, 12);
         if (!IsIndexInRange(i, PlayerTeam))
             return;
-        PlayerTeam[i] = TeamB;
+        PlayerTeam[i] = Team;
         if (ReplyRequired == 1)
             UpdateTeamStatus(TeamPicked,0);
         if (IsIndexInRange(i, AllPlayersChar) && AllPlayersChar[i] != null && IsIndexInRange(MyIndex, PlayerTeam))
