@@ -853,8 +853,7 @@ public class InGameController : MonoBehaviour {
 			return;
 		if (id == MyIndex) {
 			LocalPLayer.SendMessage ("Relive");
-			Vector3 pos = SpawnPlaces [location].position;
-			LocalPLayer.transform.position=pos;
+			LocalPLayer.transform.position=SpawnPlaces [location].position;
 		}
 		IsPlayerDead [id] = false;
 		PlayersHealth [id] = PlayerTotalHealth;
