@@ -392,9 +392,8 @@ public class LWCharacterController : MonoBehaviour
                     // Gravity grows linearly with time spent airborne, so the fall speeds up each
                     // frame. For example, gravity 10 after 0.5 s in the air moves the player down
                     // at 5 units per second this frame.
-                    float Tempgravity = (Time.time - LeftGroundedTime) * -gravity;
                     Vector3 Tempvector = Vector3.zero;
-                    Tempvector.y = Tempgravity;
+                    Tempvector.y = (Time.time - LeftGroundedTime) * -gravity;
 					if(UseGravity == true){
                 		controller.Move(Tempvector * Time.deltaTime);
 					}
