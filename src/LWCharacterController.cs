@@ -392,10 +392,10 @@ public class LWCharacterController : MonoBehaviour
                     // Gravity grows linearly with time spent airborne, so the fall speeds up each
                     // frame. For example, gravity 10 after 0.5 s in the air moves the player down
                     // at 5 units per second this frame.
-                    Vector3 Tempvector = Vector3.zero;
-                    Tempvector.y = (Time.time - LeftGroundedTime) * -gravity;
+                    Vector3 FallVelocity = Vector3.zero;
+                    FallVelocity.y = (Time.time - LeftGroundedTime) * -gravity;
 					if(UseGravity == true){
-                		controller.Move(Tempvector * Time.deltaTime);
+                		controller.Move(FallVelocity * Time.deltaTime);
 					}
                 }
             }
