@@ -22,7 +22,7 @@ public class MainMenuInvitationNotification : MonoBehaviour
 	
 	public void CheckInvitation()
 	{
-		// Polled once per second after a one-second delay; the badge shows while any invitation is
+		// Polled every 1.2 seconds after a one-second delay; the badge shows while any invitation is
 		// pending and hides as soon as the list comes back empty.
 		PlayGamesPlatform.Instance.RealTime.GetAllInvitations((invites) =>
 		                                                               {
